@@ -1,0 +1,1052 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Xml;
+
+internal partial class Module1 {
+    internal static unsafe bool IsDocumentEnvironmentReady(CPdfDocumentEnvironment* a) {
+        return true;
+    }
+
+    internal static unsafe void ConfigureFontLookup(CPdfEnvironment* a, CPdfSystemFontLocator* fontLocator, CPdfFontDescriptor* fontDescriptor) {
+    }
+
+    internal static unsafe std._Iterator_base12* CopyIteratorState(std._Iterator_base12* a, std._Iterator_base12* _Right) {
+        *(void**)a = *(void**)_Right;
+        return a;
+    }
+
+    internal static unsafe void ReleaseEwState(ew* a) {
+        hhu((fz*)a);
+    }
+
+    internal static unsafe void ReleaseWuState(wu* a) {
+        hhu((fz*)a);
+    }
+
+    internal static unsafe void* DestroySystemIcons(CPdfSystemIcons* a, uint A_0) {
+        // Runs the teardown first. Memory is released only when bit 0 of A_0 is set, so a call
+        // with the bit clear only destroys the object in place and leaves its storage to the
+        // caller.
+        gxm((mm*)a);
+        if ((A_0 & 1U) != 0)
+            delete(a, 8);
+        return a;
+    }
+
+    internal static unsafe void FinalizeSystemIcons(CPdfSystemIcons* a) {
+        gxm((mm*)a);
+    }
+
+    internal static string GetResourcesPath() {
+        // The folder is taken from the location of this assembly, not the working directory, so
+        // the resources must be deployed next to the DLL.
+        string path = Assembly.GetExecutingAssembly().Location;
+        path = Path.GetDirectoryName(path);
+        // Returns a path with a trailing backslash so callers can append a file or folder name
+        // directly.
+        return path + "\\Resources\\";
+    }
+
+    internal static string GetCMapFolderPath() {
+        return GetResourcesPath() + "CMap\\";
+    }
+
+    internal static unsafe string GetCMapFilePath(CPdfEnvironment* a, sbyte* name) {
+        // The name is read as a null-terminated 8-bit string. It is appended as given, with no
+        // check, so it must be a bare file name inside the CMap folder.
+        return GetResourcesPath() + "CMap\\" + new string(name);
+    }
+
+    internal static unsafe int OpenFileForEnvironment(CPdfEnvironment* a, ScriptHandle* path, int mode, CPdfFile** result) {
+        return gug(path, mode, result);
+    }
+
+    internal static unsafe void SleepMilliseconds(CPdfEnvironment* a, int ms) {
+        Thread.Sleep(ms);
+    }
+
+    internal static unsafe CPdfSystemIcons* ResetSystemIcons(CPdfSystemIcons* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe int CreateSyncLock(CPdfEnvironment* a, IPdfSyncLock** result) {
+        CPdfLock* syncLock = gse();
+        // -1000 reports an allocation failure. The output is written only on success, so *result
+        // is left untouched when the call fails.
+        if (syncLock == null)
+            return -1000;
+        *result = (IPdfSyncLock*)syncLock;
+        return 0;
+    }
+
+    internal static unsafe CPdfDocumentEnvironmentImpl* GetDocumentEnvironmentImpl(wv* a) {
+        return *(CPdfDocumentEnvironmentImpl**)a;
+    }
+
+    internal static unsafe CPdfDocumentEnvironmentImpl* ReadDocumentEnvironmentImpl(wv* a) {
+        return *(CPdfDocumentEnvironmentImpl**)a;
+    }
+
+    internal static unsafe wv* SetDocumentEnvironmentImpl(wv* a, CPdfDocumentEnvironmentImpl* obj) {
+        *(CPdfDocumentEnvironmentImpl**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CPdfTaskHandle* GetTaskHandle(ww* a) {
+        return *(CPdfTaskHandle**)a;
+    }
+
+    internal static unsafe CPdfTaskHandle* ReadTaskHandle(ww* a) {
+        return *(CPdfTaskHandle**)a;
+    }
+
+    internal static unsafe ww* SetTaskHandle(ww* a, CPdfTaskHandle* obj) {
+        *(CPdfTaskHandle**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CPdfTextRecognizerImpl* GetTextRecognizer(wx* a) {
+        return *(CPdfTextRecognizerImpl**)a;
+    }
+
+    internal static unsafe CPdfTextRecognizerImpl* ReadTextRecognizer(wx* a) {
+        return *(CPdfTextRecognizerImpl**)a;
+    }
+
+    internal static unsafe wx* ClearTextRecognizer(wx* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Uri GetUriTarget(WindowSlot* a) {
+        // Throws if the slot is null or freed. The cast fails if the target is not a Uri, and a
+        // handle that was allocated but never set yields null.
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        return (Uri)handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe Uri ReadUriTarget(WindowSlot* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        return (Uri)handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe WindowSlot* SetUriTarget(WindowSlot* a, Uri t) {
+        // The slot must already hold a handle from AllocUriHandle, because FromIntPtr on a null or
+        // freed slot fails. Only the handle's target changes, so native code holding the slot sees
+        // the new Uri without a reallocation.
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        handle.Target = t;
+        return a;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeUriHandle(WindowSlot* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        // Free must come before the slot is nulled, and the slot is nulled so that a second free
+        // or a later read fails on a null pointer instead of reusing a released handle.
+        handle.Free();
+        *(void**)a = null;
+    }
+
+    [DebuggerStepThrough]
+    [SecuritySafeCritical]
+    internal static unsafe WindowSlot* AllocUriHandle(WindowSlot* a) {
+        *(void**)a = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToPointer();
+        return a;
+    }
+
+    internal static unsafe CXfaEventHandler* GetEventHandler(xb* a) {
+        return *(CXfaEventHandler**)a;
+    }
+
+    internal static unsafe CXfaEventHandler* ReadEventHandler(xb* a) {
+        return *(CXfaEventHandler**)a;
+    }
+
+    internal static unsafe xb* ClearEventHandler(xb* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe QuotaTicket* SetTaskGcHandle(QuotaTicket* a, Task t) {
+        // Same handle protocol as the Uri slot. AllocTaskGcHandle must run first, and the slot
+        // keeps the Task reachable until FreeTaskGcHandle.
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        handle.Target = t;
+        return a;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeTaskGcHandle(QuotaTicket* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        // The slot is cleared after Free so that a released handle cannot be converted back and
+        // used.
+        handle.Free();
+        *(void**)a = null;
+    }
+
+    [SecuritySafeCritical]
+    [DebuggerStepThrough]
+    internal static unsafe QuotaTicket* AllocTaskGcHandle(QuotaTicket* a) {
+        *(void**)a = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToPointer();
+        return a;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe PDF.Environment GetEnvironmentTarget2(QueryToken* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        return (PDF.Environment)handle.Target;
+    }
+
+    [SecuritySafeCritical]
+    [DebuggerStepThrough]
+    internal static unsafe QueryToken* AllocEnvironmentHandle(QueryToken* a) {
+        *(void**)a = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToPointer();
+        return a;
+    }
+
+    internal static unsafe CPdfFile* GetFile(ek* a) {
+        return *(CPdfFile**)a;
+    }
+
+    internal static unsafe void ReleaseTree(fz* a) {
+        hhu(a);
+    }
+
+    internal static unsafe void ReleaseFi(fi* a) {
+        hhx(a);
+    }
+
+    internal static unsafe void FreeFj(fj* a) {
+        // A null buffer is skipped, so calling this on an empty or already-cleared holder does
+        // nothing. The holder is not nulled, so calling it twice on an allocated buffer frees it
+        // twice.
+        void* buffer = *(void**)a;
+        if (buffer != null)
+            free(buffer);
+    }
+
+    internal static unsafe void FreeFk(fk* a) {
+        void* buffer = *(void**)a;
+        if (buffer != null)
+            free(buffer);
+    }
+
+    internal static unsafe gc* GetTreeNode(fz.ga* a) {
+        return *(gc**)a;
+    }
+
+    internal static unsafe bool IsSameTreeIterator(fz.ga* a, fz.ga* it) {
+        // Returns true when the two iterators point at different nodes, despite the method name,
+        // so callers can use it as a loop "not at end" test.
+        return *(void**)a != *(void**)it;
+    }
+
+    internal static unsafe fz.ga* ResetTreeIterator(fz* a, fz.ga* b) {
+        *(void**)b = null;
+        return b;
+    }
+
+    internal static unsafe fz.ga* SetTreeIteratorNode(fz.ga* a, fz* tree, fz.TNode* node) {
+        *(fz.TNode**)a = node;
+        return a;
+    }
+
+    internal static unsafe int CompareUInt(uint* l, uint* r) {
+        uint left = *l;
+        uint right = *r;
+        // Three-way comparison that returns -1, 0 or 1. Comparing directly avoids the overflow
+        // that subtracting two uints would cause.
+        if (left < right)
+            return -1;
+        return left > right ? 1 : 0;
+    }
+
+    internal static unsafe std.yn* AssignIteratorYn(std.yn* a, std.yn* A_0) {
+        return a;
+    }
+
+    internal static unsafe std.yo* AssignIteratorYo(std.yo* a, std.yo* A_0) {
+        return a;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, bh.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bh.__clr_placement_new_t __unnamed002) {
+        // Placement form: it returns the given address without allocating anything, and the
+        // matching delete does nothing.
+        return _Where;
+    }
+
+    internal static uint PackBigEndianA(byte b0, byte b1, byte b2, byte b3) {
+        // Packs the four bytes most significant first. Example: 0x12, 0x34, 0x56, 0x78 gives
+        // 0x12345678. Each byte is widened to uint before shifting, so no bits are lost.
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe int InitTesseract(tesseract.TessBaseAPI* a, sbyte* datapath, sbyte* language) {
+        // Uses the default engine mode and passes no config files or variables. The return value
+        // from hiq is passed back to the caller unchanged.
+        return hiq(a, datapath, language, tesseract.OcrEngineMode.OEM_DEFAULT, null, 0, null, null, false);
+    }
+
+    internal static unsafe void DoubleBitmapSize(CPdfTextRecognizerImpl* a, double pageWidth, double pageHeight, ulong* bitmapWidth, ulong* bitmapHeight, TPdfPixelFormat* format) {
+        *bitmapWidth = *bitmapWidth * 2;
+        *bitmapHeight = *bitmapHeight * 2;
+    }
+
+    internal static unsafe void ReleaseResultIterator(tesseract.ResultIterator* a) {
+        jfb((tesseract.LTRResultIterator*)a);
+    }
+
+    internal static unsafe CPdfRect* GetRectAt(RectPointer* a, ulong position) {
+        // Each element is 32 bytes, so position 3 is 96 bytes past the buffer start. No bounds
+        // check is done, so the caller must keep position within the allocated count.
+        return (CPdfRect*)(*(byte**)a + position * 32);
+    }
+
+    internal static unsafe void FreeRectBuffer(RectPointer* a) {
+        void* buffer = *(void**)a;
+        if (buffer != null)
+            free(buffer);
+    }
+
+    internal static unsafe wx* SetTextRecognizer(wx* a, CPdfTextRecognizerImpl* obj) {
+        *(CPdfTextRecognizerImpl**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CPdfRect* GetRectAtAlt(RectPointer* a, ulong position) {
+        return (CPdfRect*)(*(byte**)a + position * 32);
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, bb.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bb.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static unsafe byte* GetByteAt(DataBufferHandle* a, ulong position) {
+        return *(byte**)a + position;
+    }
+
+    internal static unsafe byte* GetByteAtAlt(DataBufferHandle* a, ulong position) {
+        return *(byte**)a + position;
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, aq.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianB(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe int NotSupportedStringResult(CPdfTempEnvironment* a, CPdfStringBuffer* result) {
+        // -989 is the code these temp-environment and read-only-host methods return for any
+        // operation they do not support.
+        return -989;
+    }
+
+    internal static unsafe int NotSupportedTaskResult(CPdfTempEnvironment* a, IPdfAsyncTaskInternal* task, IPdfRefObject** taskHandle) {
+        return -989;
+    }
+
+    internal static unsafe bool IsTempEnvironmentReady(CPdfTempEnvironment* a) {
+        return true;
+    }
+
+    internal static unsafe int NotSupportedEventHandlerResult(CPdfTempEnvironment* a, CPdfDocument* document, CPdfEventHandler** result) {
+        return -989;
+    }
+
+    internal static ulong GetMaxBufferSize() {
+        // 256 MiB (2^28 bytes) is the largest buffer size this helper reports.
+        return 268435456;
+    }
+
+    internal static unsafe CPdfDocumentEnvironmentImpl* ReadDocumentEnvironmentImplAlt(wv* a) {
+        return *(CPdfDocumentEnvironmentImpl**)a;
+    }
+
+    internal static unsafe wv* ClearDocumentEnvironmentImpl(wv* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe CPdfEventHandler* GetEventHandlerRef(aap* a) {
+        return *(CPdfEventHandler**)a;
+    }
+
+    internal static unsafe CPdfEventHandler* ReadEventHandlerRef(aap* a) {
+        return *(CPdfEventHandler**)a;
+    }
+
+    internal static unsafe aap* ClearEventHandlerRef(aap* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe CPdfTempEnvironment* GetTempEnvironment(eq* a) {
+        return *(CPdfTempEnvironment**)a;
+    }
+
+    internal static unsafe CPdfTempEnvironment* ReadTempEnvironment(eq* a) {
+        return *(CPdfTempEnvironment**)a;
+    }
+
+    internal static unsafe eq* SetTempEnvironment(eq* a, CPdfTempEnvironment* obj) {
+        *(CPdfTempEnvironment**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CPdfDocumentEnvironment* GetDocumentEnvironment(es* a) {
+        return *(CPdfDocumentEnvironment**)a;
+    }
+
+    internal static unsafe CPdfDocumentEnvironment* ReadDocumentEnvironment(es* a) {
+        return *(CPdfDocumentEnvironment**)a;
+    }
+
+    internal static unsafe es* ClearDocumentEnvironment(es* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, bf.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bf.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianC(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe void* DestroyRichTextStyle(CPdfRichTextStyle* a, uint A_0) {
+        // Same flag protocol: fuq always runs, and the 208-byte block is freed only when bit 0 is
+        // set.
+        fuq(a);
+        if ((A_0 & 1U) != 0)
+            delete(a, 208);
+        return a;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, bi.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bi.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianD(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe CPdfStandardSecurityHandler* GetStandardSecurityHandler(aax* a) {
+        return *(CPdfStandardSecurityHandler**)a;
+    }
+
+    internal static unsafe aax* ClearStandardSecurityHandler(aax* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe CPdfSecurityHandler* GetSecurityHandler(aay* a) {
+        return *(CPdfSecurityHandler**)a;
+    }
+
+    internal static unsafe CPdfSecurityHandler* ReadSecurityHandler(aay* a) {
+        return *(CPdfSecurityHandler**)a;
+    }
+
+    internal static unsafe aay* ClearSecurityHandler(aay* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, ar.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, ar.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianE(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe ScriptHandle** GetSignatureSlot(aaz* a, ulong position) {
+        // This is pointer arithmetic on ScriptHandle*, so the step is one pointer size rather than
+        // one byte.
+        return *(ScriptHandle***)a + position;
+    }
+
+    internal static unsafe CPdfSignatureValue* GetSignatureValue(fp* a) {
+        return *(CPdfSignatureValue**)a;
+    }
+
+    internal static unsafe byte* GetBufferPointer(DataBufferHandle* a) {
+        return *(byte**)a;
+    }
+
+    internal static unsafe void FreeBuffer(DataBufferHandle* a) {
+        void* buffer = *(void**)a;
+        if (buffer != null)
+            free(buffer);
+    }
+
+    internal static unsafe ScriptHandle** GetSignatureSlotAlt(aaz* a, ulong position) {
+        return *(ScriptHandle***)a + position;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, u.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, u.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianF(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, bn.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bn.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianG(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe int NotSupportedLayoutWrite(CPdfReadOnlyPageLayoutHost* a, sbyte* data, ulong len) {
+        return -989;
+    }
+
+    internal static unsafe void NoOpLayoutHostA(CPdfReadOnlyPageLayoutHost* a) {
+    }
+
+    internal static unsafe int NotSupportedLayoutRead(CPdfReadOnlyPageLayoutHost* a, sbyte* data, ulong len) {
+        return -989;
+    }
+
+    internal static unsafe void NoOpLayoutHostB(CPdfReadOnlyPageLayoutHost* a) {
+    }
+
+    internal static unsafe CPdfPageModificationsDispatcher* GetPageModificationsDispatcher(CPdfReadOnlyPageLayoutHost* a) {
+        return null;
+    }
+
+    internal static unsafe void ReleaseKgBuffer(kg* a) {
+        hov((lj*)a);
+    }
+
+    internal static unsafe void ReleaseKiBuffer(ki* a) {
+        hou((li*)a);
+    }
+
+    internal static unsafe void ReleaseKhBuffer(kh* a) {
+        hov((lj*)a);
+    }
+
+    internal static unsafe void ReleaseKjBuffer(kj* a) {
+        hou((li*)a);
+    }
+
+    internal static unsafe CPdfLoadPageLayoutTask* GetLoadPageLayoutTask(la* a) {
+        return *(CPdfLoadPageLayoutTask**)a;
+    }
+
+    internal static unsafe la* ClearLoadPageLayoutTask(la* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe CPdfLogicalStructureFragment* GetLogicalStructureFragment(le* a) {
+        return *(CPdfLogicalStructureFragment**)a;
+    }
+
+    internal static unsafe le* ClearLogicalStructureFragment(le* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe void ReleaseLiBuffer(li* a) {
+        hou(a);
+    }
+
+    internal static unsafe void ReleaseLjBuffer(lj* a) {
+        hov(a);
+    }
+
+    internal static unsafe void FreeLoBuffer(lo* a) {
+        void* buffer = *(void**)a;
+        if (buffer != null)
+            free(buffer);
+    }
+
+    internal static unsafe CPdfPage* GetPage(vm* a) {
+        return *(CPdfPage**)a;
+    }
+
+    internal static unsafe CPdfPageLayout* GetPageLayout(lq* a) {
+        return *(CPdfPageLayout**)a;
+    }
+
+    internal static unsafe PendingNodeHandle* GetJrHandle(ObjectHandle* a) {
+        return *(PendingNodeHandle**)a;
+    }
+
+    internal static unsafe CPdfDocument* GetDocument(mm* a) {
+        return *(CPdfDocument**)a;
+    }
+
+    internal static unsafe CPdfContentStreamElement* GetContentStreamElement(my* a) {
+        return *(CPdfContentStreamElement**)a;
+    }
+
+    internal static unsafe my* ClearContentStreamElement(my* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe CPdfDictionary* GetDictionary(ng* a) {
+        return *(CPdfDictionary**)a;
+    }
+
+    internal static unsafe ng* SetDictionary(ng* a, CPdfDictionary* obj) {
+        *(CPdfDictionary**)a = obj;
+        return a;
+    }
+
+    internal static unsafe int CompareStringCaseSensitive(ScriptHandle* a, ScriptHandle* text) {
+        return CompareCaseSensitive(a, text);
+    }
+
+    internal static unsafe void* DestroyLhNode(lh.Node* a, uint A_0) {
+        // Bit 0 of A_0 decides whether the 24-byte node is freed after hog has released its
+        // contents.
+        hog((lp*)a);
+        if ((A_0 & 1U) != 0)
+            delete(a, 24);
+        return a;
+    }
+
+    internal static unsafe void* DestroyLkNode(lk.Node* a, uint A_0) {
+        hpf((nq*)a);
+        if ((A_0 & 1U) != 0)
+            delete(a, 24);
+        return a;
+    }
+
+    internal static unsafe void ReleaseLhNode(lh.Node* a) {
+        hog((lp*)a);
+    }
+
+    internal static unsafe void ReleaseLkNode(lk.Node* a) {
+        hpf((nq*)a);
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, j.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, j.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianH(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe void NoOpEventHandlerA(CPdfEventHandler* a) {
+    }
+
+    internal static unsafe void NoOpEventHandlerB(CPdfEventHandler* a) {
+    }
+
+    internal static unsafe void ReleaseAbqBuffer(abq* a) {
+        hvv((acb*)a);
+    }
+
+    internal static unsafe void ReleaseAbsBuffer(abs* a) {
+        hvs((aca*)a);
+    }
+
+    internal static unsafe void ReleaseAbrBuffer(abr* a) {
+        hvv((acb*)a);
+    }
+
+    internal static unsafe void ReleaseAbtBuffer(abt* a) {
+        hvs((aca*)a);
+    }
+
+    internal static unsafe void* DestroyObjectMap(xfa.ObjectMap* a, uint A_0) {
+        // Bit 0 of A_0 decides whether the 40-byte map is freed after hpp has run.
+        hpp(a);
+        if ((A_0 & 1U) != 0)
+            delete(a, 40);
+        return a;
+    }
+
+    internal static unsafe void NoOpXfaEventHandler(CXfaEventHandler* a) {
+    }
+
+    internal static unsafe bx.__l2.CConsoleTask* GetConsoleTask(abu* a) {
+        return *(bx.__l2.CConsoleTask**)a;
+    }
+
+    internal static unsafe bx.__l2.CConsoleTask* ReadConsoleTask(abu* a) {
+        return *(bx.__l2.CConsoleTask**)a;
+    }
+
+    internal static unsafe abu* SetConsoleTask(abu* a, bx.__l2.CConsoleTask* obj) {
+        *(bx.__l2.CConsoleTask**)a = obj;
+        return a;
+    }
+
+    internal static unsafe cj.__l2.CFieldsChangedTask* GetFieldsChangedTask(abv* a) {
+        return *(cj.__l2.CFieldsChangedTask**)a;
+    }
+
+    internal static unsafe cj.__l2.CFieldsChangedTask* ReadFieldsChangedTask(abv* a) {
+        return *(cj.__l2.CFieldsChangedTask**)a;
+    }
+
+    internal static unsafe abv* SetFieldsChangedTask(abv* a, cj.__l2.CFieldsChangedTask* obj) {
+        *(cj.__l2.CFieldsChangedTask**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CPdfOutlineItem* GetOutlineItem(uf* a) {
+        return *(CPdfOutlineItem**)a;
+    }
+
+    internal static unsafe uf* SetOutlineItem(uf* a, CPdfOutlineItem* obj) {
+        *(CPdfOutlineItem**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CPdfLinkAnnotation* GetLinkAnnotation(abw* a) {
+        return *(CPdfLinkAnnotation**)a;
+    }
+
+    internal static unsafe abw* SetLinkAnnotation(abw* a, CPdfLinkAnnotation* obj) {
+        *(CPdfLinkAnnotation**)a = obj;
+        return a;
+    }
+
+    internal static unsafe WidgetAnnotationHandle* SetWidgetAnnotation(WidgetAnnotationHandle* a, CPdfWidgetAnnotation* obj) {
+        *(CPdfWidgetAnnotation**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CXfaEventHandler.CTask* GetXfaTask(abx* a) {
+        return *(CXfaEventHandler.CTask**)a;
+    }
+
+    internal static unsafe abx* SetXfaTask(abx* a, CXfaEventHandler.CTask* obj) {
+        *(CXfaEventHandler.CTask**)a = obj;
+        return a;
+    }
+
+    internal static unsafe abx* ClearXfaTask(abx* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe IPdfEventResultHandler* GetEventResultHandler(rk* a) {
+        return *(IPdfEventResultHandler**)a;
+    }
+
+    internal static unsafe IPdfEventResultHandler* ReadEventResultHandler(rk* a) {
+        return *(IPdfEventResultHandler**)a;
+    }
+
+    internal static unsafe rk* ClearEventResultHandler(rk* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe CXfaEventHandler* GetXfaEventHandler(xb* a) {
+        return *(CXfaEventHandler**)a;
+    }
+
+    internal static unsafe xb* SetXfaEventHandler(xb* a, CXfaEventHandler* obj) {
+        *(CXfaEventHandler**)a = obj;
+        return a;
+    }
+
+    internal static unsafe CPdfAsyncTask* GetAsyncTask(rm* a) {
+        return *(CPdfAsyncTask**)a;
+    }
+
+    internal static unsafe CPdfAsyncTask* ReadAsyncTask(rm* a) {
+        return *(CPdfAsyncTask**)a;
+    }
+
+    internal static unsafe rm* ClearAsyncTask(rm* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe PDF.Host GetHostTarget(ByteRange* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        return (PDF.Host)handle.Target;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe ByteRange* SetHostTarget(ByteRange* a, PDF.Host t) {
+        // Replaces only the target of an existing handle. The slot must come from AllocHostHandle
+        // and must not have been freed.
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        handle.Target = t;
+        return a;
+    }
+
+    [DebuggerStepThrough]
+    [SecurityCritical]
+    internal static unsafe void FreeHostHandle(ByteRange* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        handle.Free();
+        *(void**)a = null;
+    }
+
+    [DebuggerStepThrough]
+    [SecuritySafeCritical]
+    internal static unsafe ByteRange* AllocHostHandle(ByteRange* a) {
+        *(void**)a = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToPointer();
+        return a;
+    }
+
+    internal static unsafe xfa.Xfa* GetXfaDocument(abz* a) {
+        return *(xfa.Xfa**)a;
+    }
+
+    internal static unsafe xfa.Xfa* ReadXfaDocument(abz* a) {
+        return *(xfa.Xfa**)a;
+    }
+
+    internal static unsafe abz* ClearXfaDocument(abz* a) {
+        *(void**)a = null;
+        return a;
+    }
+
+    internal static unsafe void ReleaseAcaBuffer(aca* a) {
+        hvs(a);
+    }
+
+    internal static unsafe void ReleaseAcbBuffer(acb* a) {
+        hvv(a);
+    }
+
+    internal static unsafe mm* SetDocument(mm* a, CPdfDocument* obj) {
+        *(CPdfDocument**)a = obj;
+        return a;
+    }
+
+    internal static unsafe FormFieldHandle* GetLrAt(FormFieldArray* a, ulong position) {
+        // The stride is 8 bytes, the size of one pointer-sized entry, so position 5 is at byte
+        // offset 40. There is no bounds check.
+        return (FormFieldHandle*)(*(byte**)a + position * 8);
+    }
+
+    internal static unsafe FormFieldHandle* GetLrAtAlt(FormFieldArray* a, ulong position) {
+        return (FormFieldHandle*)(*(byte**)a + position * 8);
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, ak.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, ak.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianI(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, af.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, af.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianJ(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, ai.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, ai.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static uint PackBigEndianK(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe PathElementPointer* GetXpsGraphicsBase(CXpsGraphics* a) {
+        return (PathElementPointer*)a;
+    }
+
+    internal static unsafe bool IsRectValid(RectPointer* a, ulong position) {
+        // Checks the half-open range from position to position + 1, which covers exactly one rect.
+        return hzm(a, position, position + 1);
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe PDF.IXpsResources GetXpsResources(AttributeBlock* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        return (PDF.IXpsResources)handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeXpsResourcesHandle(AttributeBlock* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        handle.Free();
+        *(void**)a = null;
+    }
+
+    internal static unsafe AttributeBlock* AllocXpsResourcesHandle(AttributeBlock* a, PDF.IXpsResources t) {
+        *(void**)a = GCHandle.ToIntPtr(GCHandle.Alloc(t)).ToPointer();
+        return a;
+    }
+
+    [SecuritySafeCritical]
+    internal static unsafe XmlWriter GetXmlWriter(ArgumentCell* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        return (XmlWriter)handle.Target;
+    }
+
+    [SecurityCritical]
+    [DebuggerStepThrough]
+    internal static unsafe void FreeXmlWriterHandle(ArgumentCell* a) {
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(void**)a));
+        handle.Free();
+        *(void**)a = null;
+    }
+
+    internal static unsafe ArgumentCell* AllocXmlWriterHandle(ArgumentCell* a, XmlWriter t) {
+        *(void**)a = GCHandle.ToIntPtr(GCHandle.Alloc(t)).ToPointer();
+        return a;
+    }
+
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAt(ade* a, ulong position) {
+        // Each graphics state takes 496 bytes, so position 2 starts at byte 992. The index is not
+        // checked against the stack depth.
+        return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
+    }
+
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtAlt(ade* a, ulong position) {
+        return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
+    }
+
+    internal static unsafe void FreeGraphicsStateBuffer(ade* a) {
+        void* buffer = *(void**)a;
+        if (buffer != null)
+            free(buffer);
+    }
+
+    internal static unsafe CXpsGraphics.TPathElement* GetPathElementAt(PathElementPointer* a, ulong position) {
+        // Path elements are 56 bytes apart, so position 4 is at byte 224. There is no bounds
+        // check.
+        return (CXpsGraphics.TPathElement*)(*(byte**)a + position * 56);
+    }
+
+    internal static unsafe void FreePathElementBuffer(PathElementPointer* a) {
+        void* buffer = *(void**)a;
+        if (buffer != null)
+            free(buffer);
+    }
+
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtB(ade* a, ulong position) {
+        return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
+    }
+
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtC(ade* a, ulong position) {
+        return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
+    }
+
+    internal static unsafe CXpsGraphics.TPathElement* GetPathElementAtAlt(PathElementPointer* a, ulong position) {
+        return (CXpsGraphics.TPathElement*)(*(byte**)a + position * 56);
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, br.__clr_placement_new_t A_2) {
+    }
+
+    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, br.__clr_placement_new_t __unnamed002) {
+        return _Where;
+    }
+
+    internal static unsafe int ReturnZeroWithParent(CPdfOperatorExecutor* a, int nStructParents) {
+        return 0;
+    }
+
+    internal static unsafe int ReturnZero(CPdfOperatorExecutor* a) {
+        return 0;
+    }
+
+    internal static unsafe void AbortParserA(CPdfOperatorExecutor* a, CPdfParser* parser) {
+        // Stops the parser with code -999.
+        itw(parser, -999);
+    }
+
+    internal static unsafe void AbortParserB(CPdfOperatorExecutor* a, CPdfParser* parser) {
+        itw(parser, -999);
+    }
+
+    internal static unsafe void NoOpOperatorParser(CPdfOperatorExecutor* a, CPdfParser* parser) {
+    }
+
+    internal static unsafe void NoOpOperatorDecode(CPdfOperatorExecutor* a, bool* decode, bool* cacheEncodedData) {
+    }
+
+    internal static uint PackBigEndianL(byte b0, byte b1, byte b2, byte b3) {
+        return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
+    }
+
+    internal static unsafe void ResetXpsGraphics(CXpsGraphics* a) {
+        // Resets the path-element buffer at the start of the graphics object to zero.
+        hzz((PathElementPointer*)a, 0);
+    }
+
+    internal static unsafe int ReturnZeroXps(CXpsOperatorExecutor* a, ObjectSlotPointer* operands) {
+        return 0;
+    }
+
+    internal static unsafe int ReturnZeroXpsAlt(CXpsOperatorExecutor* a, ObjectSlotPointer* operands) {
+        return 0;
+    }
+
+    internal static unsafe int ExecuteXpsOperator(CXpsOperatorExecutor* a, ObjectSlotPointer* operands) {
+        // idk runs first for its side effects, and the result comes only from iec.
+        idk(a, operands);
+        return iec(a, operands);
+    }
+}

@@ -1,0 +1,19 @@
+namespace PDF
+{
+	/// <summary>
+	/// Specialization of <see cref="BlockLayoutElement"/> corresponding to an image.
+	/// </summary>
+	public partial class ImageLayout : BlockLayoutElement
+	{
+		#region Internal Methods
+		unsafe internal CPdfImageLayout* PdfImageLayout
+		{
+			get
+			{
+				// This cast assumes the wrapped native element really is an image layout.
+				return (CPdfImageLayout*)PdfLayoutElement;
+			}
+		}
+		#endregion
+	}
+}

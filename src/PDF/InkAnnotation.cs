@@ -1,0 +1,38 @@
+namespace PDF
+{
+  /// <summary>
+  /// InkAnnotation class
+  /// InkAnnotation
+  /// </summary>
+  public unsafe class InkAnnotation : MarkupAnnotation
+  {
+    unsafe CPdfInkAnnotation* Ink()
+    {
+      return (CPdfInkAnnotation*)m_pAnnotation;
+    }
+
+    /// <summary>
+    /// IsEmpty
+    /// </summary>
+    public unsafe bool IsEmpty
+    {
+      get
+      {
+        bool val = Module1.iqo(Ink());
+        System.GC.KeepAlive(this);
+        return val;
+      }
+    }
+
+    /// <summary>
+    /// EndPath
+    /// </summary>
+    public unsafe void EndPath()
+    {
+      // Ends the stroke currently in progress; IsEmpty reports whether any path data exists.
+      Error.ThrowIfError(Module1.iql(Ink()));
+      System.GC.KeepAlive(this);
+    }
+
+  }
+}

@@ -1,0 +1,37 @@
+namespace PDF
+{
+  /// <summary>
+  /// ShapeAnnotation class
+  /// ShapeAnnotation
+  /// </summary>
+  public unsafe class ShapeAnnotation : MarkupAnnotation
+  {
+    unsafe CPdfShapeAnnotation* Annotation()
+    {
+      return (CPdfShapeAnnotation*)m_pAnnotation;
+    }
+
+    /// <summary>
+    /// SetInteriorColor
+    /// </summary>
+    /// <param name="r">Byte</param>
+    /// <param name="g">Byte</param>
+    /// <param name="b">Byte</param>
+    public unsafe void SetInteriorColor(byte r, byte g, byte b)
+    {
+      // Neither colour call checks a native result, so a failure shows up as no exception.
+      Module1.iqj(Annotation(), r, g, b);
+      System.GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// ClearInteriorColor
+    /// </summary>
+    public unsafe void ClearInteriorColor()
+    {
+      // Removes the interior colour entirely rather than setting it to black.
+      Module1.fvb(Annotation());
+      System.GC.KeepAlive(this);
+    }
+  }
+}
