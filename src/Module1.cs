@@ -570,7 +570,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe PathSpec* SetCertificateStore(PathSpec* handle, PDF.CertificateStore store)
     {
-        GCHandle.FromIntPtr(new IntPtr(*(long*) handle)).Target = store;
+        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gCHandle.Target = store;
         return handle;
     }
 
@@ -691,7 +692,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe QueueJob* SetEventTarget(QueueJob* handle, PDF.Event target)
     {
-        GCHandle.FromIntPtr(new IntPtr(*(long*) handle)).Target = target;
+        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gCHandle.Target = target;
         return handle;
     }
 
@@ -823,7 +825,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe QuerySlot* SetSignerTarget(QuerySlot* handle, PDF.ISigner signer)
     {
-        GCHandle.FromIntPtr(new IntPtr(*(long*) handle)).Target = signer;
+        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gCHandle.Target = signer;
         return handle;
     }
 
@@ -1027,7 +1030,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe QueryToken* SetEnvironmentTarget(QueryToken* handle, PDF.Environment environment)
     {
-        GCHandle.FromIntPtr(new IntPtr(*(long*) handle)).Target = environment;
+        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gCHandle.Target = environment;
         return handle;
     }
 
@@ -1290,7 +1294,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe TupleUnit* SetNameDictionaryWeakRef(TupleUnit* handle, WeakReference<PDF.NameDictionary> reference)
     {
-        GCHandle.FromIntPtr(new IntPtr(*(long*) handle)).Target = reference;
+        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gCHandle.Target = reference;
         return handle;
     }
 

@@ -112,6 +112,10 @@ namespace PDF
 	/// </summary>
 	public class ActionLaunch : Action
 	{
+		public unsafe ActionLaunch(CPdfAction* action) : base(action)
+		{
+		}
+
 		/// <summary>
 		/// Returns the cached wrapper field as it stands, with no native call.
 		/// </summary>

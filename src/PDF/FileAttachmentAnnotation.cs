@@ -6,6 +6,14 @@ namespace PDF
   /// </summary>
   public unsafe class FileAttachmentAnnotation : MarkupAnnotation
   {
+    /// <summary>
+    /// Initializes a new instance of the FileAttachmentAnnotation class
+    /// </summary>
+    /// <param name="annotation">Native annotation</param>
+    public unsafe FileAttachmentAnnotation(CPdfAnnotation* annotation) : base(annotation)
+    {
+    }
+
     unsafe CPdfFileAttachmentAnnotation* FileAttachment()
     {
       return (CPdfFileAttachmentAnnotation*)m_pAnnotation;

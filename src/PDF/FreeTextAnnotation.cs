@@ -6,6 +6,14 @@ namespace PDF
   /// </summary>
   public unsafe class FreeTextAnnotation : MarkupAnnotation
   {
+    /// <summary>
+    /// Initializes a new instance of the FreeTextAnnotation class
+    /// </summary>
+    /// <param name="annotation">Native annotation</param>
+    public unsafe FreeTextAnnotation(CPdfAnnotation* annotation) : base(annotation)
+    {
+    }
+
     unsafe CPdfFreeTextAnnotation* FreeText()
     {
       // The unchecked cast requires the native annotation to be a free text annotation.

@@ -5,6 +5,10 @@ namespace PDF
 	/// </summary>
 	public partial class ImageLayout : BlockLayoutElement
 	{
+		unsafe internal ImageLayout(CPdfImageLayout* block) : base((CPdfLayoutBlock*)block)
+		{
+		}
+
 		#region Internal Methods
 		unsafe internal CPdfImageLayout* PdfImageLayout
 		{

@@ -6,6 +6,14 @@ namespace PDF
   /// </summary>
   public unsafe class InkAnnotation : MarkupAnnotation
   {
+    /// <summary>
+    /// Initializes a new instance of the InkAnnotation class
+    /// </summary>
+    /// <param name="annotation">Native annotation</param>
+    public unsafe InkAnnotation(CPdfAnnotation* annotation) : base(annotation)
+    {
+    }
+
     unsafe CPdfInkAnnotation* Ink()
     {
       return (CPdfInkAnnotation*)m_pAnnotation;

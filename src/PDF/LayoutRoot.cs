@@ -7,6 +7,10 @@ namespace PDF
 	/// </summary>
 	public partial class LayoutRoot : BlockLayoutElement
 	{
+		unsafe internal LayoutRoot(CPdfLayoutRoot* block) : base((CPdfLayoutBlock*)block)
+		{
+		}
+
 		#region Public Methods
 		/// <summary>
 		/// Removes the clipping associated with <paramref name="element"/> if any.

@@ -6,6 +6,14 @@ namespace PDF
   /// </summary>
   public unsafe class LineAnnotation : ShapeAnnotation
   {
+    /// <summary>
+    /// Initializes a new instance of the LineAnnotation class
+    /// </summary>
+    /// <param name="annotation">Native annotation</param>
+    public unsafe LineAnnotation(CPdfAnnotation* annotation) : base(annotation)
+    {
+    }
+
     unsafe CPdfLineAnnotation* Line()
     {
       return (CPdfLineAnnotation*)m_pAnnotation;

@@ -5,6 +5,10 @@ namespace PDF
 	/// </summary>
 	public partial class PathLayout : BlockLayoutElement
 	{
+		unsafe internal PathLayout(CPdfPathLayout* block) : base((CPdfLayoutBlock*)block)
+		{
+		}
+
 		#region Internal Methods
 		unsafe internal CPdfPathLayout* PdfPathLayout
 		{

@@ -6,6 +6,15 @@ namespace PDF
 	public struct Rect
 	{
 		/// <summary>
+		/// Initializes a new instance of the Rect structure from its lower left and upper right corners.
+		/// </summary>
+		public Rect(Point lowerLeft, Point upperRight)
+		{
+			mLowerLeft = lowerLeft;
+			mUpperRight = upperRight;
+		}
+
+		/// <summary>
 		/// Gets the top coordinate of the rectangle.
 		/// </summary>
 		public double Top { get { return mUpperRight.y; } }

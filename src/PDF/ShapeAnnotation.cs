@@ -6,6 +6,14 @@ namespace PDF
   /// </summary>
   public unsafe class ShapeAnnotation : MarkupAnnotation
   {
+    /// <summary>
+    /// Initializes a new instance of the ShapeAnnotation class
+    /// </summary>
+    /// <param name="annotation">Native annotation</param>
+    public unsafe ShapeAnnotation(CPdfAnnotation* annotation) : base(annotation)
+    {
+    }
+
     unsafe CPdfShapeAnnotation* Annotation()
     {
       return (CPdfShapeAnnotation*)m_pAnnotation;

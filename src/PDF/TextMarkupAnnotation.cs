@@ -6,6 +6,14 @@ namespace PDF
   /// </summary>
   public unsafe class TextMarkupAnnotation : MarkupAnnotation
   {
+    /// <summary>
+    /// Initializes a new instance of the TextMarkupAnnotation class
+    /// </summary>
+    /// <param name="annotation">Native annotation</param>
+    public unsafe TextMarkupAnnotation(CPdfAnnotation* annotation) : base(annotation)
+    {
+    }
+
     unsafe CPdfTextMarkupAnnotation* Annotation()
     {
       return (CPdfTextMarkupAnnotation*)m_pAnnotation;

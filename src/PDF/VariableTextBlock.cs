@@ -5,6 +5,10 @@ namespace PDF
 	/// </summary>
 	public partial class VariableTextBlock : BlockLayoutElement
 	{
+		unsafe internal VariableTextBlock(CPdfVariableTextBlock* block) : base((CPdfLayoutBlock*)block)
+		{
+		}
+
 		/// <summary>
 		/// Applies the specified <see cref="RichTextStyle"/> to the logical substring of this
 		/// <see cref="VariableTextBlock"/> starting at logical <paramref name="offset"/> and

@@ -32,7 +32,7 @@ namespace PDF
     /// <p>The class provides an ability to combine several actions. Actions will be performed sequentially.
     /// Action sequences enclosed in other action sequences are allowed.</p>
     /// </summary>
-    public class ActionSequence : IDisposable
+    public partial class ActionSequence : IDisposable
     {
         public unsafe void AddAction(Action action)
         {

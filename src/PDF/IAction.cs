@@ -1,0 +1,10 @@
+namespace PDF
+{
+	/// <summary>
+	/// An action that an environment runs on its UI thread.
+	/// </summary>
+	public interface IAction
+	{
+		void Run();
+	}
+}

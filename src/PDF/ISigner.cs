@@ -1,0 +1,9 @@
+namespace PDF
+{
+	/// <summary>
+	/// Signs a document's digest; handed in by the caller.
+	/// </summary>
+	public interface ISigner
+	{
+	}
+}

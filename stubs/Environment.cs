@@ -1,0 +1,91 @@
+// Stand-in for the SDK's native core: the native environment, the document environment and the
+// event handler that reaches the caller's host. Each keeps its managed counterpart in the GCHandle
+// slots of Module1.
+using System;
+using System.IO;
+
+internal static partial class NativeMethods
+{
+    /// <summary>
+    /// The native environment: its first eight bytes hold the environment's GCHandle.
+    /// </summary>
+    internal static unsafe int _CreateEnvironment(PDF.Environment environment, CPdfEnvironment** result)
+    {
+        if (!NativeModule.Initialized)
+            return -998;
+        CPdfEnvironment* native = (CPdfEnvironment*)Module1.@new(16);
+        Module1.AllocEnvironmentHandle((QueryToken*)native, environment);
+        *result = native;
+        return 0;
+    }
+
+    internal static unsafe void _ReleaseEnvironment(CPdfEnvironment* environment)
+    {
+        Module1.FreeEnvironmentHandle((QueryToken*)environment);
+        Module1.delete(environment, 16UL);
+    }
+
+    internal static unsafe PDF.Environment EnvironmentOf(CPdfEnvironment* environment)
+    {
+        return environment == null ? null : Module1.GetEnvironmentTarget((QueryToken*)environment);
+    }
+
+    internal sealed class DocumentEnvironmentState
+    {
+        public nint Environment;
+        public string CacheDir;
+    }
+
+    internal static unsafe int _CreateDocumentEnvironment(CPdfEnvironment* environment, string cacheDir, bool createCacheDir, CPdfDocumentEnvironment** result)
+    {
+        if (environment == null)
+            return -996;
+        if (cacheDir != null && !Directory.Exists(cacheDir))
+        {
+            if (!createCacheDir)
+                return -999;
+            Directory.CreateDirectory(cacheDir);
+        }
+        *result = Module1.NativeOf<CPdfDocumentEnvironment>(new DocumentEnvironmentState { Environment = (nint)environment, CacheDir = cacheDir });
+        return 0;
+    }
+
+    internal static unsafe void _ReleaseDocumentEnvironment(CPdfDocumentEnvironment* environment)
+    {
+        Module1.Release(environment);
+    }
+
+    internal static unsafe CPdfEnvironment* EnvironmentOf(CPdfDocumentEnvironment* environment)
+    {
+        DocumentEnvironmentState state = Module1.StateOf<DocumentEnvironmentState>(environment);
+        return state == null ? null : (CPdfEnvironment*)state.Environment;
+    }
+
+    internal static unsafe void _ReleaseEventHandler(CPdfEventHandler* handler)
+    {
+        Module1.FreeHostHandle((ByteRange*)handler);
+        Module1.delete(handler, 16UL);
+    }
+
+    /// <summary>
+    /// The host that the event handler calls back.
+    /// </summary>
+    internal static unsafe PDF.Host HostOf(CPdfEventHandler* handler)
+    {
+        return handler == null ? null : Module1.GetHostTarget((ByteRange*)handler);
+    }
+}
+
+internal partial class Module1
+{
+    /// <summary>
+    /// The event handler: its first eight bytes hold the GCHandle of the host it calls back.
+    /// </summary>
+    internal static unsafe int ggl(PDF.Environment environment, CPdfDocument* document, bool postponeInitScripts, bool a3, CPdfEventHandler** result)
+    {
+        CPdfEventHandler* handler = (CPdfEventHandler*)@new(16);
+        SetHostTarget(AllocHostHandle((ByteRange*)handler), environment);
+        *result = handler;
+        return 0;
+    }
+}
