@@ -11,7 +11,7 @@ using PdfSharp.Pdf.IO;
 /// <summary>
 /// The state of a native document.
 /// </summary>
-internal sealed class NativeDocument
+internal sealed partial class NativeDocument
 {
     private static readonly ConditionalWeakTable<PdfDocument, NativeDocument> ByPdf = new ConditionalWeakTable<PdfDocument, NativeDocument>();
 
@@ -46,6 +46,11 @@ internal sealed class NativeDocument
     public static unsafe NativeDocument Of(CPdfDocumentBase* document) => Module1.StateOf<NativeDocument>(document);
 
     public static NativeDocument Of(PdfDocument pdf) => pdf != null && ByPdf.TryGetValue(pdf, out NativeDocument document) ? document : null;
+
+    /// <summary>
+    /// The caller's environment, the host that the document's scripts and actions call back.
+    /// </summary>
+    public unsafe PDF.Environment Host => NativeMethods.EnvironmentOf(NativeMethods.EnvironmentOf((CPdfDocumentEnvironment*)Environment));
 
     public unsafe PDF.Document.Observer ObserverTarget => Observer == 0 ? null : Module1.ReadDocumentObserverRef((VertexRef*)Observer);
 

@@ -97,5 +97,6 @@ internal partial class Module1
     internal static unsafe delegate*<void>* fnh;
     internal static ulong fne;
     internal static object ikd() => throw new NotSupportedException();
+    internal static unsafe void __ExceptionPtrDestroy(void* a0) => throw new NotSupportedException();
     internal static unsafe void __ehvec_dtor(void* a0, ulong a1, ulong a2, delegate*<void*, void> a3) => throw new NotSupportedException();
 }

@@ -1,22 +1,84 @@
-// Own members that the first commit calls and that no issue has made work yet.
+// Own members that the first commit calls and that no issue has made work yet, grouped by the issue that
+// makes them work.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 
+// Pages, page labels, rotation, saving, undo state; Dictionary and Array
+namespace PDF
+{
+	public partial class Document
+	{
+		public Task SaveOptimizedAsync(string path, bool incremental, CompressionOptions compressionOptions, CancellationToken cancellationToken, IProgress<float> progress) { throw new NotSupportedException(); }
+		public void PushState(Dictionary userData, bool disableUndo) { throw new NotSupportedException(); }
+		public void InsertPages(int position, int count, Rect boundingBox, double userUnit, bool extendEndingPageLabelsRange) { throw new NotSupportedException(); }
+	}
+
+	public partial class Dictionary
+	{
+		unsafe internal Dictionary(CPdfDictionary* dictionary) { throw new NotSupportedException(); }
+		private void OnDispose() { throw new NotSupportedException(); }
+	}
+
+	public partial class Array
+	{
+		private void OnDispose() { throw new NotSupportedException(); }
+	}
+}
+
+// Passwords, permissions, signatures
+namespace PDF
+{
+	public partial class Document
+	{
+		private int SetPasswordInternal(string password) { return -989; }
+	}
+
+	public partial class Signature
+	{
+		unsafe internal Signature(CPdfSignature* signature) { throw new NotSupportedException(); }
+		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
+	}
+
+	internal partial class CertificateStore
+	{
+		internal static unsafe int FindCertificateBySubject(System.Security.Cryptography.X509Certificates.StoreName storeName, System.Security.Cryptography.X509Certificates.StoreLocation storeLocation, CPdfCertificateName* subject, bool privateKeyRequired, IPdfCancellationSignal* cancellationSignal, CPdfCertificateImpl** result) { return -989; }
+	}
+
+	public partial class SecurityHandler
+	{
+		private void ReleaseNative() { throw new NotSupportedException(); }
+	}
+}
+
+// JavaScript, posted events, interactive state
+namespace PDF
+{
+	public partial class Document
+	{
+		public void EvaluateScript(string script, string mimeType) { throw new NotSupportedException(); }
+	}
+
+	public abstract partial class Environment
+	{
+		public void EvaluateScript(Document document, string script, string mimeType) { throw new NotSupportedException(); }
+	}
+
+	public partial class Event
+	{
+		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
+	}
+}
+
+// Outline, actions, action sequences
 namespace PDF
 {
 	public unsafe partial class Action
 	{
 		public Action(CPdfAction* action) { throw new NotSupportedException(); }
 		private void DisposeMemoryManaged_m_pAction() { throw new NotSupportedException(); }
-	}
-
-	public partial class LayoutElement
-	{
-		unsafe internal LayoutElement(CPdfLayoutElement* element) { throw new NotSupportedException(); }
-		private void OnDispose() { throw new NotSupportedException(); }
 	}
 
 	public partial class ActionSequence
@@ -37,6 +99,42 @@ namespace PDF
 		}
 	}
 
+	public partial class Destination
+	{
+		private void DisposeMemoryManaged_m_pDestination() { throw new NotSupportedException(); }
+	}
+}
+
+// Annotations, file specifications, focus
+namespace PDF
+{
+	public unsafe partial class Annotation
+	{
+		public Annotation(CPdfAnnotation* annotation) { throw new NotSupportedException(); }
+		internal static Annotation Create(CPdfAnnotation* annotation) { throw new NotSupportedException(); }
+		private void DisposeMemoryManaged_m_pAnnotation() { throw new NotSupportedException(); }
+	}
+
+	public partial class Page
+	{
+		public void SetAnnotationRect(Annotation annotation, double left, double bottom, double right, double top) { throw new NotSupportedException(); }
+	}
+
+	public partial class Document
+	{
+		public Task EmbedAnnotationsAsync(ISet<ObjectId> annotations, bool removeAnnotations, CancellationToken cancellationToken, IProgress<float> progress) { throw new NotSupportedException(); }
+	}
+
+	public partial class FileSpecification
+	{
+		unsafe internal int Init(CPdfDocument* document, CPdfFileSpecification* fileSpecification) { return -989; }
+		private void DisposeMemoryManaged_m_pFS() { throw new NotSupportedException(); }
+	}
+}
+
+// Forms, form fields, rich text styles
+namespace PDF
+{
 	public partial class Form
 	{
 		unsafe internal Form(CPdfForm* form) { throw new NotSupportedException(); }
@@ -49,39 +147,14 @@ namespace PDF
 		unsafe internal FormField(CPdfFormField* field) { throw new NotSupportedException(); }
 		private void DisposeMemoryManaged_m_pField() { throw new NotSupportedException(); }
 	}
+}
 
+// Name dictionary, optional content, updates, XFA, page import
+namespace PDF
+{
 	public partial class NameDictionary
 	{
 		unsafe internal NameDictionary(CPdfDocument* document) { throw new NotSupportedException(); }
-		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-	}
-
-	public partial class Dictionary
-	{
-		unsafe internal Dictionary(CPdfDictionary* dictionary) { throw new NotSupportedException(); }
-		private void OnDispose() { throw new NotSupportedException(); }
-	}
-
-	public partial class Array
-	{
-		private void OnDispose() { throw new NotSupportedException(); }
-	}
-
-	public unsafe partial class Annotation
-	{
-		public Annotation(CPdfAnnotation* annotation) { throw new NotSupportedException(); }
-		internal static Annotation Create(CPdfAnnotation* annotation) { throw new NotSupportedException(); }
-		private void DisposeMemoryManaged_m_pAnnotation() { throw new NotSupportedException(); }
-	}
-
-	public partial class Signature
-	{
-		unsafe internal Signature(CPdfSignature* signature) { throw new NotSupportedException(); }
-		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-	}
-
-	public partial class Event
-	{
 		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
 	}
 
@@ -95,30 +168,39 @@ namespace PDF
 		}
 	}
 
-	internal partial class CertificateStore
+	public partial class Update
 	{
-		internal static unsafe int FindCertificateBySubject(System.Security.Cryptography.X509Certificates.StoreName storeName, System.Security.Cryptography.X509Certificates.StoreLocation storeLocation, CPdfCertificateName* subject, bool privateKeyRequired, IPdfCancellationSignal* cancellationSignal, CPdfCertificateImpl** result) { return -989; }
+		public ObjectId Add(Dictionary dictionary, Stream data, bool compress) { throw new NotSupportedException(); }
+		public ObjectId Add(Dictionary dictionary, byte[] data, bool compress) { throw new NotSupportedException(); }
+		public ObjectId Set(ObjectId id, Dictionary dictionary, Stream data, bool compress) { throw new NotSupportedException(); }
+		public ObjectId Set(ObjectId id, Dictionary dictionary, byte[] data, bool compress) { throw new NotSupportedException(); }
 	}
 
-	public partial class Destination
+	public partial class Utils
 	{
-		private void DisposeMemoryManaged_m_pDestination() { throw new NotSupportedException(); }
-	}
-
-	public partial class FileSpecification
-	{
-		unsafe internal int Init(CPdfDocument* document, CPdfFileSpecification* fileSpecification) { return -989; }
-		private void DisposeMemoryManaged_m_pFS() { throw new NotSupportedException(); }
+		private static void ExportXFA(Document document, string path, string packet) { throw new NotSupportedException(); }
+		private static void ImportXFA(Document document, string path, string packet) { throw new NotSupportedException(); }
 	}
 
 	public partial class PageImporter
 	{
 		private void ReleaseNative() { throw new NotSupportedException(); }
 	}
+}
 
-	public partial class SecurityHandler
+// Layout, page text, rendering, XPS, fonts
+namespace PDF
+{
+	public partial class LayoutElement
 	{
-		private void ReleaseNative() { throw new NotSupportedException(); }
+		unsafe internal LayoutElement(CPdfLayoutElement* element) { throw new NotSupportedException(); }
+		private void OnDispose() { throw new NotSupportedException(); }
+	}
+
+	public partial class Page
+	{
+		public PageLayout GetLayout(bool createForeground) { throw new NotSupportedException(); }
+		public PageRichText GetText(bool includeForeground) { throw new NotSupportedException(); }
 	}
 
 	public unsafe partial class Bitmap
@@ -143,45 +225,9 @@ namespace PDF
 		public void Format(int offset, int length, RichTextStyle style, bool keepParagraphStyle) { throw new NotSupportedException(); }
 	}
 
-	public partial class Update
-	{
-		public ObjectId Add(Dictionary dictionary, Stream data, bool compress) { throw new NotSupportedException(); }
-		public ObjectId Add(Dictionary dictionary, byte[] data, bool compress) { throw new NotSupportedException(); }
-		public ObjectId Set(ObjectId id, Dictionary dictionary, Stream data, bool compress) { throw new NotSupportedException(); }
-		public ObjectId Set(ObjectId id, Dictionary dictionary, byte[] data, bool compress) { throw new NotSupportedException(); }
-	}
-
-	public partial class Utils
-	{
-		private static void ExportXFA(Document document, string path, string packet) { throw new NotSupportedException(); }
-		private static void ImportXFA(Document document, string path, string packet) { throw new NotSupportedException(); }
-	}
-
 	public partial class XpfPageEncoder
 	{
 		public void Encode(Page page, ISet<ObjectId> hiddenGroups, System.Xml.XmlWriter xmlWriter, CancellationToken cancelationToken, bool useGlyphs) { throw new NotSupportedException(); }
-	}
-
-	public partial class Page
-	{
-		public void SetAnnotationRect(Annotation annotation, double left, double bottom, double right, double top) { throw new NotSupportedException(); }
-		public PageLayout GetLayout(bool createForeground) { throw new NotSupportedException(); }
-		public PageRichText GetText(bool includeForeground) { throw new NotSupportedException(); }
-	}
-
-	public partial class Document
-	{
-		private int SetPasswordInternal(string password) { return -989; }
-		public Task SaveOptimizedAsync(string path, bool incremental, CompressionOptions compressionOptions, CancellationToken cancellationToken, IProgress<float> progress) { throw new NotSupportedException(); }
-		public void PushState(Dictionary userData, bool disableUndo) { throw new NotSupportedException(); }
-		public void InsertPages(int position, int count, Rect boundingBox, double userUnit, bool extendEndingPageLabelsRange) { throw new NotSupportedException(); }
-		public Task EmbedAnnotationsAsync(ISet<ObjectId> annotations, bool removeAnnotations, CancellationToken cancellationToken, IProgress<float> progress) { throw new NotSupportedException(); }
-		public void EvaluateScript(string script, string mimeType) { throw new NotSupportedException(); }
-	}
-
-	public abstract partial class Environment
-	{
-		public void EvaluateScript(Document document, string script, string mimeType) { throw new NotSupportedException(); }
 	}
 }
 
