@@ -54,29 +54,6 @@ internal static partial class NativeMethods
 }
 
 // JavaScript, posted events, interactive state
-/// <summary>
-/// Runs the JavaScript of a document with Jint.
-/// </summary>
-internal static partial class ScriptEngine
-{
-    /// <summary>
-    /// Runs the script with the document as this; event.value starts as eventValue and its final value is
-    /// handed back in it.
-    /// </summary>
-    internal static int Run(NativeDocument document, string script, ref object eventValue) => -989;
-}
-internal static partial class NativeMethods
-{
-    internal static unsafe bool _CanSaveWritableForm(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe bool _InteractiveFeaturesEnabled(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe bool _IsEventQueueEmpty(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe bool _IsProcessingScript(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe int _Post(CPdfDocument* a0, CPdfEvent* a1) => -989;
-    internal static unsafe void _DisableInteractiveFeatures(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe void _EnableInteractiveFeatures(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe void _PauseScripts(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe void _ResumeScripts(CPdfDocument* a0) => throw new NotSupportedException();
-}
 
 // Outline, actions, action sequences
 /// <summary>

@@ -28,7 +28,7 @@ namespace PDF
 		/// Native state is attached outside this constructor; a new instance holds no CPdfEvent
 		/// until then.
 		/// </summary>
-		public Event()
+		public unsafe Event() : this(Module1.AllocEventTargetHandle((QueueJob*)Module1.@new(8)))
 		{
 		}
 

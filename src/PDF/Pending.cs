@@ -54,23 +54,6 @@ namespace PDF
 }
 
 // JavaScript, posted events, interactive state
-namespace PDF
-{
-	public partial class Document
-	{
-		public void EvaluateScript(string script, string mimeType) { throw new NotSupportedException(); }
-	}
-
-	public abstract partial class Environment
-	{
-		public void EvaluateScript(Document document, string script, string mimeType) { throw new NotSupportedException(); }
-	}
-
-	public partial class Event
-	{
-		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-	}
-}
 
 // Outline, actions, action sequences
 namespace PDF
