@@ -287,6 +287,15 @@ namespace PDF
 			mPrintAnnotations = printAnnotations;
 		}
 
+		public bool PrintDlgBox { get { return mPrintDlgBox; } }
+		public bool CancelDlgBox { get { return mCancelDlgBox; } }
+		public bool FitPage { get { return mFitPage; } }
+		public bool PrintAsImage { get { return mPrintAsImage; } }
+		public bool ReverseOrder { get { return mReverseOrder; } }
+		public bool PrintAnnotations { get { return mPrintAnnotations; } }
+		public int StartPage { get { return mStartPage; } }
+		public int EndPage { get { return mEndPage; } }
+
 		private bool mPrintDlgBox;
 		private bool mCancelDlgBox;
 		private bool mFitPage;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Xunit;
 
 namespace PDF.Tests
@@ -8,7 +7,6 @@ namespace PDF.Tests
     {
         private Document OpenPages(int count) => Open(MakePdf(pdf => AddPages(pdf, count)));
 
-        private static object Field(object args, string name) => args.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(args);
 
         [Fact]
         public void ScriptRaisesHostCallbacksWithItsValues()
@@ -24,7 +22,7 @@ namespace PDF.Tests
                 calls.Add($"alert {e.Message} {e.Icon} {e.Type} {e.Title} {document.IsProcessingScript}");
                 e.Result = AlertResult.Yes;
             };
-            Environment.Print = (s, e) => calls.Add($"print {Field(e, "mStartPage")}-{Field(e, "mEndPage")} {Field(e, "mPrintDlgBox")} {Field(e, "mCancelDlgBox")} {Field(e, "mPrintAnnotations")}");
+            Environment.Print = (s, e) => { var p = (PrintEventArgs)e; calls.Add($"print {p.StartPage}-{p.EndPage} {p.PrintDlgBox} {p.CancelDlgBox} {p.PrintAnnotations}"); };
             Environment.GoToPage = (s, e) => calls.Add("page " + e.Page);
             using (document = OpenPages(5))
             {
