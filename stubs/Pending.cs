@@ -37,21 +37,6 @@ internal static partial class NativeMethods
 }
 
 // Passwords, permissions, signatures
-internal partial class Module1
-{
-    internal static unsafe ulong ivx(CPdfSignature* a0) => throw new NotSupportedException();
-}
-internal static partial class NativeMethods
-{
-    internal static unsafe bool _HasAnyIdsMarkedAsQuickSign(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe bool _IsSigned(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe bool _IsTagged(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe bool _PdfIsReadOnly(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe bool _PdfRequiresPassword(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe char* _PdfDocumentPassword(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe long _PdfGetFullAccessPermissions(CPdfDocument* a0) => throw new NotSupportedException();
-    internal static unsafe ulong _PdfGetPermissions(CPdfDocument* a0) => throw new NotSupportedException();
-}
 
 // JavaScript, posted events, interactive state
 /// <summary>

@@ -29,29 +29,6 @@ namespace PDF
 }
 
 // Passwords, permissions, signatures
-namespace PDF
-{
-	public partial class Document
-	{
-		private int SetPasswordInternal(string password) { return -989; }
-	}
-
-	public partial class Signature
-	{
-		unsafe internal Signature(CPdfSignature* signature) { throw new NotSupportedException(); }
-		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-	}
-
-	internal partial class CertificateStore
-	{
-		internal static unsafe int FindCertificateBySubject(System.Security.Cryptography.X509Certificates.StoreName storeName, System.Security.Cryptography.X509Certificates.StoreLocation storeLocation, CPdfCertificateName* subject, bool privateKeyRequired, IPdfCancellationSignal* cancellationSignal, CPdfCertificateImpl** result) { return -989; }
-	}
-
-	public partial class SecurityHandler
-	{
-		private void ReleaseNative() { throw new NotSupportedException(); }
-	}
-}
 
 // JavaScript, posted events, interactive state
 namespace PDF

@@ -1,7 +1,8 @@
 namespace PDF
 {
 	/// <summary>
-	/// Document permissions, the bits of the encryption dictionary's /P entry.
+	/// Document permissions, the bits of the encryption dictionary's /P entry. Sign and EditForms sit in bits
+	/// that /P reserves (and sets); a document with an XFA form never grants them.
 	/// </summary>
 	[System.Flags]
 	public enum Permissions : long
@@ -15,6 +16,8 @@ namespace PDF
 		Extract = 0x200,
 		Assemble = 0x400,
 		PrintHighQuality = 0x800,
+		Sign = 0x08000000,
+		EditForms = 0x20000000,
 		ReadOnly = Print | Copy | Extract | PrintHighQuality
 	}
 }

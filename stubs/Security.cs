@@ -1,0 +1,219 @@
+// Stand-in for the SDK's native core: passwords, permissions, document facts and signatures, built on
+// PDFsharp.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using Permissions = PDF.Permissions;
+
+internal sealed partial class NativeDocument
+{
+    public const Permissions AllPermissions = Permissions.Print | Permissions.Modify | Permissions.Copy | Permissions.Annotate
+        | Permissions.FillForms | Permissions.Extract | Permissions.Assemble | Permissions.PrintHighQuality | Permissions.Sign | Permissions.EditForms;
+
+    /// <summary>
+    /// The password in use, null-terminated, in memory that the garbage collector does not move.
+    /// </summary>
+    public char[] PasswordBuffer;
+
+    /// <summary>
+    /// The encryption dictionary that the file was opened with, or null.
+    /// </summary>
+    public PdfDictionary Encryption => Pdf != null && Pdf.SecurityHandler.Elements.ContainsKey("/Filter") ? Pdf.SecurityHandler : null;
+
+    /// <summary>
+    /// Only the owner password (or no encryption) opens the document for modification; the user password
+    /// opens it read-only, and a locked document is read-only too.
+    /// </summary>
+    public bool IsReadOnly => Pdf == null || Pdf.IsReadOnly;
+
+    /// <summary>
+    /// All permissions that the security handler knows: revision 2 handlers lack the bits of revision 3.
+    /// </summary>
+    public Permissions FullAccess => Encryption == null || Encryption.Elements.GetInteger("/R") >= 3
+        ? AllPermissions
+        : AllPermissions & ~(Permissions.FillForms | Permissions.Extract | Permissions.Assemble | Permissions.PrintHighQuality);
+
+    /// <summary>
+    /// None while locked, full access with the owner password or without encryption, else the /P bits.
+    /// </summary>
+    public Permissions Granted => Pdf == null ? Permissions.None
+        : Encryption == null || !Pdf.IsReadOnly ? FullAccess : (Permissions)(uint)Encryption.Elements.GetInteger("/P") & FullAccess;
+
+    /// <summary>
+    /// Opens the document again from its bytes with the password: for modification with the owner password
+    /// (PDFsharp modifies only then), else read-only with the user password.
+    /// </summary>
+    public int SetPassword(string password)
+    {
+        int code = Open(Source, password, out PdfDocument pdf);
+        if (code == -996)
+        {
+            try
+            {
+                pdf = PdfReader.Open(new MemoryStream(Source), password, PdfDocumentOpenMode.Import);
+                code = 0;
+            }
+            catch (PdfReaderException)
+            {
+            }
+        }
+        if (code != 0)
+            return code;
+        Permissions permissions = Granted;
+        bool readOnly = IsReadOnly;
+        int signatures = SignatureValues().Count;
+        SetPdf(pdf);
+        Password = password;
+        PasswordBuffer = GC.AllocateArray<char>(password.Length + 1, true);
+        password.CopyTo(0, PasswordBuffer, 0, password.Length);
+        if (Granted != permissions || IsReadOnly != readOnly)
+            ObserverTarget?.RaiseEffectivePermissionsChanged();
+        if (SignatureValues().Count != signatures)
+            ObserverTarget?.RaiseSignaturesChanged();
+        return 0;
+    }
+
+    /// <summary>
+    /// The values (signature dictionaries) of the signed signature fields, in field order.
+    /// </summary>
+    public List<PdfDictionary> SignatureValues()
+    {
+        var values = new List<PdfDictionary>();
+        PdfArray fields = Pdf?.Internals.Catalog.Elements.GetDictionary("/AcroForm")?.Elements.GetArray("/Fields");
+        if (fields != null)
+            AddSignatureValues(fields, null, values);
+        return values;
+    }
+
+    private static void AddSignatureValues(PdfArray fields, string inheritedType, List<PdfDictionary> values)
+    {
+        for (int i = 0; i < fields.Elements.Count; i++)
+        {
+            PdfDictionary field = fields.Elements.GetDictionary(i);
+            if (field == null)
+                continue;
+            string type = field.Elements.ContainsKey("/FT") ? field.Elements.GetName("/FT") : inheritedType;
+            PdfDictionary value = field.Elements.GetDictionary("/V");
+            if (type == "/Sig" && value != null)
+                values.Add(value);
+            else if (field.Elements.GetArray("/Kids") is PdfArray kids)
+                AddSignatureValues(kids, type, values);
+        }
+    }
+}
+
+internal static partial class NativeMethods
+{
+    internal static unsafe bool _PdfRequiresPassword(CPdfDocumentBase* document)
+    {
+        return NativeDocument.Of(document)?.RequiresPassword ?? false;
+    }
+
+    internal static unsafe int _PdfSetPassword(CPdfDocument* document, string password)
+    {
+        NativeDocument state = NativeDocument.Of(document);
+        return state == null ? -999 : state.SetPassword(password);
+    }
+
+    internal static unsafe char* _PdfDocumentPassword(CPdfDocumentBase* document)
+    {
+        char[] buffer = NativeDocument.Of(document)?.PasswordBuffer;
+        if (buffer == null)
+            return null;
+        fixed (char* chars = buffer)
+            return chars;
+    }
+
+    internal static unsafe ulong _PdfGetPermissions(CPdfDocument* document)
+    {
+        return (ulong)(NativeDocument.Of(document)?.Granted ?? PDF.Permissions.None);
+    }
+
+    internal static unsafe long _PdfGetFullAccessPermissions(CPdfDocument* document)
+    {
+        return (long)(NativeDocument.Of(document)?.FullAccess ?? PDF.Permissions.None);
+    }
+
+    internal static unsafe bool _PdfIsReadOnly(CPdfDocumentBase* document)
+    {
+        return NativeDocument.Of(document)?.IsReadOnly ?? true;
+    }
+
+    internal static unsafe bool _IsSigned(CPdfDocument* document)
+    {
+        return NativeDocument.Of(document)?.SignatureValues().Count > 0;
+    }
+
+    /// <summary>
+    /// A document is tagged when its /MarkInfo says /Marked and it has a structure tree.
+    /// </summary>
+    internal static unsafe bool _IsTagged(CPdfDocument* document)
+    {
+        PdfDictionary catalog = NativeDocument.Of(document)?.Pdf?.Internals.Catalog;
+        PdfDictionary markInfo = catalog?.Elements.GetDictionary("/MarkInfo");
+        return markInfo != null && markInfo.Elements.GetBoolean("/Marked") && catalog.Elements.GetDictionary("/StructTreeRoot") != null;
+    }
+
+    /// <summary>
+    /// Whether an annotation of a page is marked as Quick Sign, as the annotation tells.
+    /// </summary>
+    internal static unsafe bool _HasAnyIdsMarkedAsQuickSign(CPdfDocumentBase* document)
+    {
+        PdfDocument pdf = NativeDocument.Of(document)?.Pdf;
+        for (int i = 0; pdf != null && i < pdf.PageCount; i++)
+        {
+            PdfArray annotations = pdf.Pages[i].Elements.GetArray("/Annots");
+            for (int j = 0; annotations != null && j < annotations.Elements.Count; j++)
+            {
+                CPdfAnnotation* annotation = Module1.NativeOf<CPdfAnnotation>(annotations.Elements.GetDictionary(j));
+                bool marked = annotation != null && Module1.CPdfAnnotation_IsMarkedAsQuickSig(annotation);
+                Module1.Release(annotation);
+                if (marked)
+                    return true;
+            }
+        }
+        return false;
+    }
+
+    internal static unsafe ulong _PdfSignatureCount(CPdfDocument* document)
+    {
+        return (ulong)(NativeDocument.Of(document)?.SignatureValues().Count ?? 0);
+    }
+
+    /// <summary>
+    /// The native signature of the signed signature field at the index: its signature dictionary.
+    /// </summary>
+    internal static unsafe CPdfSignature* _PdfSignature(CPdfDocument* document, ulong index)
+    {
+        return Module1.NativeOf<CPdfSignature>(NativeDocument.Of(document).SignatureValues()[(int)index]);
+    }
+}
+
+internal partial class Module1
+{
+    /// <summary>
+    /// The permissions that a signature leaves: by its DocMDP transform (/Reference ... /TransformParams /P,
+    /// 2 when absent) 1 no changes, 2 also form filling and signing, 3 also annotations; all without one.
+    /// </summary>
+    internal static unsafe ulong ivx(CPdfSignature* signature)
+    {
+        PdfArray references = StateOf<PdfDictionary>(signature)?.Elements.GetArray("/Reference");
+        for (int i = 0; references != null && i < references.Elements.Count; i++)
+        {
+            PdfDictionary reference = references.Elements.GetDictionary(i);
+            if (reference == null || reference.Elements.GetName("/TransformMethod") != "/DocMDP")
+                continue;
+            PdfDictionary parameters = reference.Elements.GetDictionary("/TransformParams");
+            int level = parameters != null && parameters.Elements.ContainsKey("/P") ? parameters.Elements.GetInteger("/P") : 2;
+            Permissions permissions = Permissions.ReadOnly;
+            if (level >= 2)
+                permissions |= Permissions.FillForms | Permissions.Sign;
+            if (level >= 3)
+                permissions |= Permissions.Annotate;
+            return (ulong)permissions;
+        }
+        return (ulong)NativeDocument.AllPermissions;
+    }
+}
