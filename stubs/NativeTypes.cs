@@ -139,7 +139,7 @@ public unsafe struct CPdfRichTextElementExtension { }
 public unsafe struct CPdfRichTextStyle
 {
     public enum Unit { Points, Percentage, Automatic }
-    public enum TAlign { }
+    public enum TAlign { Left, Center, Right, Justify }
 }
 public unsafe struct CPdfSecurityHandler { }
 public unsafe struct CPdfShapeAnnotation { }

@@ -156,40 +156,6 @@ internal static partial class NativeMethods
 }
 
 // Forms, form fields, rich text styles
-internal partial class Module1
-{
-    internal static unsafe CPdfRichTextStyle* CPdfRichTextStyle_Construct(CPdfRichTextStyle* a0) => throw new NotSupportedException();
-    internal static unsafe bool CPdfForm_GetIsEmpty(CPdfForm* a0) => throw new NotSupportedException();
-    internal static unsafe int CPdfFormField_AutoCalculate(CPdfFormField* a0) => -989;
-    internal static unsafe int CPdfFormField_GetTextAlignment(CPdfFormField* a0) => -989;
-    internal static unsafe int CPdfFormField_IsFlag(CPdfFormField* a0, int a1) => -989;
-    internal static unsafe int CPdfFormField_SetFlag(CPdfFormField* a0, int a1, int a2) => -989;
-    internal static unsafe int CPdfFormField_SetTextAlignment(CPdfFormField* a0, int a1) => -989;
-    internal static unsafe int CPdfForm_Lock(CPdfForm* a0) => -989;
-    internal static unsafe int CPdfForm_RemoveField(CPdfForm* a0, CPdfFormField* a1) => -989;
-    internal static unsafe int CPdfRichTextStyle_CopyFrom(CPdfRichTextStyle* a0, CPdfRichTextStyle* a1, bool a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_MergeWith(CPdfRichTextStyle* a0, CPdfRichTextStyle* a1) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetBaselineOffset(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetFontHorizontalScaleXfa(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetFontSize(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetFontStretch(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetLetterSpacing(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetLineHeight_(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetMarginBottom(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetMarginLeft(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetMarginRight(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetMarginTop(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => -989;
-    internal static unsafe int CPdfRichTextStyle_SetTextAlign(CPdfRichTextStyle* a0, CPdfRichTextStyle.TAlign a1) => -989;
-    internal static unsafe int CPdfTextFormField_GetMaxLenght(CPdfTextFormField* a0) => -989;
-    internal static unsafe void CPdfFormField_SetStyle(CPdfFormField* a0, CPdfRichTextStyle* a1) => throw new NotSupportedException();
-    internal static unsafe void CPdfRichTextStyle_Reset(CPdfRichTextStyle* a0) => throw new NotSupportedException();
-    internal static unsafe void CPdfRichTextStyle_SetFontStyleItalic(CPdfRichTextStyle* a0, bool a1) => throw new NotSupportedException();
-    internal static unsafe void CPdfTextFormField_SetMaxLenght(CPdfTextFormField* a0, int a1) => throw new NotSupportedException();
-}
-internal static partial class NativeMethods
-{
-    internal static unsafe CPdfForm* _PdfForm(CPdfDocument* a0) => throw new NotSupportedException();
-}
 
 // Widget annotations
 internal partial class Module1

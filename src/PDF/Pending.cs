@@ -133,21 +133,6 @@ namespace PDF
 }
 
 // Forms, form fields, rich text styles
-namespace PDF
-{
-	public partial class Form
-	{
-		unsafe internal Form(CPdfForm* form) { throw new NotSupportedException(); }
-		private void DisposeMemoryManaged_m_pForm() { throw new NotSupportedException(); }
-		public FormField AddField<T>(string name) where T : FormField { throw new NotSupportedException(); }
-	}
-
-	public partial class FormField
-	{
-		unsafe internal FormField(CPdfFormField* field) { throw new NotSupportedException(); }
-		private void DisposeMemoryManaged_m_pField() { throw new NotSupportedException(); }
-	}
-}
 
 // Name dictionary, optional content, updates, XFA, page import
 namespace PDF

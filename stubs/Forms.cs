@@ -1,0 +1,364 @@
+// Stand-in for the SDK's native core: the document's form (its /AcroForm), its form fields (the field
+// dictionaries of the AcroForm) and rich text styles, built on PDFsharp.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Text.RegularExpressions;
+using PdfSharp.Pdf;
+
+/// <summary>
+/// The state of a native rich text style: the values set, each with its unit.
+/// </summary>
+internal sealed class NativeRichTextStyle
+{
+    private static readonly Regex FontSizeOperand = new Regex(@"[-+.\d]+(\s+Tf\b)");
+
+    /// <summary>
+    /// The values set, by the name of their setter.
+    /// </summary>
+    public readonly Dictionary<string, (double Value, CPdfRichTextStyle.Unit Unit)> Values = new Dictionary<string, (double Value, CPdfRichTextStyle.Unit Unit)>();
+    public CPdfRichTextStyle.TAlign? Align;
+    public bool? Italic;
+
+    public void Clear()
+    {
+        Values.Clear();
+        Align = null;
+        Italic = null;
+    }
+
+    /// <summary>
+    /// Writes the style to the default appearance of a field or annotation: a font size in points to the
+    /// size operand of the Tf in /DA (based on <paramref name="appearance"/>, the /DA it has or inherits), the
+    /// alignment to /Q (which has no value for justified text). What the style does not set stays as it is.
+    /// </summary>
+    public void WriteTo(PdfDictionary dictionary, string appearance)
+    {
+        if (Values.TryGetValue("FontSize", out var size) && size.Unit == CPdfRichTextStyle.Unit.Points)
+        {
+            string da = string.IsNullOrEmpty(appearance) ? "/Helv 0 Tf 0 g" : appearance;
+            string number = size.Value.ToString("0.###", CultureInfo.InvariantCulture);
+            da = FontSizeOperand.IsMatch(da) ? FontSizeOperand.Replace(da, number + "$1", 1) : "/Helv " + number + " Tf " + da;
+            dictionary.Elements.SetString("/DA", da);
+        }
+        if (Align != null && Align != CPdfRichTextStyle.TAlign.Justify)
+            dictionary.Elements.SetInteger("/Q", (int)Align);
+    }
+}
+
+internal partial class Module1
+{
+    internal static unsafe CPdfRichTextStyle* CPdfRichTextStyle_Construct(CPdfRichTextStyle* style)
+    {
+        Attach(style, new NativeRichTextStyle());
+        return style;
+    }
+
+    internal static unsafe void CPdfRichTextStyle_Reset(CPdfRichTextStyle* style)
+    {
+        StateOf<NativeRichTextStyle>(style)?.Clear();
+    }
+
+    /// <summary>
+    /// Copies the values of <paramref name="source"/>; with <paramref name="keepSet"/> the values already set
+    /// stay, so only the unset ones are taken.
+    /// </summary>
+    internal static unsafe int CPdfRichTextStyle_CopyFrom(CPdfRichTextStyle* style, CPdfRichTextStyle* source, bool keepSet)
+    {
+        NativeRichTextStyle target = StateOf<NativeRichTextStyle>(style), from = StateOf<NativeRichTextStyle>(source);
+        if (target == null || from == null)
+            return -999;
+        if (!keepSet)
+            target.Clear();
+        foreach (var value in from.Values)
+            target.Values.TryAdd(value.Key, value.Value);
+        target.Align ??= from.Align;
+        target.Italic ??= from.Italic;
+        return 0;
+    }
+
+    internal static unsafe int CPdfRichTextStyle_MergeWith(CPdfRichTextStyle* style, CPdfRichTextStyle* baseStyle) => CPdfRichTextStyle_CopyFrom(style, baseStyle, true);
+
+    private static unsafe int SetStyleValue(CPdfRichTextStyle* style, string name, double value, CPdfRichTextStyle.Unit unit)
+    {
+        NativeRichTextStyle state = StateOf<NativeRichTextStyle>(style);
+        if (state == null)
+            return -999;
+        if (!double.IsFinite(value) || !Enum.IsDefined(unit))
+            return -996;
+        state.Values[name] = (value, unit);
+        return 0;
+    }
+
+    internal static unsafe int CPdfRichTextStyle_SetFontSize(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "FontSize", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetFontStretch(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "FontStretch", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetFontHorizontalScaleXfa(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "FontHorizontalScaleXfa", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetLetterSpacing(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "LetterSpacing", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetBaselineOffset(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "BaselineOffset", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetLineHeight_(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "LineHeight", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetMarginTop(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginTop", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetMarginBottom(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginBottom", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetMarginLeft(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginLeft", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetMarginRight(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginRight", a1, a2);
+
+    internal static unsafe int CPdfRichTextStyle_SetTextAlign(CPdfRichTextStyle* style, CPdfRichTextStyle.TAlign align)
+    {
+        NativeRichTextStyle state = StateOf<NativeRichTextStyle>(style);
+        if (state == null)
+            return -999;
+        if (!Enum.IsDefined(align))
+            return -996;
+        state.Align = align;
+        return 0;
+    }
+
+    internal static unsafe void CPdfRichTextStyle_SetFontStyleItalic(CPdfRichTextStyle* style, bool italic)
+    {
+        NativeRichTextStyle state = StateOf<NativeRichTextStyle>(style);
+        if (state != null)
+            state.Italic = italic;
+    }
+}
+
+internal static partial class NativeMethods
+{
+    /// <summary>
+    /// The document's form, its /AcroForm; null when it has none.
+    /// </summary>
+    internal static unsafe CPdfForm* _PdfForm(CPdfDocument* document)
+    {
+        return Module1.NativeOf<CPdfForm>(NativeDocument.Of(document)?.Pdf?.Internals.Catalog.Elements.GetDictionary("/AcroForm"));
+    }
+}
+
+internal partial class Module1
+{
+    /// <summary>
+    /// The fields of the array and of their /Kids, with their fully qualified names; kids without a name
+    /// (widgets) are no fields.
+    /// </summary>
+    private static void CollectFields(PdfArray array, string parentName, List<KeyValuePair<string, PdfDictionary>> fields)
+    {
+        for (int i = 0; i < (array?.Elements.Count ?? 0); i++)
+        {
+            PdfDictionary field = array.Elements.GetDictionary(i);
+            string partialName = field?.Elements.GetString("/T");
+            if (string.IsNullOrEmpty(partialName))
+                continue;
+            string name = parentName == null ? partialName : parentName + "." + partialName;
+            fields.Add(new KeyValuePair<string, PdfDictionary>(name, field));
+            CollectFields(field.Elements.GetArray("/Kids"), name, fields);
+        }
+    }
+
+    private static List<KeyValuePair<string, PdfDictionary>> FieldsOf(PdfDictionary acroForm)
+    {
+        var fields = new List<KeyValuePair<string, PdfDictionary>>();
+        CollectFields(acroForm.Elements.GetArray("/Fields"), null, fields);
+        return fields;
+    }
+
+    /// <summary>
+    /// The field or its nearest ancestor that holds the key: where an inheritable field entry comes from.
+    /// </summary>
+    private static PdfDictionary Holder(PdfDictionary field, string key)
+    {
+        while (field != null && !field.Elements.ContainsKey(key))
+            field = field.Elements.GetDictionary("/Parent");
+        return field;
+    }
+
+    private static int FieldFlags(PdfDictionary field) => Holder(field, "/Ff")?.Elements.GetInteger("/Ff") ?? 0;
+
+    private static PdfDictionary AcroFormOf(PdfDictionary field) => field.Owner?.Internals.Catalog.Elements.GetDictionary("/AcroForm");
+
+    internal static unsafe bool CPdfForm_GetIsEmpty(CPdfForm* form)
+    {
+        PdfArray fields = StateOf<PdfDictionary>(form)?.Elements.GetArray("/Fields");
+        return fields == null || fields.Elements.Count == 0;
+    }
+
+    /// <summary>
+    /// The form's field of type <paramref name="type"/> (/FT) with the fully qualified name, added as a new
+    /// top-level field when the form has none of that name (a null name: a unique one, Field1, Field2 ...); a
+    /// field of that name of another type is a bad argument.
+    /// </summary>
+    internal static unsafe int CPdfForm_AddField(CPdfForm* form, string type, string name, CPdfFormField** result)
+    {
+        PdfDictionary acroForm = StateOf<PdfDictionary>(form);
+        if (acroForm == null)
+            return -999;
+        if (type == null)
+            return -996;
+        List<KeyValuePair<string, PdfDictionary>> fields = FieldsOf(acroForm);
+        for (int n = 1; name == null; n++)
+        {
+            if (!fields.Exists(field => field.Key == "Field" + n))
+                name = "Field" + n;
+        }
+        PdfDictionary found = fields.Find(field => field.Key == name).Value;
+        if (found == null)
+        {
+            PdfDocument pdf = acroForm.Owner;
+            found = new PdfDictionary(pdf);
+            pdf.Internals.AddObject(found);
+            found.Elements.SetName("/FT", type);
+            found.Elements.SetString("/T", name);
+            PdfArray array = acroForm.Elements.GetArray("/Fields");
+            if (array == null)
+                acroForm.Elements["/Fields"] = array = new PdfArray(pdf);
+            array.Elements.Add(found.Reference);
+        }
+        else if (Holder(found, "/FT")?.Elements.GetName("/FT") != type)
+        {
+            return -996;
+        }
+        *result = NativeOf<CPdfFormField>(found);
+        return 0;
+    }
+
+    /// <summary>
+    /// Takes the field out of the form (of its parent's /Kids or the /Fields), and its widgets (the field
+    /// itself when merged with one, or those of its descendants) off their pages.
+    /// </summary>
+    internal static unsafe int CPdfForm_RemoveField(CPdfForm* form, CPdfFormField* field)
+    {
+        PdfDictionary acroForm = StateOf<PdfDictionary>(form), removed = StateOf<PdfDictionary>(field);
+        if (acroForm == null || removed == null)
+            return -999;
+        PdfDictionary parent = removed.Elements.GetDictionary("/Parent");
+        PdfArray siblings = parent == null ? acroForm.Elements.GetArray("/Fields") : parent.Elements.GetArray("/Kids");
+        int index = (siblings?.Elements.Count ?? 0) - 1;
+        while (index >= 0 && siblings.Elements.GetDictionary(index) != removed)
+            index--;
+        if (index < 0)
+            return -999;
+        siblings.Elements.RemoveAt(index);
+        foreach (PdfPage page in acroForm.Owner.Pages)
+        {
+            PdfArray annotations = page.Elements.GetArray("/Annots");
+            for (int i = (annotations?.Elements.Count ?? 0) - 1; i >= 0; i--)
+            {
+                for (PdfDictionary item = annotations.Elements.GetDictionary(i); item != null; item = item.Elements.GetDictionary("/Parent"))
+                {
+                    if (item == removed)
+                    {
+                        annotations.Elements.RemoveAt(i);
+                        break;
+                    }
+                }
+            }
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// Makes every field of the form read-only.
+    /// </summary>
+    internal static unsafe int CPdfForm_Lock(CPdfForm* form)
+    {
+        PdfDictionary acroForm = StateOf<PdfDictionary>(form);
+        if (acroForm == null)
+            return -999;
+        foreach (var field in FieldsOf(acroForm))
+            field.Value.Elements.SetInteger("/Ff", FieldFlags(field.Value) | 1);
+        return 0;
+    }
+
+    /// <summary>
+    /// The bits of the mask that the field's flags (/Ff, inheritable) have set.
+    /// </summary>
+    internal static unsafe int CPdfFormField_IsFlag(CPdfFormField* field, int mask)
+    {
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        return state == null ? -999 : FieldFlags(state) & mask;
+    }
+
+    /// <summary>
+    /// Sets the bits of the mask in the field's own /Ff to those of the value.
+    /// </summary>
+    internal static unsafe int CPdfFormField_SetFlag(CPdfFormField* field, int mask, int value)
+    {
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        if (state == null)
+            return -999;
+        state.Elements.SetInteger("/Ff", (FieldFlags(state) & ~mask) | (value & mask));
+        return 0;
+    }
+
+    internal static unsafe int CPdfTextFormField_GetMaxLenght(CPdfTextFormField* field)
+    {
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        return state == null ? -999 : Holder(state, "/MaxLen")?.Elements.GetInteger("/MaxLen") ?? 0;
+    }
+
+    internal static unsafe void CPdfTextFormField_SetMaxLenght(CPdfTextFormField* field, int length)
+    {
+        StateOf<PdfDictionary>(field)?.Elements.SetInteger("/MaxLen", length);
+    }
+
+    /// <summary>
+    /// The field's quadding (/Q, inheritable, else the form's): 0 left, 1 centered, 2 right.
+    /// </summary>
+    internal static unsafe int CPdfFormField_GetTextAlignment(CPdfFormField* field)
+    {
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        if (state == null)
+            return -999;
+        return (Holder(state, "/Q") ?? AcroFormOf(state))?.Elements.GetInteger("/Q") ?? 0;
+    }
+
+    internal static unsafe int CPdfFormField_SetTextAlignment(CPdfFormField* field, int alignment)
+    {
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        if (state == null)
+            return -999;
+        if (alignment < 0 || alignment > 2)
+            return -996;
+        state.Elements.SetInteger("/Q", alignment);
+        return 0;
+    }
+
+    /// <summary>
+    /// Writes the style to the field's /DA (based on the /DA it has or inherits, else the form's) and /Q.
+    /// </summary>
+    internal static unsafe void CPdfFormField_SetStyle(CPdfFormField* field, CPdfRichTextStyle* style)
+    {
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        NativeRichTextStyle richTextStyle = StateOf<NativeRichTextStyle>(style);
+        if (state != null && richTextStyle != null)
+            richTextStyle.WriteTo(state, (Holder(state, "/DA") ?? AcroFormOf(state))?.Elements.GetString("/DA"));
+    }
+
+    /// <summary>
+    /// Recomputes the field's value (/V) with its calculation script (/AA /C): event.value starts as the
+    /// current value and ends as the new one. A field without the script has nothing to report.
+    /// </summary>
+    internal static unsafe int CPdfFormField_AutoCalculate(CPdfFormField* field)
+    {
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        if (state == null)
+            return -999;
+        PdfDictionary calculate = state.Elements.GetDictionary("/AA")?.Elements.GetDictionary("/C");
+        string script = calculate?.Elements.GetValue("/JS") is PdfDictionary { Stream: not null } stream
+            ? ScriptText(stream.Stream.UnfilteredValue) : calculate?.Elements.GetString("/JS");
+        if (string.IsNullOrEmpty(script))
+            return -984;
+        object value = Holder(state, "/V")?.Elements.GetString("/V");
+        int code = ScriptEngine.Run(NativeDocument.Of(state.Owner), script, ref value);
+        if (code != 0)
+            return code;
+        state.Elements.SetString("/V", Convert.ToString(value, CultureInfo.InvariantCulture));
+        return 0;
+    }
+
+    /// <summary>
+    /// The text of a script stream: UTF-16 after its byte order mark, else one byte a character.
+    /// </summary>
+    private static string ScriptText(byte[] bytes)
+    {
+        return bytes.Length >= 2 && bytes[0] == 0xFE && bytes[1] == 0xFF
+            ? Encoding.BigEndianUnicode.GetString(bytes, 2, bytes.Length - 2) : Encoding.Latin1.GetString(bytes);
+    }
+}
