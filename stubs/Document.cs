@@ -147,6 +147,9 @@ internal partial class Module1
             return code;
         NativeDocument document = new NativeDocument { Path = file, Source = source, Environment = environment };
         document.SetPdf(pdf);
+        // An encrypted file whose user password is empty opens without asking, as in any reader.
+        if (document.RequiresPassword)
+            document.SetPassword("");
         *(CPdfDocument**)result = NativeOf<CPdfDocument>(document);
         return 0;
     }

@@ -49,6 +49,18 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void EmptyUserPasswordOpensWithoutAsking()
+        {
+            string path = MakePdf(pdf => { AddPages(pdf, 2); pdf.SecuritySettings.OwnerPassword = "owner"; pdf.SecuritySettings.PermitPrint = false; });
+            using (Document document = Open(path))
+            {
+                Assert.False(document.RequiresPassword);
+                Assert.Equal(2, document.PageCount);
+                Assert.False(document.Permissions.HasFlag(Permissions.Print));
+            }
+        }
+
+        [Fact]
         public void OwnerPasswordGivesFullAccessAndXfaClearsItsBits()
         {
             using (Document document = Open(MakeEncrypted()))
