@@ -6,7 +6,6 @@ internal partial class Module1
 {
     internal static unsafe CPdfLayoutRoot* lhb(CPdfLayoutElement* a0) => throw new NotSupportedException();
     internal static unsafe CPdfLock* gse() => throw new NotSupportedException();
-    internal static unsafe CPdfProgressListenerImpl* gvd(CPdfProgressListenerImpl* a0, System.IProgress<float> a1, int a2) => throw new NotSupportedException();
     internal static unsafe bool gza(CPdfMatrix* a0, CPdfMatrix* a1) => throw new NotSupportedException();
     internal static unsafe bool hzm(RectPointer* a0, ulong a1, ulong a2) => throw new NotSupportedException();
     internal static unsafe bool iiv() => throw new NotSupportedException();

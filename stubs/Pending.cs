@@ -3,38 +3,6 @@
 using System;
 
 // Pages, page labels, rotation, saving, undo state; Dictionary and Array
-internal partial class Module1
-{
-    internal static unsafe CPdfArray* itx() => throw new NotSupportedException();
-    internal static unsafe CPdfDictionary* iuc() => throw new NotSupportedException();
-    internal static unsafe int fyc(CPdfArray* a0, double a1) => -989;
-    internal static unsafe int fyc(CPdfArray* a0, int a1) => -989;
-    internal static unsafe int fyc(CPdfArray* a0, sbyte* a1) => -989;
-    internal static unsafe int fyc(CPdfArray* a0, uint a1, uint a2) => -989;
-    internal static unsafe int ipo(CPdfPage* a0, int a1) => -989;
-    internal static unsafe int ity(CPdfArray* a0) => -989;
-    internal static unsafe int iua(CPdfDictionary* a0, sbyte* a1, CPdfObject* a2) => -989;
-    internal static unsafe int iua(CPdfDictionary* a0, sbyte* a1, double a2) => -989;
-    internal static unsafe int iua(CPdfDictionary* a0, sbyte* a1, int a2) => -989;
-    internal static unsafe int iua(CPdfDictionary* a0, sbyte* a1, sbyte* a2) => -989;
-    internal static unsafe int iua(CPdfDictionary* a0, sbyte* a1, uint a2, uint a3) => -989;
-    internal static unsafe uint iub(CPdfDictionary* a0) => throw new NotSupportedException();
-}
-internal static partial class NativeMethods
-{
-    internal static unsafe CPdfPageLabels.TStyle _PageLabelStyle(CPdfDocument* a0, uint a1) => throw new NotSupportedException();
-    internal static unsafe bool _PdfCanRedo(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe bool _PdfCanUndo(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe bool _PdfIsModified(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe int _CurrentStateId(CPdfDocumentBase* a0) => -989;
-    internal static unsafe int _OnSaveSucceeded(CPdfDocumentBase* a0) => -989;
-    internal static unsafe int _PageLabelExtendPreceding(CPdfDocument* a0, uint a1, uint a2) => -989;
-    internal static unsafe int _PdfDeletePages(CPdfDocument* a0, ulong a1, ulong a2) => -989;
-    internal static unsafe int _RestoreLastStableState(CPdfDocumentBase* a0) => -989;
-    internal static unsafe int _SetDocumentRotation(CPdfDocument* a0, int a1) => -989;
-    internal static unsafe void _DisableModifications(CPdfDocumentBase* a0) => throw new NotSupportedException();
-    internal static unsafe void _EnableModifications(CPdfDocumentBase* a0) => throw new NotSupportedException();
-}
 
 // Passwords, permissions, signatures
 internal partial class Module1

@@ -866,6 +866,16 @@ namespace PDF
 				GC.KeepAlive(this);
 			}
 
+			unsafe internal void RaiseStateRestored(CPdfDictionary* userData, bool backward)
+			{
+				Document document = null;
+				if (mDocument.TryGetTarget(out document))
+				{
+					document.OnStateRestored(userData, backward);
+				}
+				GC.KeepAlive(this);
+			}
+
 			public void RaiseOutlineReloaded()
 			{
 				Document document = null;

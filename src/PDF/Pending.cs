@@ -7,26 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 // Pages, page labels, rotation, saving, undo state; Dictionary and Array
-namespace PDF
-{
-	public partial class Document
-	{
-		public Task SaveOptimizedAsync(string path, bool incremental, CompressionOptions compressionOptions, CancellationToken cancellationToken, IProgress<float> progress) { throw new NotSupportedException(); }
-		public void PushState(Dictionary userData, bool disableUndo) { throw new NotSupportedException(); }
-		public void InsertPages(int position, int count, Rect boundingBox, double userUnit, bool extendEndingPageLabelsRange) { throw new NotSupportedException(); }
-	}
-
-	public partial class Dictionary
-	{
-		unsafe internal Dictionary(CPdfDictionary* dictionary) { throw new NotSupportedException(); }
-		private void OnDispose() { throw new NotSupportedException(); }
-	}
-
-	public partial class Array
-	{
-		private void OnDispose() { throw new NotSupportedException(); }
-	}
-}
 
 // Passwords, permissions, signatures
 namespace PDF
