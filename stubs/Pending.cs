@@ -238,11 +238,6 @@ internal partial class Module1
 }
 
 // Name dictionary, optional content
-internal partial class Module1
-{
-    internal static unsafe int ixo(CPdfNameDictionary* a0) => -989;
-    internal static unsafe int iye(CPdfOptionalContent* a0) => -989;
-}
 
 // Layout, page text, rendering, XPS
 internal partial class Module1

@@ -150,43 +150,6 @@ namespace PDF
 }
 
 // Name dictionary, optional content, updates, XFA, page import
-namespace PDF
-{
-	public partial class NameDictionary
-	{
-		unsafe internal NameDictionary(CPdfDocument* document) { throw new NotSupportedException(); }
-		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-	}
-
-	public partial class OptionalContent
-	{
-		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-
-		public partial class Item
-		{
-			private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-		}
-	}
-
-	public partial class Update
-	{
-		public ObjectId Add(Dictionary dictionary, Stream data, bool compress) { throw new NotSupportedException(); }
-		public ObjectId Add(Dictionary dictionary, byte[] data, bool compress) { throw new NotSupportedException(); }
-		public ObjectId Set(ObjectId id, Dictionary dictionary, Stream data, bool compress) { throw new NotSupportedException(); }
-		public ObjectId Set(ObjectId id, Dictionary dictionary, byte[] data, bool compress) { throw new NotSupportedException(); }
-	}
-
-	public partial class Utils
-	{
-		private static void ExportXFA(Document document, string path, string packet) { throw new NotSupportedException(); }
-		private static void ImportXFA(Document document, string path, string packet) { throw new NotSupportedException(); }
-	}
-
-	public partial class PageImporter
-	{
-		private void ReleaseNative() { throw new NotSupportedException(); }
-	}
-}
 
 // Layout, page text, rendering, XPS, fonts
 namespace PDF
