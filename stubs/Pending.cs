@@ -245,21 +245,3 @@ internal partial class Module1
 }
 
 // Layout, page text, rendering, XPS
-internal partial class Module1
-{
-    internal static unsafe bool jdu(CPdfPage* a0) => throw new NotSupportedException();
-    internal static unsafe bool jei(CPdfPage* a0) => throw new NotSupportedException();
-    internal static unsafe int ipm(CPdfLayoutElement* a0) => -989;
-    internal static unsafe int izs(CPdfPageLayout* a0) => -989;
-    internal static unsafe int izt(CPdfLayoutRoot* a0, CPdfLayoutElement* a1) => -989;
-    internal static unsafe int izu(CPdfLayoutRoot* a0) => -989;
-    internal static unsafe int izv(CPdfLayoutRoot* a0) => -989;
-    internal static unsafe int izw(CPdfLayoutRoot* a0, ulong a1, ulong a2) => -989;
-    internal static unsafe int jab(CPdfLayoutRoot* a0, CPdfLayoutElement* a1) => -989;
-    internal static unsafe int jbb(CPdfPageRichText* a0) => -989;
-    internal static unsafe void ipn(CPdfPage* a0) => throw new NotSupportedException();
-}
-internal static partial class NativeModule
-{
-    internal static unsafe bool IsOptionalContentHidden(CPdfDocumentBase* a0, TextSegmentHandle* a1, CPdfObject* a2) => throw new NotSupportedException();
-}

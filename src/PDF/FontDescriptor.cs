@@ -9,6 +9,25 @@ namespace PDF
 	public class FontDescriptor
 	{
 		/// <summary>
+		/// An empty descriptor.
+		/// </summary>
+		public FontDescriptor()
+		{
+		}
+
+		/// <summary>
+		/// Made by the native core from a PDF font's descriptor.
+		/// </summary>
+		internal FontDescriptor(string fontName, double? weight, FontDescriptorFlags flags, string fontFamily, double? stretch)
+		{
+			mFontName = fontName;
+			mWeight = weight;
+			mFlags = flags;
+			mFontFamily = fontFamily;
+			mStretch = stretch;
+		}
+
+		/// <summary>
 		/// Gets the font name.
 		/// </summary>
 		public string FontName
