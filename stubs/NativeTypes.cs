@@ -19,7 +19,7 @@ public unsafe struct ByteRange { }
 public unsafe struct CJSEventHandler { }
 public unsafe struct CPdfAction
 {
-    public enum TType { }
+    public enum TType { Unknown, GoTo, GoToR, Launch, URI, Named, JavaScript, ResetForm }
 }
 public unsafe struct CPdfActionNamed { }
 public unsafe struct CPdfActionSequence { }
@@ -53,7 +53,7 @@ public unsafe struct CPdfConsoleExecEvent { }
 public unsafe struct CPdfContentStreamElement { }
 public unsafe struct CPdfDestination
 {
-    public enum TType { }
+    public enum TType { Undefined, Named, XYZ, Fit, FitH, FitV, FitR, FitB, FitBH, FitBV }
 }
 public unsafe struct CPdfDeviceGray { }
 public unsafe struct CPdfDeviceRGB { }

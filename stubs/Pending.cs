@@ -79,32 +79,6 @@ internal static partial class NativeMethods
 }
 
 // Outline, actions, action sequences
-/// <summary>
-/// The one action executor of the stand-in: outline items, links and widgets run their actions through it.
-/// </summary>
-internal static partial class ActionExecutor
-{
-    /// <summary>
-    /// Runs the action dictionary, then its /Next chain, in the document.
-    /// </summary>
-    internal static int Run(NativeDocument document, PdfSharp.Pdf.PdfDictionary action) => -989;
-}
-internal partial class Module1
-{
-    internal static unsafe int CPdfActionSequence_AddAction(CPdfActionSequence* a0, CPdfAction* a1, bool a2) => -989;
-    internal static unsafe int CPdfActionSequence_InsertAction(CPdfActionSequence* a0, ulong a1, CPdfAction* a2) => -989;
-    internal static unsafe int iyo(CPdfOutline* a0) => -989;
-    internal static unsafe int iyp(CPdfOutline* a0, CPdfOutlineContainer* a1, ulong a2) => -989;
-    internal static unsafe int iyq(CPdfOutline* a0) => -989;
-    internal static unsafe int iyr(CPdfOutline* a0, CPdfOutlineItem* a1) => -989;
-    internal static unsafe int iys(CPdfOutlineItem* a0) => -989;
-    internal static unsafe int iyt(CPdfOutlineItem* a0, uint a1) => -989;
-    internal static unsafe int iyu(CPdfOutlineItem* a0, bool a1) => -989;
-    internal static unsafe int iyv(CPdfOutlineItem* a0, bool a1) => -989;
-    internal static unsafe int iyw(CPdfOutlineItem* a0, CPdfAction* a1) => -989;
-    internal static unsafe void CPdfActionSequence_RemoveAction(CPdfActionSequence* a0, ulong a1) => throw new NotSupportedException();
-    internal static unsafe void CPdfActionSequence_Reset(CPdfActionSequence* a0) => throw new NotSupportedException();
-}
 
 // Annotations, file specifications, focus
 internal partial class Module1

@@ -65,6 +65,20 @@ namespace PDF
 		public unsafe ActionGoTo(CPdfAction* action) : base(action)
 		{
 		}
+
+		/// <summary>
+		/// The destination of the action, a new wrapper on each call; null when it has none.
+		/// </summary>
+		public unsafe Destination Destination
+		{
+			get
+			{
+				CPdfDestination* destination = Module1.CPdfActionGoTo_GetDestination(m_pAction);
+				Destination result = destination != null ? new Destination(destination) : null;
+				GC.KeepAlive(this);
+				return result;
+			}
+		}
  	}
 
 	/// <summary>
@@ -114,6 +128,10 @@ namespace PDF
 	{
 		public unsafe ActionLaunch(CPdfAction* action) : base(action)
 		{
+			CPdfDocument* document;
+			CPdfFileSpecification* fileSpecification = Module1.CPdfActionLaunch_GetFileSpecification(action, &document);
+			if (fileSpecification != null)
+				m_pFileSpecification = FileSpecification.Create(document, fileSpecification);
 		}
 
 		/// <summary>

@@ -73,37 +73,6 @@ namespace PDF
 }
 
 // Outline, actions, action sequences
-namespace PDF
-{
-	public unsafe partial class Action
-	{
-		public Action(CPdfAction* action) { throw new NotSupportedException(); }
-		private void DisposeMemoryManaged_m_pAction() { throw new NotSupportedException(); }
-	}
-
-	public partial class ActionSequence
-	{
-		internal Action CreateCompositeAction(Document document) { throw new NotSupportedException(); }
-	}
-
-	public partial class Outline
-	{
-		internal Outline(Document document) { throw new NotSupportedException(); }
-		private void LoadItems() { throw new NotSupportedException(); }
-		private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-
-		public partial class Item
-		{
-			internal void InsertSuccessorItem(IList<int> indexPath, int level, Item item) { throw new NotSupportedException(); }
-			private void ReleaseUnmanaged() { throw new NotSupportedException(); }
-		}
-	}
-
-	public partial class Destination
-	{
-		private void DisposeMemoryManaged_m_pDestination() { throw new NotSupportedException(); }
-	}
-}
 
 // Annotations, file specifications, focus
 namespace PDF
