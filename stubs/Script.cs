@@ -22,7 +22,6 @@ internal sealed partial class NativeDocument
     /// The environment whose host the running script calls back.
     /// </summary>
     public PDF.Environment ScriptEnvironment;
-    public int PageNum;
     public int ScriptDepth;
     public bool ScriptsPaused;
     public bool InteractiveFeaturesOff;
@@ -142,13 +141,13 @@ internal static partial class ScriptEngine
         engine.SetValue("app", app);
         engine.SetValue("console", console);
         engine.Global.DefineOwnProperty("numPages", new GetSetPropertyDescriptor(Function(engine, a => document.Pdf.PageCount), null, true, false));
-        engine.Global.DefineOwnProperty("pageNum", new GetSetPropertyDescriptor(Function(engine, a => document.PageNum), Function(engine, a =>
+        engine.Global.DefineOwnProperty("pageNum", new GetSetPropertyDescriptor(Function(engine, a => document.CurrentPage), Function(engine, a =>
         {
             // A page outside the document is ignored.
             int page = Int(a, 0, -1);
             if (page >= 0 && page < document.Pdf.PageCount)
             {
-                document.PageNum = page;
+                document.CurrentPage = page;
                 HostOf(document.ScriptEnvironment)?.OnGoToPage(page);
             }
         }), true, false));
