@@ -25,14 +25,14 @@ public unsafe struct CPdfActionNamed { }
 public unsafe struct CPdfActionSequence { }
 public unsafe struct CPdfAnnotation
 {
-    public enum TType { }
-    public enum TBorderStyle { }
-    public enum TLineEnding { }
+    public enum TType { Unknown, Text, Link, FreeText, Line, Square, Circle, Polygon, PolyLine, Highlight, Underline, Squiggly, StrikeOut, Stamp, Caret, Ink, Popup, FileAttachment, Sound, Movie, Widget, Screen, PrinterMark, TrapNet, Watermark, Redact }
+    public enum TBorderStyle { Solid, Dashed, Beveled, Inset, Underline }
+    public enum TLineEnding { None, Square, Circle, Diamond, OpenArrow, ClosedArrow, Butt, ROpenArrow, RClosedArrow, Slash }
 }
 public unsafe struct CPdfAnnotationAppearance { }
 public unsafe struct CPdfAnnotationAppearanceBase
 {
-    public enum THighlightMode { }
+    public enum THighlightMode { None, Invert, Outline, Push }
 }
 public unsafe struct CPdfArray { }
 public unsafe struct CPdfAsciiStringBuffer { }

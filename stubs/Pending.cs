@@ -107,53 +107,6 @@ internal partial class Module1
 }
 
 // Annotations, file specifications, focus
-internal partial class Module1
-{
-    internal static unsafe CPdfAnnotationAppearanceBase.THighlightMode iqr(CPdfLinkAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool CPdfAnnotation_HasValidAppearanceStream(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool CPdfAnnotation_IsFocused(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool CPdfAnnotation_IsLocked(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool CPdfAnnotation_IsMarkedAsQuickSig(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool CPdfAnnotation_IsReservedId(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool CPdfAnnotation_IsVisible(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool iox(CPdfTextMarkupAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe bool iqo(CPdfInkAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe char* CPdfFileSpecification_GetFileSystem(CPdfFileSpecification* a0) => throw new NotSupportedException();
-    internal static unsafe char* CPdfFileSpecification_GetName(CPdfFileSpecification* a0) => throw new NotSupportedException();
-    internal static unsafe int CPdfAnnotation_Focus(CPdfAnnotation* a0) => -989;
-    internal static unsafe int CPdfAnnotation_GetBorderStyle(CPdfAnnotation* a0) => -989;
-    internal static unsafe int CPdfAnnotation_Repair(CPdfAnnotation* a0, CPdfPage* a1) => -989;
-    internal static unsafe int CPdfAnnotation_SetBorderStyle(CPdfAnnotation* a0, CPdfAnnotation.TBorderStyle a1) => -989;
-    internal static unsafe int inz(CPdfFreeTextAnnotation* a0, uint a1) => -989;
-    internal static unsafe int ioa(CPdfFreeTextAnnotation* a0, ulong a1, ulong a2, CPdfRichTextStyle* a3) => -989;
-    internal static unsafe int ioc(CPdfFreeTextAnnotation* a0, CPdfRichTextStyle* a1, bool a2) => -989;
-    internal static unsafe int iod(CPdfFreeTextAnnotation* a0, CPdfRichTextStyle* a1) => -989;
-    internal static unsafe int ioe(CPdfFreeTextAnnotation* a0, CPdfRichTextStyle* a1) => -989;
-    internal static unsafe int ioq(CPdfFreeTextAnnotation* a0) => -989;
-    internal static unsafe int ioz(CPdfLinkAnnotation* a0, CPdfAction* a1) => -989;
-    internal static unsafe int iqe(CPdfPage* a0) => -989;
-    internal static unsafe int iqf(CPdfLineAnnotation* a0, CPdfAnnotation.TLineEnding a1) => -989;
-    internal static unsafe int iqg(CPdfLineAnnotation* a0, CPdfAnnotation.TLineEnding a1) => -989;
-    internal static unsafe int iql(CPdfInkAnnotation* a0) => -989;
-    internal static unsafe int iqp(CPdfLinkAnnotation* a0) => -989;
-    internal static unsafe int jdx(CPdfPage* a0, CPdfAnnotation* a1, bool a2) => -989;
-    internal static unsafe uint GetAnnotationFlags(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe uint iny(CPdfFreeTextAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe void CPdfAnnotation_ClearColor(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe void CPdfAnnotation_ClearOpacity(CPdfAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe void CPdfAnnotation_Lock(CPdfAnnotation* a0, bool a1) => throw new NotSupportedException();
-    internal static unsafe void CPdfAnnotation_SetColor(CPdfAnnotation* a0, byte a1, byte a2, byte a3) => throw new NotSupportedException();
-    internal static unsafe void CPdfAnnotation_SetFlags(CPdfAnnotation* a0, uint a1) => throw new NotSupportedException();
-    internal static unsafe void CPdfAnnotation_SetOpacity(CPdfAnnotation* a0, byte a1) => throw new NotSupportedException();
-    internal static unsafe void fvb(CPdfShapeAnnotation* a0) => throw new NotSupportedException();
-    internal static unsafe void imn(CPdfFileAttachmentAnnotation* a0, CPdfFileSpecification* a1) => throw new NotSupportedException();
-    internal static unsafe void iqj(CPdfShapeAnnotation* a0, byte a1, byte a2, byte a3) => throw new NotSupportedException();
-    internal static unsafe void iqq(CPdfLinkAnnotation* a0, CPdfAnnotationAppearanceBase.THighlightMode a1) => throw new NotSupportedException();
-}
-internal static partial class NativeMethods
-{
-    internal static unsafe void _PdfClearFocus(CPdfDocument* a0) => throw new NotSupportedException();
-}
 
 // Forms, form fields, rich text styles
 internal partial class Module1

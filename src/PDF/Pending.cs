@@ -106,31 +106,6 @@ namespace PDF
 }
 
 // Annotations, file specifications, focus
-namespace PDF
-{
-	public unsafe partial class Annotation
-	{
-		public Annotation(CPdfAnnotation* annotation) { throw new NotSupportedException(); }
-		internal static Annotation Create(CPdfAnnotation* annotation) { throw new NotSupportedException(); }
-		private void DisposeMemoryManaged_m_pAnnotation() { throw new NotSupportedException(); }
-	}
-
-	public partial class Page
-	{
-		public void SetAnnotationRect(Annotation annotation, double left, double bottom, double right, double top) { throw new NotSupportedException(); }
-	}
-
-	public partial class Document
-	{
-		public Task EmbedAnnotationsAsync(ISet<ObjectId> annotations, bool removeAnnotations, CancellationToken cancellationToken, IProgress<float> progress) { throw new NotSupportedException(); }
-	}
-
-	public partial class FileSpecification
-	{
-		unsafe internal int Init(CPdfDocument* document, CPdfFileSpecification* fileSpecification) { return -989; }
-		private void DisposeMemoryManaged_m_pFS() { throw new NotSupportedException(); }
-	}
-}
 
 // Forms, form fields, rich text styles
 namespace PDF
