@@ -270,7 +270,7 @@ internal partial class Module1
 
     internal static unsafe CPdfAnnotation.TType CPdfAnnotation_GetType(CPdfAnnotation* annotation)
     {
-        string subtype = NameOf(AnnotationOf(annotation)?.Elements.GetName("/Subtype"));
+        string subtype = AnnotationSupport.NameOf(AnnotationOf(annotation)?.Elements.GetName("/Subtype"));
         return subtype != null && Enum.TryParse(subtype, out CPdfAnnotation.TType type) ? type : CPdfAnnotation.TType.Unknown;
     }
 
@@ -306,7 +306,7 @@ internal partial class Module1
 
     internal static unsafe int CPdfAnnotation_GetBorderStyle(CPdfAnnotation* annotation)
     {
-        string style = NameOf(AnnotationOf(annotation)?.Elements.GetDictionary("/BS")?.Elements.GetName("/S"));
+        string style = AnnotationSupport.NameOf(AnnotationOf(annotation)?.Elements.GetDictionary("/BS")?.Elements.GetName("/S"));
         return style == null ? 0 : Math.Max(0, BorderStyles.IndexOf(style[0]));
     }
 
@@ -527,7 +527,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CPdfAnnotationAppearanceBase.THighlightMode iqr(CPdfLinkAnnotation* link)
     {
-        string mode = NameOf(AnnotationOf(link)?.Elements.GetName("/H"));
+        string mode = AnnotationSupport.NameOf(AnnotationOf(link)?.Elements.GetName("/H"));
         int i = mode == null ? -1 : HighlightModes.IndexOf(mode[0]);
         return i < 0 ? CPdfAnnotationAppearanceBase.THighlightMode.Invert : (CPdfAnnotationAppearanceBase.THighlightMode)i;
     }
@@ -580,7 +580,7 @@ internal partial class Module1
         return Chars(name.Length > 0 ? name : dictionary.Elements.ContainsKey("/F") ? dictionary.Elements.GetString("/F") : null);
     }
 
-    internal static unsafe char* CPdfFileSpecification_GetFileSystem(CPdfFileSpecification* fileSpecification) => Chars(NameOf((StateOf<PdfItem>(fileSpecification) as PdfDictionary)?.Elements.GetName("/FS")));
+    internal static unsafe char* CPdfFileSpecification_GetFileSystem(CPdfFileSpecification* fileSpecification) => Chars(AnnotationSupport.NameOf((StateOf<PdfItem>(fileSpecification) as PdfDictionary)?.Elements.GetName("/FS")));
 
     /// <summary>
     /// The size, creation and modification times (as written) and MIME type of the embedded file (/EF), each
@@ -595,7 +595,7 @@ internal partial class Module1
         size = parameters?.Elements.ContainsKey("/Size") == true ? parameters.Elements.GetInteger("/Size") : (int?)null;
         creationTime = (parameters?.Elements["/CreationDate"] as PdfString)?.Value;
         modificationTime = (parameters?.Elements["/ModDate"] as PdfString)?.Value;
-        mimeType = NameOf(file?.Elements.GetName("/Subtype"));
+        mimeType = AnnotationSupport.NameOf(file?.Elements.GetName("/Subtype"));
         return specification == null ? -996 : 0;
     }
 }
