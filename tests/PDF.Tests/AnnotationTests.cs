@@ -73,7 +73,7 @@ namespace PDF.Tests
         private List<PdfDictionary> SavedAnnotations(Document document, out PdfPage page)
         {
             string path = Path.Combine(Folder, "saved.pdf");
-            NativeDocument.Of(document.PdfDocument()).Pdf.Save(path);
+            document.SaveOptimizedAsync(path, System.Threading.CancellationToken.None, null).GetAwaiter().GetResult();
             page = PdfReader.Open(path, PdfDocumentOpenMode.Import).Pages[0];
             return page.Elements.GetArray("/Annots").Elements.Select(i => ((PdfReference)i).Value).Cast<PdfDictionary>().ToList();
         }

@@ -41,10 +41,10 @@ namespace PDF.Tests
         /// <summary>
         /// Saves the document's PDF and reads it back with PDFsharp.
         /// </summary>
-        private unsafe PdfDocument Saved(Document document)
+        private PdfDocument Saved(Document document)
         {
             string path = Path.Combine(Folder, "saved.pdf");
-            NativeDocument.Of(document.PdfDocument()).Pdf.Save(path);
+            document.SaveOptimizedAsync(path, System.Threading.CancellationToken.None, null).GetAwaiter().GetResult();
             return PdfReader.Open(path, PdfDocumentOpenMode.Modify);
         }
 

@@ -26,11 +26,10 @@ namespace PDF.Tests
             return dictionary;
         }
 
-        // Saving belongs to another issue; until then this saves the document's PDFsharp document.
-        private unsafe string Save(Page page)
+        private string Save(Page page)
         {
             string path = Path.Combine(Folder, "saved.pdf");
-            Module1.StateOf<PdfPage>(page.PdfPage()).Owner.Save(path);
+            page.Document.SaveOptimizedAsync(path, System.Threading.CancellationToken.None, null).GetAwaiter().GetResult();
             return path;
         }
 
