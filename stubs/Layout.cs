@@ -186,8 +186,8 @@ internal static partial class NativeMethods
     internal static unsafe int _FormatText(CPdfVariableTextBlock* block, ulong offset, ulong length, CPdfRichTextStyle* style, bool keepParagraphStyle) => -989;
 
     /// <summary>
-    /// The page's text, cached until the page content changes; without the foreground, the strings of the
-    /// element being edited are left out.
+    /// The page's text, read from the page content as it is now (whatever changed it); without the
+    /// foreground, the strings of the element being edited are left out.
     /// </summary>
     internal static unsafe int _PdfPageText(CPdfPage* page, bool includeForeground, CPdfPageRichText** result)
     {
@@ -195,13 +195,10 @@ internal static partial class NativeMethods
         if (pdfPage == null)
             return -999;
         NativeDocument document = NativeDocument.Of(pdfPage);
-        if (!document.Texts.TryGetValue(pdfPage, out PageTextState text) || text.IncludeForeground != includeForeground)
-        {
-            text = new PageTextState { IncludeForeground = includeForeground, Length = PageTextState.LengthOf(pdfPage, ContentReader.ReadContent(pdfPage)) };
-            if (!includeForeground && document.Layouts.TryGetValue(pdfPage, out LayoutState layout) && layout.Foreground != null)
-                text.Length -= PageTextState.LengthOf(pdfPage, layout.Foreground.Content);
-            document.Texts[pdfPage] = text;
-        }
+        PageTextState text = new PageTextState { IncludeForeground = includeForeground, Length = PageTextState.LengthOf(pdfPage, ContentReader.ReadContent(pdfPage)) };
+        if (!includeForeground && document.Layouts.TryGetValue(pdfPage, out LayoutState layout) && layout.Foreground != null)
+            text.Length -= PageTextState.LengthOf(pdfPage, layout.Foreground.Content);
+        document.Texts[pdfPage] = text;
         *result = Module1.NativeOf<CPdfPageRichText>(text);
         return 0;
     }

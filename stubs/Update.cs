@@ -8,13 +8,12 @@ using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 
 /// <summary>
-/// The state of a native page importer: the destination, and the source as read when it was opened
-/// (PDFsharp imports pages only from a document opened for import).
+/// The state of a native page importer: the source and the destination.
 /// </summary>
 internal sealed class NativePageImporter
 {
     public NativeDocument Destination;
-    public PdfDocument Source;
+    public NativeDocument Source;
 }
 
 internal static partial class NativeMethods
@@ -146,13 +145,14 @@ internal static partial class NativeMethods
             code = NativeDocument.Check(destination, out _);
         if (code != 0)
             return code;
-        PdfDocument pages = PdfReader.Open(new MemoryStream(from.Source), from.Password, PdfDocumentOpenMode.Import);
-        *result = Module1.NativeOf<CPdfPageImporter>(new NativePageImporter { Destination = NativeDocument.Of(destination), Source = pages });
+        *result = Module1.NativeOf<CPdfPageImporter>(new NativePageImporter { Destination = NativeDocument.Of(destination), Source = from });
         return 0;
     }
 
     /// <summary>
-    /// Copies the pages into the destination and tells its observer that pages were inserted.
+    /// Copies the pages, as the source has them now, into the destination and tells its observer that
+    /// pages were inserted. PDFsharp imports pages only from a document opened for import, so the
+    /// source is read again from its current state (from its file when it cannot be changed).
     /// </summary>
     internal static unsafe int _ImportPages(CPdfPageImporter* importer, int sourcePage, int count, int position)
     {
@@ -160,10 +160,12 @@ internal static partial class NativeMethods
         if (state == null)
             return -999;
         PdfDocument destination = state.Destination.Pdf;
-        if (sourcePage < 0 || count < 1 || sourcePage + count > state.Source.PageCount || position < 0 || position > destination.PageCount)
+        if (sourcePage < 0 || count < 1 || sourcePage + count > state.Source.Pdf.PageCount || position < 0 || position > destination.PageCount)
             return -996;
+        byte[] bytes = state.Source.IsReadOnly ? state.Source.Source : state.Source.Serialize();
+        PdfDocument source = PdfReader.Open(new MemoryStream(bytes), state.Source.Password, PdfDocumentOpenMode.Import);
         for (int i = 0; i < count; i++)
-            destination.Pages.Insert(position + i, state.Source.Pages[sourcePage + i]);
+            destination.Pages.Insert(position + i, source.Pages[sourcePage + i]);
         state.Destination.ObserverTarget?.RaisePagesInserted(new PDF.PageRangeEventArgs(position, position + count - 1));
         return 0;
     }

@@ -147,6 +147,11 @@ namespace PDF.Tests
             using (PageRichText text = page.GetText())
                 Assert.Equal(12, text.ContentLength);
             Assert.True(page.TextLoaded);
+            // A content change by any path is seen by the next read.
+            var contents = ((PdfReference)PdfReader.Open(path, PdfDocumentOpenMode.Import).Pages[0].Contents.Elements[0]).ObjectID;
+            new Update(document).Set(new ObjectId((uint)contents.ObjectNumber, (uint)contents.GenerationNumber), new Dictionary(), Encoding.ASCII.GetBytes("BT /F1 12 Tf (Hi) Tj ET"));
+            using (PageRichText text = page.GetText())
+                Assert.Equal(2, text.ContentLength);
         }
 
         private class Resources : IXpsResources

@@ -230,6 +230,8 @@ namespace PDF.Tests
             {
                 var inserted = new List<int>();
                 to.PagesInserted += (sender, e) => inserted.AddRange(new[] { e.FromPage, e.ToPage });
+                using (var page = new Page(from, 2))
+                    page.Rotate(90);
                 importer.Import(1, 2, 1);
                 Assert.Throws<Error>(() => importer.Import(2, 2, 0));
                 importer.Commit();
@@ -238,7 +240,7 @@ namespace PDF.Tests
                 destination = Save(to);
             }
             PdfDocument saved = PdfReader.Open(destination, PdfDocumentOpenMode.Import);
-            Assert.Equal(new[] { 0, 90, 180, 0 }, saved.Pages.Cast<PdfPage>().Select(page => page.Rotate));
+            Assert.Equal(new[] { 0, 90, 270, 0 }, saved.Pages.Cast<PdfPage>().Select(page => page.Rotate));
         }
 
         [Fact]
