@@ -166,9 +166,14 @@ internal static class AnnotationSupport
         return i < 1 ? "" : "font-size:" + tokens[i - 1] + "pt";
     }
 
+    /// <summary>
+    /// The normal appearance: the /N stream, or the one of the state that /AS picks.
+    /// </summary>
     internal static PdfDictionary Appearance(PdfDictionary annotation)
     {
         PdfDictionary normal = annotation?.Elements.GetDictionary("/AP")?.Elements.GetDictionary("/N");
+        if (normal != null && normal.Stream == null)
+            normal = normal.Elements.GetDictionary(annotation.Elements.GetName("/AS"));
         return normal?.Stream != null ? normal : null;
     }
 
@@ -418,18 +423,16 @@ internal partial class Module1
     });
 
     /// <summary>
-    /// Sets the default style (/DA, keeping its border colour, and /DS).
+    /// Sets the default style: its font size into the annotation's own /DA (keeping its font and colours),
+    /// its alignment into /Q, and /DS.
     /// </summary>
     internal static unsafe int iod(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style)
     {
-        nint styleValue = (nint)style;
+        NativeRichTextStyle richTextStyle = StateOf<NativeRichTextStyle>(style);
         return Edit(freeText, a =>
         {
-            string da = StyleDA(a.Owner, styleValue);
-            string[] old = Tokens(a);
-            int i = Array.LastIndexOf(old, "RG");
-            a.Elements.SetString("/DA", i < 3 ? da : da + " " + string.Join(" ", old, i - 3, 4));
-            a.Elements.SetString("/DS", Css(da));
+            richTextStyle?.WriteTo(a, a.Elements.GetString("/DA"));
+            a.Elements.SetString("/DS", Css(a.Elements.GetString("/DA")));
             return 0;
         });
     }

@@ -51,7 +51,9 @@ namespace PDF.Tests
             var kinds = new (string, object[])[]
             {
                 ("Link", new object[] { "/A", Dict(pdf, "/S", "/GoTo", "/D", new PdfArray(pdf, pdf.Pages[1].Reference, new PdfName("/Fit"))) }),
-                ("Popup", none), ("Widget", none), ("Line", none),
+                ("Popup", none),
+                ("Widget", new object[] { "/AS", "/On", "/AP", Dict(pdf, "/N", Dict(pdf, "/On", Indirect(Dict(pdf, "/BBox", new double[] { 0, 0, 50, 30 }), "0 g 0 0 50 30 re f"))) }),
+                ("Line", none),
                 ("Ink", new object[] { "/InkList", new[] { new double[] { 1, 1, 5, 5 } } }),
                 ("Square", none), ("PolyLine", none),
                 ("FreeText", new object[] { "/Contents", "Hello", "/DA", "/Helv 12 Tf 0 g" }),
@@ -183,6 +185,8 @@ namespace PDF.Tests
             Assert.Equal((5, 0U), (freeText.ContentLength, (uint)freeText.BorderColor));
             freeText.BorderColor = new Rgb(0x12, 0x34, 0x56);
             Assert.Equal(0x123456U, (uint)freeText.BorderColor);
+            using (var style = new RichTextStyle { FontSize = 14, TextAlign = TextAlign.Center })
+                freeText.SetDefaultStyle(style);
             Assert.True(((TextMarkupAnnotation)a[8]).ContainsQuadrilaterals && !((TextMarkupAnnotation)a[9]).ContainsQuadrilaterals);
             var link = (LinkAnnotation)a[0];
             Assert.Equal(LinkHighlightMode.Invert, link.HighlightMode);
@@ -194,7 +198,8 @@ namespace PDF.Tests
             Assert.Equal(2, saved[4].Elements.GetArray("/InkList").Elements.Count);
             Assert.Equal(1.0, saved[5].Elements.GetArray("/IC").Elements.GetReal(1));
             Assert.False(saved[6].Elements.ContainsKey("/IC"));
-            Assert.Matches(@"^/Helv 12 Tf 0 g [\d.]+ [\d.]+ [\d.]+ RG$", saved[7].Elements.GetString("/DA"));
+            Assert.Matches(@"^/Helv 14 Tf 0 g [\d.]+ [\d.]+ [\d.]+ RG$", saved[7].Elements.GetString("/DA"));
+            Assert.Equal(1, saved[7].Elements.GetInteger("/Q"));
             Assert.Equal("/P", saved[0].Elements.GetName("/H"));
         }
 
@@ -249,6 +254,11 @@ namespace PDF.Tests
             string content = string.Concat(savedPage.Contents.Elements.Select(c => Encoding.ASCII.GetString(((PdfDictionary)((PdfReference)c).Value).Stream.UnfilteredValue)));
             Assert.Contains("0.5 0 0 0.5 10 10 cm /Annot0 Do", content);
             Assert.NotNull(savedPage.Resources.Elements.GetDictionary("/XObject").Elements.GetDictionary("/Annot0").Stream);
+            // An appearance chosen by its state (/AS) is drawn too.
+            PdfDictionary widget = Native(page.Annotations[2]);
+            var widgetId = new ObjectId((uint)widget.Reference.ObjectNumber, (uint)widget.Reference.GenerationNumber);
+            document.EmbedAnnotationsAsync(new HashSet<ObjectId> { widgetId }, CancellationToken.None, null).GetAwaiter().GetResult();
+            Assert.NotNull(SavedAnnotations(document, out savedPage) != null ? savedPage.Resources.Elements.GetDictionary("/XObject").Elements.GetDictionary("/Annot1")?.Stream : null);
             var missing = new HashSet<ObjectId> { new ObjectId(9999, 0) };
             Assert.Equal(-999, Assert.Throws<Error>(() => document.EmbedAnnotationsAsync(missing, CancellationToken.None, null).GetAwaiter().GetResult()).Code);
         }
