@@ -239,12 +239,12 @@ internal static partial class NativeMethods
 {
     /// <summary>
     /// The document and its PDF, or the code to return: -999 without a document, -993 while a
-    /// password is needed or, for changes, while modifications are disabled.
+    /// password is needed or, for changes, while modifications are disabled or the document is read-only.
     /// </summary>
     private static unsafe int Editable(void* document, bool change, out NativeDocument state)
     {
         state = Module1.StateOf<NativeDocument>(document);
-        return state == null ? -999 : state.Pdf == null || change && state.ModificationsDisabled ? -993 : 0;
+        return state == null ? -999 : state.Pdf == null || change && (state.ModificationsDisabled || state.IsReadOnly) ? -993 : 0;
     }
 
     /// <summary>
@@ -429,8 +429,16 @@ internal static partial class NativeMethods
         observer?.RaiseStateRestored(userData, true);
         Module1.Release(userData);
         int from = 0;
-        while (from < before.Count && from < last.Pages.Count && before[from] == last.Pages[from])
+        while (from < before.Count && from < last.Pages.Count && before[from] == last.Pages[from] && before[from].Rotate == pdf.Pages[from].Rotate)
             from++;
+        for (int i = from; i < Math.Min(before.Count, pdf.PageCount); i++)
+        {
+            if (RotatedSize(before[i]) != RotatedSize(pdf.Pages[i]))
+            {
+                foreach (PDF.Page live in state.PagesOf(pdf.Pages[i]))
+                    live.NotifySizeChanged();
+            }
+        }
         if (from < Math.Max(before.Count, last.Pages.Count))
         {
             observer?.RaisePagesRestored(new PDF.PagesRestoredEventArgs(from, pdf.PageCount - 1, BoxOf(pdf, from), BoxOf(pdf, pdf.PageCount - 1)));
@@ -439,6 +447,8 @@ internal static partial class NativeMethods
         }
         return 0;
     }
+
+    private static (double, double) RotatedSize(PdfPage page) => page.Rotate / 90 % 2 == 0 ? (page.MediaBox.Width, page.MediaBox.Height) : (page.MediaBox.Height, page.MediaBox.Width);
 
     private static PDF.Rect? BoxOf(PdfDocument pdf, int page)
     {

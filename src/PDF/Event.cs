@@ -25,8 +25,7 @@ namespace PDF
 		}
 
 		/// <summary>
-		/// Native state is attached outside this constructor; a new instance holds no CPdfEvent
-		/// until then.
+		/// The native event is attached by the constructor this one chains to.
 		/// </summary>
 		public unsafe Event() : this(Module1.AllocEventTargetHandle((QueueJob*)Module1.@new(8)))
 		{
@@ -61,7 +60,7 @@ namespace PDF
 		}
 
 		/// <summary>
-		/// Stays null until native state is attached; PdfEvent returns it as it is.
+		/// Null once the native event is released; PdfEvent returns it as it is.
 		/// </summary>
 		unsafe private CPdfEvent* m_event = null;
 		#endregion

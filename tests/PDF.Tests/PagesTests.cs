@@ -206,8 +206,11 @@ namespace PDF.Tests
                 Assert.Equal(5, restored.UserData.Size);
                 Assert.Equal((0, 1, 1), (pages.FromPage, pages.ToPage, reloads));
                 Assert.Equal(842, pages.EndPageRect.Value.Height, 0);
+                int resized = 0;
+                page.SizeChanged += (s, e) => resized++;
                 document.RestoreLastStableState();
                 Assert.Equal((0, 0, false), (page.Rotation, document.CurrentStateId, document.IsModified));
+                Assert.Equal((1, 1), (pages.FromPage, resized));
                 Assert.Null(restored.UserData);
                 var error = Assert.Throws<Error>(() => document.RestoreLastStableState());
                 Assert.Equal((int)ErrorCode.NothingToDo, error.Code);

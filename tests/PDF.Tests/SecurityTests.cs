@@ -45,6 +45,7 @@ namespace PDF.Tests
                 Assert.Equal(document.FullAccessPermissions & ~(Permissions.Print | Permissions.Modify), document.Permissions);
                 Assert.Equal(Permissions.Copy | Permissions.Extract | Permissions.PrintHighQuality, document.EffectivePermissions);
                 Assert.Equal(new[] { "EffectivePermissions" }, changed);
+                Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => document.RemovePages(0, 1)).Code);
             }
         }
 
