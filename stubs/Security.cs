@@ -43,10 +43,13 @@ internal sealed partial class NativeDocument
 
     /// <summary>
     /// Opens the document again from its bytes with the password: for modification with the owner password
-    /// (PDFsharp modifies only then), else read-only with the user password.
+    /// (PDFsharp modifies only then), else read-only with the user password. The live pages stand for the
+    /// reopened ones. An unencrypted document has no password to set.
     /// </summary>
     public int SetPassword(string password)
     {
+        if (Pdf != null && Encryption == null)
+            return 0;
         int code = Open(Source, password, out PdfDocument pdf);
         if (code == -996)
         {
@@ -64,7 +67,10 @@ internal sealed partial class NativeDocument
         Permissions permissions = Granted;
         bool readOnly = IsReadOnly;
         int signatures = SignatureValues().Count;
+        List<PdfPage> before = Pdf == null ? new List<PdfPage>() : PageList;
         SetPdf(pdf);
+        for (int i = 0; i < Math.Min(before.Count, pdf.PageCount); i++)
+            Rebind(before[i], pdf.Pages[i]);
         Password = password;
         PasswordBuffer = GC.AllocateArray<char>(password.Length + 1, true);
         password.CopyTo(0, PasswordBuffer, 0, password.Length);
@@ -106,6 +112,15 @@ internal sealed partial class NativeDocument
 
 internal static partial class NativeMethods
 {
+    /// <summary>
+    /// Whether the form holds XFA (/AcroForm /XFA).
+    /// </summary>
+    internal static unsafe bool _PdfContainsXFA(CPdfDocument* document)
+    {
+        PdfDocument pdf = NativeDocument.Of(document)?.Pdf;
+        return pdf != null && pdf.Internals.Catalog.Elements.GetDictionary("/AcroForm")?.Elements.ContainsKey("/XFA") == true;
+    }
+
     internal static unsafe bool _PdfRequiresPassword(CPdfDocumentBase* document)
     {
         return NativeDocument.Of(document)?.RequiresPassword ?? false;

@@ -34,6 +34,7 @@ namespace PDF
 			m_pDocument = document;
 			mPath = path;
 			NativeMethods._SetObserver(m_pDocument, m_pObserver);
+			mContainsXFA = NativeMethods._PdfContainsXFA(m_pDocument);
 			LockFile(path);
 			GC.KeepAlive(this);
 		}

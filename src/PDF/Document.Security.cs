@@ -26,6 +26,7 @@ namespace PDF
 		private unsafe int SetPasswordInternal(string password)
 		{
 			int err = NativeMethods._PdfSetPassword(m_pDocument, password);
+			mContainsXFA = NativeMethods._PdfContainsXFA(m_pDocument);
 			GC.KeepAlive(this);
 			return err;
 		}

@@ -66,13 +66,23 @@ namespace PDF.Tests
         {
             using (Document document = Open(MakeEncrypted()))
             {
+                document.SetPassword("user");
+                var page = new Page(document, 0);
                 document.SetPassword("owner");
                 Assert.Equal(2, document.PageCount);
                 Assert.Equal(document.FullAccessPermissions, document.EffectivePermissions);
                 Assert.True(document.Permissions.HasFlag(Permissions.Print | Permissions.Modify | Permissions.Assemble | Permissions.Sign));
-                document.mContainsXFA = true;
-                Assert.Equal(document.FullAccessPermissions & ~(Permissions.Sign | Permissions.EditForms), document.Permissions);
+                page.Rotate(90);
+                using (var again = new Page(document, 0))
+                    Assert.Equal(90, again.Rotation);
             }
+            string xfa = MakePdf(pdf =>
+            {
+                AddPages(pdf, 1);
+                pdf.Internals.Catalog.Elements["/AcroForm"] = new PdfDictionary(pdf) { Elements = { ["/XFA"] = new PdfArray(pdf) } };
+            }, "xfa.pdf");
+            using (Document document = Open(xfa))
+                Assert.Equal(document.FullAccessPermissions & ~(Permissions.Sign | Permissions.EditForms), document.Permissions);
             using (Document document = Open(MakeEncrypted(revision2: true)))
             {
                 document.SetPassword("user");
