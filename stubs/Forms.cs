@@ -209,6 +209,8 @@ internal partial class Module1
             if (array == null)
                 acroForm.Elements["/Fields"] = array = new PdfArray(pdf);
             array.Elements.Add(found.Reference);
+            if (type == "/Sig")
+                NativeDocument.Of(pdf)?.ObserverTarget?.RaiseSignaturesChanged();
         }
         else if (Holder(found, "/FT")?.Elements.GetName("/FT") != type)
         {
@@ -235,6 +237,8 @@ internal partial class Module1
         if (index < 0)
             return -999;
         siblings.Elements.RemoveAt(index);
+        if (Holder(removed, "/FT")?.Elements.GetName("/FT") == "/Sig")
+            NativeDocument.Of(acroForm.Owner)?.ObserverTarget?.RaiseSignaturesChanged();
         foreach (PdfPage page in acroForm.Owner.Pages)
         {
             PdfArray annotations = page.Elements.GetArray("/Annots");

@@ -146,6 +146,8 @@ namespace PDF.Tests
                 document.SetPassword("owner");
                 Assert.Equal(1, changes);
                 Assert.True(document.IsSigned);
+                document.Form.RemoveField(document.Form.AddField<SignatureFormField>("New"));
+                Assert.Equal(3, changes);
                 IReadOnlyList<Signature> signatures = document.Signatures;
                 Assert.Equal(new[] { Permissions.ReadOnly, Permissions.ReadOnly | Permissions.FillForms | Permissions.Sign | Permissions.Annotate, document.FullAccessPermissions },
                     signatures.Select(signature => signature.Permissions));
@@ -167,13 +169,17 @@ namespace PDF.Tests
                 markInfo.Elements["/Marked"] = new PdfBoolean(true);
                 pdf.Internals.Catalog.Elements["/MarkInfo"] = markInfo;
                 pdf.Internals.Catalog.Elements["/StructTreeRoot"] = new PdfDictionary(pdf);
+                var quickSign = new PdfDictionary(pdf);
+                quickSign.Elements["/Subtype"] = new PdfName("/Widget");
+                quickSign.Elements["/IT"] = new PdfName("/QuickSign");
+                pdf.Pages[0].Elements["/Annots"] = new PdfArray(pdf, quickSign);
             });
             using (Document document = Open(path))
             {
                 Assert.True(document.IsTagged);
                 Assert.False(document.IsSigned);
                 Assert.Empty(document.Signatures);
-                Assert.False(document.HasAnyIdsMarkedAsQuickSign);
+                Assert.True(document.HasAnyIdsMarkedAsQuickSign);
             }
             using (Document document = Open(MakePdf(pdf => AddPages(pdf, 1), "plain.pdf")))
                 Assert.False(document.IsTagged);
