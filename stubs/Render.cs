@@ -164,7 +164,7 @@ internal static partial class NativeModule
     /// <summary>
     /// Asks the environment for the file of a font resource, loosening the match once when it has none.
     /// </summary>
-    private static Uri FontUri(PDF.Environment environment, PdfDictionary font)
+    internal static Uri FontUri(PDF.Environment environment, PdfDictionary font)
     {
         if (environment == null || font == null)
             return null;
