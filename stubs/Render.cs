@@ -93,7 +93,9 @@ internal static partial class NativeModule
         PdfDictionary properties = pdfPage.Resources.Elements.GetDictionary("/Properties");
         Dictionary<string, Uri> uris = (fonts?.Elements.Keys ?? System.Array.Empty<string>())
             .ToDictionary(name => name, name => FontUri(NativeDocument.Of(pdfPage).Host, fonts.Elements.GetDictionary(name)));
-        double unit = scale * 96.0 / 72.0, pageHeight = pdfPage.MediaBox.Height, size = 0, lineX = 0, lineY = 0;
+        double unit = scale * 96.0 / 72.0, size = 0, lineX = 0, lineY = 0;
+        PdfRectangle box = pdfPage.MediaBox;
+        int rotation = Module1.ipp(page);
         string font = null;
         Stack<bool> hidden = new Stack<bool>();
         foreach (COperator op in ContentReader.ReadContent(pdfPage).OfType<COperator>())
@@ -137,8 +139,11 @@ internal static partial class NativeModule
                     if (uris.TryGetValue(font, out Uri uri) && uri != null)
                         writer.WriteAttributeString("FontUri", uri.AbsoluteUri);
                     writer.WriteAttributeString("FontRenderingEmSize", (size * unit).ToString(CultureInfo.InvariantCulture));
-                    writer.WriteAttributeString("OriginX", (x + lineX * unit).ToString(CultureInfo.InvariantCulture));
-                    writer.WriteAttributeString("OriginY", (y + (pageHeight - lineY) * unit).ToString(CultureInfo.InvariantCulture));
+                    // From the media box, bottom up, to the page as it shows, top down.
+                    double u = lineX - box.X1, v = lineY - box.Y1;
+                    (double left, double top) = rotation switch { 90 => (v, u), 180 => (box.Width - u, v), 270 => (box.Height - v, box.Width - u), _ => (u, box.Height - v) };
+                    writer.WriteAttributeString("OriginX", (x + left * unit).ToString(CultureInfo.InvariantCulture));
+                    writer.WriteAttributeString("OriginY", (y + top * unit).ToString(CultureInfo.InvariantCulture));
                     bool twoByte = fonts?.Elements.GetDictionary(font)?.Elements.GetName("/Subtype") == "/Type0";
                     writer.WriteAttributeString("UnicodeString", PageTextState.Shown(op.Operands[^1], twoByte));
                     writer.WriteEndElement();

@@ -237,7 +237,9 @@ namespace PDF.Tests
         {
             string path = MakePdf(pdf =>
             {
-                Content(pdf.AddPage(), "BT /F1 12 Tf 10 20 Td (Hi) Tj ET /OC /oc1 BDC BT /F1 12 Tf (Hidden) Tj ET EMC");
+                PdfPage shown = pdf.AddPage();
+                shown.MediaBox = new PdfRectangle(new PdfSharp.Drawing.XPoint(100, 100), new PdfSharp.Drawing.XPoint(300, 200));
+                Content(shown, "BT /F1 12 Tf 110 120 Td (Hi) Tj ET /OC /oc1 BDC BT /F1 12 Tf (Hidden) Tj ET EMC");
                 var descriptor = new PdfDictionary(pdf);
                 descriptor.Elements.SetName("/FontName", "/ABCDEF+DejaVuSans");
                 descriptor.Elements.SetName("/FontStretch", "/Condensed");
@@ -255,6 +257,8 @@ namespace PDF.Tests
             var encoder = new XpfPageEncoder { Resources = new Resources() };
             XmlElement glyphs = Encode(encoder, page, new HashSet<ObjectId> { IdOf(path, "/Properties", "/oc1") }, true).DocumentElement["Glyphs"];
             Assert.Equal("Hi", glyphs.GetAttribute("UnicodeString"));
+            Assert.Equal(10 * 96 / 72.0, double.Parse(glyphs.GetAttribute("OriginX"), System.Globalization.CultureInfo.InvariantCulture), 3);
+            Assert.Equal(80 * 96 / 72.0, double.Parse(glyphs.GetAttribute("OriginY"), System.Globalization.CultureInfo.InvariantCulture), 3);
             Assert.EndsWith("/DejaVuSans.ttf", glyphs.GetAttribute("FontUri"));
             Assert.Null(glyphs.NextSibling);
             FontDescriptor asked = environment.Asked.Single();
