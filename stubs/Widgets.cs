@@ -65,9 +65,15 @@ internal partial class Module1
     private static unsafe int SetFieldFlag(void* widget, int mask, bool on) => EditField(widget, f => CPdfFormField_SetFlag((CPdfFormField*)f, mask, on ? mask : 0));
 
     /// <summary>
-    /// The widgets of a field: its /Kids, or the field itself when merged with its widget.
+    /// The widgets of a field: its /Kids, and the field itself when merged with a widget.
     /// </summary>
-    private static List<PdfDictionary> WidgetsOf(PdfDictionary field) => field.Elements.GetArray("/Kids")?.Elements.Select(Resolve).OfType<PdfDictionary>().ToList() ?? new List<PdfDictionary> { field };
+    private static List<PdfDictionary> WidgetsOf(PdfDictionary field)
+    {
+        List<PdfDictionary> widgets = field.Elements.GetArray("/Kids")?.Elements.Select(Resolve).OfType<PdfDictionary>().ToList() ?? new List<PdfDictionary>();
+        if (widgets.Count == 0 || field.Elements.GetName("/Subtype") == "/Widget")
+            widgets.Insert(0, field);
+        return widgets;
+    }
 
     /// <summary>
     /// The appearance state that shows the button on: the name of its normal appearance other than /Off.
@@ -76,7 +82,7 @@ internal partial class Module1
 
     /// <summary>
     /// Turns a check box or radio button on or off: its field's value (/V) and the appearance state (/AS) of the
-    /// field's widgets, on only for this one (and, for radios in unison, those of the same on state).
+    /// field's widgets, on for this one and those of the same on state (for radios, only in unison).
     /// </summary>
     private static int SetChecked(PdfDictionary widget, bool on)
     {
@@ -86,7 +92,7 @@ internal partial class Module1
             return -996;
         string state = OnState(widget);
         foreach (PdfDictionary kid in WidgetsOf(field))
-            kid.Elements.SetName("/AS", on && (kid == widget || (flags & (RadioFlag | UnisonFlag)) == (RadioFlag | UnisonFlag) && OnState(kid) == state) ? OnState(kid) : "/Off");
+            kid.Elements.SetName("/AS", on && (kid == widget || ((flags & RadioFlag) == 0 || (flags & UnisonFlag) != 0) && OnState(kid) == state) ? OnState(kid) : "/Off");
         field.Elements.SetName("/V", on ? state : "/Off");
         return 0;
     }

@@ -128,6 +128,18 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void ACheckBoxTurnsItsWidgetsOfTheSameStateOnTogether()
+        {
+            var w = Widgets();
+            using (Form form = document.Form)
+                w[10].Field = form.AddField<ButtonFormField>("Agree");
+            w[2].Click();
+            Assert.Equal(("/Yes", "/Yes"), (Native(w[2]).Elements.GetName("/AS"), Native(w[10]).Elements.GetName("/AS")));
+            w[10].Click();
+            Assert.Equal(("/Off", "/Off"), (Native(w[2]).Elements.GetName("/AS"), Native(w[10]).Elements.GetName("/AS")));
+        }
+
+        [Fact]
         public void ClickingATextFieldAsksTheHostToEditIt()
         {
             var widget = Widgets(1)[0];
