@@ -204,7 +204,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The option is among the field's values (/V, which decides over /I).
+    /// The option is among the field's values (/V; the indices of /I only follow it).
     /// </summary>
     private static bool Selected(PdfDictionary field, string option)
     {
