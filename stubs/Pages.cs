@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
 
 internal sealed partial class NativeDocument
 {
@@ -25,6 +26,10 @@ internal sealed partial class NativeDocument
     }
 
     private static readonly FieldInfo PdfState = typeof(PdfDocument).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance);
+    private static readonly PropertyInfo IrefTable = typeof(PdfDocument).GetProperty("IrefTable", BindingFlags.NonPublic | BindingFlags.Instance);
+    private static readonly FieldInfo ObjectTable = IrefTable.PropertyType.GetField("_objectTable", BindingFlags.NonPublic | BindingFlags.Instance);
+    private static readonly PropertyInfo MaxObjectNumber = IrefTable.PropertyType.GetProperty("MaxObjectNumber", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+    private static readonly FieldInfo ReferenceId = typeof(PdfReference).GetField("_objectID", BindingFlags.NonPublic | BindingFlags.Instance);
 
     public bool Modified, ModificationsDisabled;
     public int StateId, LastStateId;
@@ -39,13 +44,17 @@ internal sealed partial class NativeDocument
 
     /// <summary>
     /// The document as a PDF file. PDFsharp saves a document only once and changes it while saving
-    /// (compressed and encrypted streams); the stand-in keeps one live document, so it puts the
-    /// streams back and lifts PDFsharp's saved mark afterwards.
+    /// (compressed and encrypted streams, objects it cannot reach dropped and the rest numbered anew);
+    /// the stand-in keeps one live document, so it puts the streams and the object numbers back and
+    /// lifts PDFsharp's saved mark afterwards.
     /// </summary>
     public byte[] Serialize()
     {
         var streams = Pdf.Internals.GetAllObjects().OfType<PdfDictionary>().Where(o => o.Stream != null)
             .Select(o => (o, o.Stream.Value, o.Elements["/Filter"])).ToList();
+        object irefTable = IrefTable.GetValue(Pdf);
+        var objectTable = (Dictionary<PdfObjectID, PdfReference>)ObjectTable.GetValue(irefTable);
+        var numbers = objectTable.Values.Select(reference => (reference, reference.ObjectID)).ToList();
         var output = new MemoryStream();
         try
         {
@@ -61,6 +70,21 @@ internal sealed partial class NativeDocument
                 else
                     o.Elements["/Filter"] = filter;
             }
+            var added = objectTable.Values.Except(numbers.Select(number => number.reference)).ToList();
+            int max = Math.Max((int)MaxObjectNumber.GetValue(irefTable), numbers.Count == 0 ? 0 : numbers.Max(number => number.ObjectID.ObjectNumber));
+            objectTable.Clear();
+            foreach (var (reference, id) in numbers)
+            {
+                ReferenceId.SetValue(reference, id);
+                objectTable[id] = reference;
+            }
+            foreach (PdfReference reference in added)
+            {
+                PdfObjectID id = new PdfObjectID(++max);
+                ReferenceId.SetValue(reference, id);
+                objectTable[id] = reference;
+            }
+            MaxObjectNumber.SetValue(irefTable, max);
             int saved = (int)Enum.Parse(PdfState.FieldType, "Saved");
             PdfState.SetValue(Pdf, Enum.ToObject(PdfState.FieldType, (int)PdfState.GetValue(Pdf) & ~saved));
         }

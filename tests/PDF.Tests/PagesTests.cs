@@ -221,6 +221,27 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void ObjectsKeepTheirNumbersAcrossSavesAndStates()
+        {
+            using (Document document = Open(MakePdf(pdf => AddPages(pdf, 1))))
+            using (var page = new Page(document, 0))
+            using (var image = new Dictionary())
+            {
+                image.SetNameValue("Subtype", "Image");
+                image.SetValue("Width", 1);
+                image.SetValue("Height", 1);
+                image.SetValue("BitsPerComponent", 8);
+                image.SetNameValue("ColorSpace", "DeviceGray");
+                ObjectId id = new Update(document).Add(image, new byte[] { 0 });
+                document.PushState();
+                Save(document);
+                using (PageLayout layout = page.GetLayout())
+                using (layout.InsertImage(new Point(0, 0), id))
+                    Assert.Equal(1, layout.ZOrderCount);
+            }
+        }
+
+        [Fact]
         public void RefusesPageChangesWhileModificationsAreDisabled()
         {
             using (Document document = Open(MakePdf(pdf => { AddPages(pdf, 2); Labels(pdf, (0, "/D"), (1, "/r")); })))
