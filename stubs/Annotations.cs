@@ -211,6 +211,7 @@ internal static class AnnotationSupport
             double e = Math.Min(rect[0], rect[2]) - xs.Min() * sx, f = Math.Min(rect[1], rect[3]) - ys.Min() * sy;
             page.Contents.PrependContent().CreateStream(Encoding.ASCII.GetBytes("q\n"));
             page.Contents.AppendContent().CreateStream(Encoding.ASCII.GetBytes($"Q q {Number(sx)} 0 0 {Number(sy)} {Number(e)} {Number(f)} cm /Annot{n} Do Q\n"));
+            DocumentOf(page).Layouts.Remove(page);
         }
         if (remove)
             DocumentOf(page).PendingRemovals.Add(annotation);

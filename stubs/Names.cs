@@ -26,6 +26,8 @@ internal sealed partial class NativeDocument
     /// </summary>
     public void ObjectsChanged()
     {
+        // Any object may be page content: the layouts are read again.
+        Layouts.Clear();
         foreach (NativeNameDictionary names in NameDictionaries.ToArray())
             names.Refresh();
         foreach (NativeOptionalContent content in OptionalContents.ToArray())

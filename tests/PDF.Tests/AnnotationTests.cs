@@ -247,7 +247,12 @@ namespace PDF.Tests
             var progress = new Recorder();
             int removed = 0;
             page.AnnotationRemoved += (s, e) => removed++;
+            int blocks;
+            using (PageLayout layout = page.GetLayout())
+                blocks = layout.ZOrderCount;
             document.EmbedAnnotationsAsync(new HashSet<ObjectId> { id }, CancellationToken.None, progress).GetAwaiter().GetResult();
+            using (PageLayout layout = page.GetLayout())
+                Assert.True(layout.ZOrderCount > blocks);
             Assert.Equal((1f, 1, 14), (progress.Last(), removed, page.Annotations.Count));
             var saved = SavedAnnotations(document, out PdfPage savedPage);
             Assert.DoesNotContain(saved, a => a.Elements.GetName("/Subtype") == "/Stamp");
