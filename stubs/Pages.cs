@@ -21,6 +21,10 @@ internal sealed partial class NativeDocument
         public byte[] Pdf;
         public List<PdfPage> Pages;
         public PdfDictionary UserData;
+        /// <summary>
+        /// The live objects by the numbers they have in the file.
+        /// </summary>
+        public Dictionary<PdfObjectID, PdfObject> Objects;
         public bool Modified, Undoable;
         public int Id;
     }
@@ -48,7 +52,7 @@ internal sealed partial class NativeDocument
     /// the stand-in keeps one live document, so it puts the streams and the object numbers back and
     /// lifts PDFsharp's saved mark afterwards.
     /// </summary>
-    public byte[] Serialize()
+    public byte[] Serialize(Dictionary<PdfObjectID, PdfObject> written = null)
     {
         var streams = Pdf.Internals.GetAllObjects().OfType<PdfDictionary>().Where(o => o.Stream != null)
             .Select(o => (o, o.Stream.Value, o.Elements["/Filter"])).ToList();
@@ -70,6 +74,8 @@ internal sealed partial class NativeDocument
                 else
                     o.Elements["/Filter"] = filter;
             }
+            foreach (PdfReference reference in written == null ? Enumerable.Empty<PdfReference>() : objectTable.Values)
+                written[reference.ObjectID] = reference.Value;
             var added = objectTable.Values.Except(numbers.Select(number => number.reference)).ToList();
             int max = Math.Max((int)MaxObjectNumber.GetValue(irefTable), numbers.Count == 0 ? 0 : numbers.Max(number => number.ObjectID.ObjectNumber));
             objectTable.Clear();
@@ -123,6 +129,22 @@ internal sealed partial class NativeDocument
     /// Moves the native page, the page observers and the kept states of a page to the page that
     /// replaces it.
     /// </summary>
+    /// <summary>
+    /// After the document was opened again: the natives of its objects (pages aside) stand for the
+    /// reopened objects, and what is read from the document (names, layers, layouts, the outline) is read
+    /// again.
+    /// </summary>
+    public void Reopened(IEnumerable<(PdfObject, PdfObject)> objects)
+    {
+        foreach (var (before, after) in objects)
+        {
+            if (after != null && !(before is PdfPage))
+                Module1.Rebind(before, after);
+        }
+        ObjectsChanged();
+        ObserverTarget?.RaiseOutlineReloaded();
+    }
+
     public void Rebind(PdfPage page, PdfPage replacement)
     {
         if (PageObservers.Remove(page, out List<nint> observers))
@@ -413,15 +435,16 @@ internal static partial class NativeMethods
         if (code != 0)
             return code;
         byte[] pdf;
+        var objects = new Dictionary<PdfObjectID, PdfObject>();
         try
         {
-            pdf = state.Serialize();
+            pdf = state.Serialize(objects);
         }
         catch (Exception)
         {
             return -997;
         }
-        state.States.Add(new NativeDocument.UndoState { Pdf = pdf, Pages = state.PageList, UserData = Module1.StateOf<PdfDictionary>(userData), Modified = state.Modified, Undoable = !disableUndo, Id = state.StateId });
+        state.States.Add(new NativeDocument.UndoState { Pdf = pdf, Pages = state.PageList, UserData = Module1.StateOf<PdfDictionary>(userData), Objects = objects, Modified = state.Modified, Undoable = !disableUndo, Id = state.StateId });
         state.StateId = ++state.LastStateId;
         return 0;
     }
@@ -446,6 +469,7 @@ internal static partial class NativeMethods
         state.SetPdf(pdf);
         for (int i = 0; i < last.Pages.Count; i++)
             state.Rebind(last.Pages[i], pdf.Pages[i]);
+        state.Reopened(last.Objects.Select(entry => (entry.Value, pdf.Internals.GetObject(entry.Key))));
         state.Modified = last.Modified;
         state.StateId = last.Id;
         PDF.Document.Observer observer = state.ObserverTarget;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Permissions = PDF.Permissions;
@@ -68,9 +69,12 @@ internal sealed partial class NativeDocument
         bool readOnly = IsReadOnly;
         int signatures = SignatureValues().Count;
         List<PdfPage> before = Pdf == null ? new List<PdfPage>() : PageList;
+        PdfObject[] objects = Pdf == null ? System.Array.Empty<PdfObject>() : Pdf.Internals.GetAllObjects();
         SetPdf(pdf);
         for (int i = 0; i < Math.Min(before.Count, pdf.PageCount); i++)
             Rebind(before[i], pdf.Pages[i]);
+        if (objects.Length > 0)
+            Reopened(objects.Where(o => o.Reference != null).Select(o => (o, pdf.Internals.GetObject(o.Reference.ObjectID))));
         Password = password;
         PasswordBuffer = GC.AllocateArray<char>(password.Length + 1, true);
         password.CopyTo(0, PasswordBuffer, 0, password.Length);

@@ -64,6 +64,24 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void TheOutlineIsReadAgainAfterARestoredState()
+        {
+            using (Document document = Open(MakeOutline()))
+            {
+                Outline outline = document.Outline;
+                document.PushState();
+                using (var page = new Page(document, 0))
+                    page.Rotate(90);
+                document.RestoreLastStableState();
+                Assert.Equal("0(1,2),3,4(5)", Shape(document.Outline));
+                Items(outline)[1].Bold = true;
+                string path = Path.Combine(Folder, "restored.pdf");
+                document.SaveOptimizedAsync(path, System.Threading.CancellationToken.None, null).GetAwaiter().GetResult();
+                Assert.Equal(2, PdfReader.Open(path, PdfDocumentOpenMode.Import).Outlines[1].Elements.GetInteger("/F"));
+            }
+        }
+
+        [Fact]
         public void DeletesMovesAndRevertsWithIndexPathEvents()
         {
             using (Document document = Open(MakeOutline()))
