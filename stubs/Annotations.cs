@@ -552,13 +552,10 @@ internal partial class Module1
         if (document == null)
             return -999;
         PdfDictionary action = a.Elements.GetDictionary("/A");
-        if (action == null && a.Elements["/Dest"] != null)
-        {
-            action = new PdfDictionary(a.Owner);
-            action.Elements.SetName("/S", "/GoTo");
-            action.Elements["/D"] = a.Elements["/Dest"];
-        }
-        return action == null ? -984 : ActionExecutor.Run(document, action);
+        if (action != null)
+            return ActionExecutor.Run(document, action);
+        PdfItem destination = a.Elements["/Dest"];
+        return destination == null ? -984 : ActionExecutor.GoTo(document, destination, null);
     }
 
     internal static unsafe void imn(CPdfFileAttachmentAnnotation* attachment, CPdfFileSpecification* fileSpecification)
