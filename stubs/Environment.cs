@@ -1,6 +1,6 @@
 // Stand-in for the SDK's native core: the native environment, the document environment and the
-// event handler that reaches the caller's host. Each keeps its managed counterpart in the GCHandle
-// slots of Module1.
+// event handler that reaches the caller's host, built on the GCHandle slot helpers of Module1: each
+// keeps its managed counterpart in one.
 using System;
 using System.IO;
 

@@ -1,5 +1,5 @@
 // Stand-in for the SDK's native core: library start and shutdown, and the services (certificate
-// store, time stamp server) that the library holds while it runs.
+// store, time stamp server) that the library holds while it runs, built on plain managed state.
 using System;
 
 internal static partial class NativeModule

@@ -1,5 +1,5 @@
 // Stand-in for the SDK's native core: functions and C runtime state that only the internal helpers of Module1*.cs reach;
-// no public member calls them, so none of them works.
+// no public member calls them, so none of them works: each is a declaration that builds on nothing.
 using System;
 
 internal partial class Module1
