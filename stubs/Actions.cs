@@ -39,7 +39,7 @@ internal static partial class ActionExecutor
             case "/Named" when Named(document, action.Elements.GetName("/N")):
                 break;
             case "/ResetForm":
-                ResetForm(document.Pdf, action);
+                code = ResetForm(document, action);
                 break;
             default:
                 Exec(document, action);
@@ -154,10 +154,15 @@ internal static partial class ActionExecutor
 
     /// <summary>
     /// Resets the fields of /Fields (with their kids; with bit 1 of /Flags all but them; without
-    /// /Fields all fields) to their defaults: /V from /DV, and a widget's /AS to that state or /Off.
+    /// /Fields all fields) to their defaults: /V from /DV, and a widget's /AS to that state or /Off
+    /// (its page is told when that changes it).
     /// </summary>
-    private static void ResetForm(PdfDocument pdf, PdfDictionary action)
+    private static int ResetForm(NativeDocument document, PdfDictionary action)
     {
+        int code = document.Change();
+        if (code != 0)
+            return code;
+        PdfDocument pdf = document.Pdf;
         PdfArray fields = Deref(action.Elements["/Fields"]) as PdfArray;
         List<object> listed = null;
         if (fields != null)
@@ -169,6 +174,7 @@ internal static partial class ActionExecutor
         bool exclude = (action.Elements.GetInteger("/Flags") & 1) != 0;
         PdfDictionary form = pdf.Internals.Catalog.Elements.GetDictionary("/AcroForm");
         ResetFields(form?.Elements.GetArray("/Fields"), null, listed, exclude, false, null);
+        return 0;
     }
 
     private static void ResetFields(PdfArray kids, string parentName, List<object> listed, bool exclude, bool inList, PdfItem parentValue)
@@ -191,7 +197,11 @@ internal static partial class ActionExecutor
             if (reset && field.Elements["/AS"] != null)
             {
                 bool on = Deref(value) is PdfName state && field.Elements.GetDictionary("/AP")?.Elements.GetDictionary("/N")?.Elements.ContainsKey(state.Value) == true;
+                string before = field.Elements.GetName("/AS");
                 field.Elements.SetName("/AS", on ? ((PdfName)Deref(value)).Value : "/Off");
+                PdfPage page = before == field.Elements.GetName("/AS") ? null : AnnotationSupport.PageOf(field);
+                if (page != null)
+                    AnnotationSupport.Notify(page, field, 1, false);
             }
             ResetFields(field.Elements.GetArray("/Kids"), name, listed, exclude, isListed, value);
         }

@@ -80,15 +80,20 @@ internal static class AnnotationSupport
     }
 
     /// <summary>
-    /// Changes the annotation and, when that succeeds, tells its page.
+    /// Changes the annotation, when the document may be changed, and (if asked) tells its page when that
+    /// succeeds; a failed change leaves the document as modified as it was.
     /// </summary>
-    internal static unsafe int Edit(void* annotation, Func<PdfDictionary, int> edit)
+    internal static unsafe int Edit(void* annotation, Func<PdfDictionary, int> edit, bool notify = true)
     {
         PdfDictionary a = AnnotationOf(annotation);
-        if (a == null)
+        NativeDocument document = DocumentOf(a);
+        if (document == null)
             return -999;
-        int code = edit(a);
-        PdfPage page = code == 0 ? PageOf(a) : null;
+        bool modified = document.Modified;
+        int code = document.Change();
+        if (code == 0 && (code = edit(a)) != 0)
+            document.Modified = modified;
+        PdfPage page = code == 0 && notify ? PageOf(a) : null;
         if (page != null)
             Notify(page, a, 1, false);
         return code;
@@ -241,6 +246,9 @@ internal partial class Module1
         PdfDictionary a = AnnotationOf(annotation);
         if (a == null || !Listed(pdfPage).Exists(x => x == a))
             return -999;
+        int code = DocumentOf(a).Change();
+        if (code != 0)
+            return code;
         a.Elements["/Rect"] = new PdfArray(a.Owner, new PdfReal(left), new PdfReal(bottom), new PdfReal(right), new PdfReal(top));
         Notify(pdfPage, a, 1, false);
         return 0;
@@ -256,6 +264,9 @@ internal partial class Module1
         if (a == null || !Listed(pdfPage).Exists(x => x == a))
             return -999;
         NativeDocument document = DocumentOf(pdfPage);
+        int code = document.Change();
+        if (code != 0)
+            return code;
         document.PendingRemovals.Add(a);
         if (document.FocusedAnnotation == a)
             document.FocusedAnnotation = null;
@@ -631,6 +642,9 @@ internal static partial class NativeMethods
                 return -999;
             chosen.Add((page, annotation));
         }
+        int change = state.Change();
+        if (change != 0)
+            return change;
         nint observerPointer = (nint)observer;
         Task<int> work = Task.Run(() =>
         {

@@ -169,6 +169,19 @@ internal partial class Module1
         return field;
     }
 
+    /// <summary>
+    /// Tells the pages of the field's widgets (the field itself when merged with one, its kids) that they changed.
+    /// </summary>
+    private static void FieldChanged(PdfDictionary field)
+    {
+        foreach (PdfDictionary widget in WidgetsOf(field))
+        {
+            PdfPage page = AnnotationSupport.PageOf(widget);
+            if (page != null)
+                AnnotationSupport.Notify(page, widget, 1, false);
+        }
+    }
+
     private static int FieldFlags(PdfDictionary field) => Holder(field, "/Ff")?.Elements.GetInteger("/Ff") ?? 0;
 
     private static PdfDictionary AcroFormOf(PdfDictionary field) => field.Owner?.Internals.Catalog.Elements.GetDictionary("/AcroForm");
@@ -200,6 +213,9 @@ internal partial class Module1
         PdfDictionary found = fields.Find(field => field.Key == name).Value;
         if (found == null)
         {
+            int code = NativeDocument.Of(acroForm.Owner).Change();
+            if (code != 0)
+                return code;
             PdfDocument pdf = acroForm.Owner;
             found = new PdfDictionary(pdf);
             pdf.Internals.AddObject(found);
@@ -236,6 +252,10 @@ internal partial class Module1
             index--;
         if (index < 0)
             return -999;
+        NativeDocument document = NativeDocument.Of(acroForm.Owner);
+        int code = document.Change();
+        if (code != 0)
+            return code;
         siblings.Elements.RemoveAt(index);
         if (Holder(removed, "/FT")?.Elements.GetName("/FT") == "/Sig")
             NativeDocument.Of(acroForm.Owner)?.ObserverTarget?.RaiseSignaturesChanged();
@@ -248,7 +268,11 @@ internal partial class Module1
                 {
                     if (item == removed)
                     {
+                        PdfDictionary widget = annotations.Elements.GetDictionary(i);
                         annotations.Elements.RemoveAt(i);
+                        if (document.FocusedAnnotation == widget)
+                            document.FocusedAnnotation = null;
+                        AnnotationSupport.Notify(page, widget, 2, false);
                         break;
                     }
                 }
@@ -265,8 +289,14 @@ internal partial class Module1
         PdfDictionary acroForm = StateOf<PdfDictionary>(form);
         if (acroForm == null)
             return -999;
+        int code = NativeDocument.Of(acroForm.Owner).Change();
+        if (code != 0)
+            return code;
         foreach (var field in FieldsOf(acroForm))
+        {
             field.Value.Elements.SetInteger("/Ff", FieldFlags(field.Value) | 1);
+            FieldChanged(field.Value);
+        }
         return 0;
     }
 
@@ -287,7 +317,11 @@ internal partial class Module1
         PdfDictionary state = StateOf<PdfDictionary>(field);
         if (state == null)
             return -999;
+        int code = NativeDocument.Of(state.Owner).Change();
+        if (code != 0)
+            return code;
         state.Elements.SetInteger("/Ff", (FieldFlags(state) & ~mask) | (value & mask));
+        FieldChanged(state);
         return 0;
     }
 
@@ -299,7 +333,11 @@ internal partial class Module1
 
     internal static unsafe void CPdfTextFormField_SetMaxLenght(CPdfTextFormField* field, int length)
     {
-        StateOf<PdfDictionary>(field)?.Elements.SetInteger("/MaxLen", length);
+        PdfDictionary state = StateOf<PdfDictionary>(field);
+        if (state == null || NativeDocument.Of(state.Owner).Change() != 0)
+            return;
+        state.Elements.SetInteger("/MaxLen", length);
+        FieldChanged(state);
     }
 
     /// <summary>
@@ -320,7 +358,11 @@ internal partial class Module1
             return -999;
         if (alignment < 0 || alignment > 2)
             return -996;
+        int code = NativeDocument.Of(state.Owner).Change();
+        if (code != 0)
+            return code;
         state.Elements.SetInteger("/Q", alignment);
+        FieldChanged(state);
         return 0;
     }
 
@@ -331,8 +373,11 @@ internal partial class Module1
     {
         PdfDictionary state = StateOf<PdfDictionary>(field);
         NativeRichTextStyle richTextStyle = StateOf<NativeRichTextStyle>(style);
-        if (state != null && richTextStyle != null)
+        if (state != null && richTextStyle != null && NativeDocument.Of(state.Owner).Change() == 0)
+        {
             richTextStyle.WriteTo(state, (Holder(state, "/DA") ?? AcroFormOf(state))?.Elements.GetString("/DA"));
+            FieldChanged(state);
+        }
     }
 
     /// <summary>
@@ -349,8 +394,11 @@ internal partial class Module1
             ? ScriptText(stream.Stream.UnfilteredValue) : calculate?.Elements.GetString("/JS");
         if (string.IsNullOrEmpty(script))
             return -984;
+        int code = NativeDocument.Of(state.Owner).Change();
+        if (code != 0)
+            return code;
         object value = Holder(state, "/V")?.Elements.GetString("/V");
-        int code = ScriptEngine.Run(NativeDocument.Of(state.Owner), script, ref value);
+        code = ScriptEngine.Run(NativeDocument.Of(state.Owner), script, ref value);
         if (code != 0)
             return code;
         state.Elements.SetString("/V", Convert.ToString(value, CultureInfo.InvariantCulture));

@@ -244,6 +244,9 @@ internal partial class Module1
         LayoutState layout = StateOf<LayoutState>(pageLayout);
         if (layout == null)
             return -999;
+        int code = NativeDocument.Of(layout.Page).Change();
+        if (code != 0)
+            return code;
         CSequence content = new CSequence();
         foreach (LayoutBlock block in layout.Children)
         {

@@ -139,6 +139,9 @@ internal partial class Module1
     internal static unsafe int iyo(CPdfOutline* a0)
     {
         NativeOutline outline = StateOf<NativeOutline>(a0);
+        int code = outline.Document.Change();
+        if (code != 0)
+            return code;
         foreach (KeyValuePair<PdfDictionary, KeyValuePair<string, PdfItem>[]> saved in outline.Saved)
         {
             saved.Key.Elements.Clear();
@@ -169,6 +172,9 @@ internal partial class Module1
             if (item == parent || OutlinePath(item, parent) != null)
                 return -996;
         }
+        int code = outline.Document.Change();
+        if (code != 0)
+            return code;
         int index = (int)a2;
         foreach (PdfDictionary item in outline.Selected)
         {
@@ -198,6 +204,9 @@ internal partial class Module1
         NativeOutline outline = StateOf<NativeOutline>(a0);
         if (outline.Selected.Count == 0)
             return -998;
+        int code = outline.Document.Change();
+        if (code != 0)
+            return code;
         PdfDictionary root = OutlineRoot(outline.Document.Pdf);
         foreach (PdfDictionary item in outline.Selected)
         {
@@ -249,6 +258,9 @@ internal partial class Module1
     internal static unsafe int iyt(CPdfOutlineItem* a0, uint a1)
     {
         PdfDictionary item = StateOf<PdfDictionary>(a0);
+        int code = NativeDocument.Of(item.Owner).Change();
+        if (code != 0)
+            return code;
         item.Elements["/C"] = new PdfArray(item.Owner, new PdfReal((a1 >> 16 & 0xFF) / 255.0), new PdfReal((a1 >> 8 & 0xFF) / 255.0), new PdfReal((a1 & 0xFF) / 255.0));
         return OutlineItemChanged(item);
     }
@@ -270,6 +282,9 @@ internal partial class Module1
     {
         PdfDictionary item = StateOf<PdfDictionary>(a0);
         PdfDictionary action = StateOf<PdfDictionary>(a1);
+        int code = NativeDocument.Of(item.Owner).Change();
+        if (code != 0)
+            return code;
         if (action == null)
         {
             item.Elements.Remove("/A");
@@ -284,6 +299,9 @@ internal partial class Module1
 
     private static int SetOutlineStyle(PdfDictionary item, int flag, bool value)
     {
+        int code = NativeDocument.Of(item.Owner).Change();
+        if (code != 0)
+            return code;
         int flags = item.Elements.GetInteger("/F");
         item.Elements.SetInteger("/F", value ? flags | flag : flags & ~flag);
         return OutlineItemChanged(item);

@@ -43,6 +43,18 @@ internal sealed partial class NativeDocument
     public List<PdfPage> PageList => Pdf.Pages.Cast<PdfPage>().ToList();
 
     /// <summary>
+    /// Starts a change of the document: -993 while a password is needed, modifications are disabled or
+    /// the document is read-only; else 0, and the document counts as modified.
+    /// </summary>
+    public int Change()
+    {
+        if (Pdf == null || ModificationsDisabled || IsReadOnly)
+            return -993;
+        Modified = true;
+        return 0;
+    }
+
+    /// <summary>
     /// The document as a PDF file. PDFsharp saves a document only once and changes it while saving
     /// (compressed and encrypted streams, objects it cannot reach dropped and the rest numbered anew);
     /// the stand-in keeps one live document, so it puts the streams and the object numbers back and
@@ -251,7 +263,7 @@ internal partial class Module1
             return -999;
         if (degrees % 90 != 0)
             return -996;
-        if (document.ModificationsDisabled)
+        if (document.ModificationsDisabled || document.IsReadOnly)
             return -993;
         document.SetRotation(pdfPage, ((pdfPage.Rotate + degrees) % 360 + 360) % 360);
         document.Modified = true;
@@ -293,6 +305,18 @@ internal static partial class NativeMethods
                 page.Elements.SetReal("/UserUnit", userUnit);
         }
         state.Modified = true;
+        PagesInserted(state, position, count, extend);
+        return 0;
+    }
+
+    /// <summary>
+    /// After count pages were inserted before page position: their labels as _PdfInsertPages gives
+    /// them, and the observer hears of the labels and the pages.
+    /// </summary>
+    private static void PagesInserted(NativeDocument state, int position, int count, bool extend)
+    {
+        PdfDocument pdf = state.Pdf;
+        int pages = pdf.PageCount - count;
         SortedDictionary<int, PdfDictionary> labels = state.ReadLabels();
         if (labels != null)
         {
@@ -309,7 +333,6 @@ internal static partial class NativeMethods
             state.WriteLabels(moved, position, pdf.PageCount - 1);
         }
         state.ObserverTarget?.RaisePagesInserted(new PDF.PageRangeEventArgs(position, position + count - 1));
-        return 0;
     }
 
     /// <summary>

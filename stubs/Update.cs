@@ -24,6 +24,9 @@ internal static partial class NativeMethods
         PdfDictionary source = Module1.StateOf<PdfDictionary>(dictionary);
         if (code != 0 || source == null)
             return code != 0 ? code : -996;
+        code = state.Change();
+        if (code != 0)
+            return code;
         var target = new PdfDictionary(state.Pdf);
         state.Pdf.Internals.AddObject(target);
         *number = (uint)target.Reference.ObjectNumber;
@@ -39,6 +42,9 @@ internal static partial class NativeMethods
             return code != 0 ? code : -996;
         if (number == 0 || !(state.Pdf.Internals.GetObject(new PdfObjectID((int)number, (int)generation)) is PdfDictionary target))
             return -999;
+        code = state.Change();
+        if (code != 0)
+            return code;
         target.Elements.Clear();
         target.Stream = null;
         return WriteObject(state, target, source, data, length, compress);
@@ -127,6 +133,9 @@ internal static partial class NativeMethods
         try
         {
             byte[] xml = File.ReadAllBytes(path);
+            int code = NativeDocument.Of(document).Change();
+            if (code != 0)
+                return code;
             stream.Elements.Remove("/Filter");
             stream.Elements.Remove("/DecodeParms");
             stream.Stream.Value = xml;
@@ -150,9 +159,10 @@ internal static partial class NativeMethods
     }
 
     /// <summary>
-    /// Copies the pages, as the source has them now, into the destination and tells its observer that
-    /// pages were inserted. PDFsharp imports pages only from a document opened for import, so the
-    /// source is read again from its current state (from its file when it cannot be changed).
+    /// Copies the pages, as the source has them now, into the destination as inserted pages are (the
+    /// label range before them covers them, the observer is told). PDFsharp imports pages only from a
+    /// document opened for import, so the source is read again from its current state (from its file
+    /// when it cannot be changed).
     /// </summary>
     internal static unsafe int _ImportPages(CPdfPageImporter* importer, int sourcePage, int count, int position)
     {
@@ -162,11 +172,14 @@ internal static partial class NativeMethods
         PdfDocument destination = state.Destination.Pdf;
         if (sourcePage < 0 || count < 1 || sourcePage + count > state.Source.Pdf.PageCount || position < 0 || position > destination.PageCount)
             return -996;
+        int code = state.Destination.Change();
+        if (code != 0)
+            return code;
         byte[] bytes = state.Source.IsReadOnly ? state.Source.Source : state.Source.Serialize();
         PdfDocument source = PdfReader.Open(new MemoryStream(bytes), state.Source.Password, PdfDocumentOpenMode.Import);
         for (int i = 0; i < count; i++)
             destination.Pages.Insert(position + i, source.Pages[sourcePage + i]);
-        state.Destination.ObserverTarget?.RaisePagesInserted(new PDF.PageRangeEventArgs(position, position + count - 1));
+        PagesInserted(state.Destination, position, count, true);
         return 0;
     }
 

@@ -54,12 +54,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Changes the widget's field through the form field natives and, when that succeeds, tells the widget's page.
+    /// Changes the widget's field through the form field natives, which tell the pages of the field's widgets.
     /// </summary>
     private static unsafe int EditField(void* widget, Func<nint, int> call)
     {
         nint pointer = (nint)widget;
-        return Edit(widget, w => OnField((void*)pointer, call));
+        return Edit(widget, w => OnField((void*)pointer, call), false);
     }
 
     private static unsafe int SetFieldFlag(void* widget, int mask, bool on) => EditField(widget, f => CPdfFormField_SetFlag((CPdfFormField*)f, mask, on ? mask : 0));

@@ -169,8 +169,19 @@ namespace PDF.Tests
             using (Document document = Open(path))
             using (Form form = document.Form)
             using (FormField widget = form.AddField<ButtonFormField>("Widget"))
+            using (var page = new Page(document, 0))
             {
+                // The widget's page hears of changes made through its field.
+                var events = new System.Collections.Generic.List<string>();
+                page.AnnotationChanged += (s, e) => events.Add("changed");
+                page.AnnotationRemoved += (s, e) => events.Add("removed");
+                page.ContentChanged += (s, e) => events.Add("content");
+                Annotation annotation = page.Annotations[0];
+                annotation.Focus();
+                widget.IsReadOnly = true;
                 form.RemoveField(widget);
+                Assert.Equal(new[] { "changed", "content", "removed", "content" }, events);
+                Assert.False(annotation.IsFocused);
                 Assert.Equal((int)ErrorCode.NoObject, Assert.Throws<Error>(() => form.RemoveField(widget)).Code);
                 Assert.True(form.IsEmpty);
                 PdfDocument saved = Saved(document);

@@ -223,20 +223,26 @@ namespace PDF.Tests
                 for (int i = 0; i < 3; i++)
                     pdf.Pages[i].Rotate = 90 * i;
             }, "source.pdf");
-            string destination = MakePdf(pdf => AddPages(pdf, 2), "destination.pdf");
+            string destination = MakePdf(pdf => { AddPages(pdf, 2); PagesTests.Labels(pdf, (0, "/D"), (1, "/r")); }, "destination.pdf");
             using (Document from = Open(source))
             using (Document to = Open(destination))
             using (var importer = new PageImporter(from, to))
             {
                 var inserted = new List<int>();
                 to.PagesInserted += (sender, e) => inserted.AddRange(new[] { e.FromPage, e.ToPage });
+                to.PageLabelsChanged += (sender, e) => inserted.Add(-1);
                 using (var page = new Page(from, 2))
                     page.Rotate(90);
                 importer.Import(1, 2, 1);
                 Assert.Throws<Error>(() => importer.Import(2, 2, 0));
+                to.DisableModifications();
+                Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => importer.Import(0, 1, 0)).Code);
+                to.EnableModifications();
                 importer.Commit();
-                Assert.Equal(new[] { 1, 2 }, inserted);
+                Assert.Equal(new[] { -1, 1, 2 }, inserted);
                 Assert.Equal(4, to.PageCount);
+                // The imported pages join the label range before them.
+                Assert.Equal(new[] { 1, 1, 1, 3 }, Enumerable.Range(0, 4).Select(i => (int)to.GetPageLabelStyle(i)));
                 destination = Save(to);
             }
             PdfDocument saved = PdfReader.Open(destination, PdfDocumentOpenMode.Import);

@@ -20,7 +20,7 @@ namespace PDF.Tests
 
         private static readonly Rect Box = new Rect(new Point(0, 0), new Point(200, 300));
 
-        private static void Labels(PdfDocument pdf, params (int Page, string Style)[] ranges)
+        internal static void Labels(PdfDocument pdf, params (int Page, string Style)[] ranges)
         {
             var nums = new PdfArray(pdf);
             foreach (var (page, style) in ranges)
@@ -255,6 +255,43 @@ namespace PDF.Tests
                 document.ExtendPrecedingPageLabelRange(1, 1);
                 Assert.Equal("1,0", Styles(document));
                 Assert.True(document.IsModified);
+            }
+        }
+
+        [Fact]
+        public void ChangesOfEveryAreaMarkTheDocumentAndAreRefusedWhileDisabled()
+        {
+            string path = MakePdf(pdf =>
+            {
+                AddPages(pdf, 1);
+                var field = new PdfDictionary(pdf);
+                pdf.Internals.AddObject(field);
+                field.Elements.SetName("/Subtype", "/Widget");
+                field.Elements.SetName("/FT", "/Tx");
+                field.Elements.SetString("/T", "Field");
+                pdf.Pages[0].Elements["/Annots"] = new PdfArray(pdf, field.Reference);
+                pdf.Internals.Catalog.Elements["/AcroForm"] = new PdfDictionary(pdf) { Elements = { ["/Fields"] = new PdfArray(pdf, field.Reference) } };
+                pdf.Outlines.Add("A", pdf.Pages[0]);
+            });
+            using (Document document = Open(path))
+            using (var page = new Page(document, 0))
+            using (Form form = document.Form)
+            {
+                FormField field = form.AddField<TextFormField>("Field");
+                Outline.Item item = document.Outline.Cast<Outline.Item>().First();
+                var update = new Update(document);
+                var changes = new System.Action[] { () => page.Annotations[0].BorderStyle = AnnotationBorderStyle.Dashed, () => field.IsReadOnly = true, () => item.Bold = true, () => update.Add(new Dictionary(), new byte[1]) };
+                document.DisableModifications();
+                foreach (System.Action change in changes)
+                    Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(change).Code);
+                Assert.False(document.IsModified);
+                document.EnableModifications();
+                foreach (System.Action change in changes)
+                {
+                    Save(document);
+                    change();
+                    Assert.True(document.IsModified);
+                }
             }
         }
     }

@@ -46,6 +46,9 @@ namespace PDF.Tests
                 Assert.Equal(Permissions.Copy | Permissions.Extract | Permissions.PrintHighQuality, document.EffectivePermissions);
                 Assert.Equal(new[] { "EffectivePermissions" }, changed);
                 Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => document.RemovePages(0, 1)).Code);
+                using (var page = new Page(document, 0))
+                    Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => page.Rotate(90)).Code);
+                Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => new Update(document).Add(new Dictionary(), new byte[1])).Code);
             }
         }
 
