@@ -83,14 +83,14 @@ internal static class AnnotationSupport
     /// Changes the annotation, when the document may be changed, and (if asked) tells its page when that
     /// succeeds; a failed change leaves the document as modified as it was.
     /// </summary>
-    internal static unsafe int Edit(void* annotation, Func<PdfDictionary, int> edit, bool notify = true)
+    internal static unsafe int Edit(void* annotation, Func<PdfDictionary, int> edit, bool notify = true, bool change = true)
     {
         PdfDictionary a = AnnotationOf(annotation);
         NativeDocument document = DocumentOf(a);
         if (document == null)
             return -999;
         bool modified = document.Modified;
-        int code = document.Change();
+        int code = change ? document.Change() : 0;
         if (code == 0 && (code = edit(a)) != 0)
             document.Modified = modified;
         PdfPage page = code == 0 && notify ? PageOf(a) : null;

@@ -488,7 +488,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Scrolls the list as little as shows the option.
+    /// Scrolls the list as little as shows the option; scrolling is viewing, allowed on any document.
     /// </summary>
     internal static unsafe int inc(CPdfWidgetAnnotation* a0, ulong a1) => Edit(a0, w =>
     {
@@ -497,7 +497,7 @@ internal partial class Module1
         int option = (int)a1, top = TopIndex(w);
         ScrollList(w, option < top ? option : Math.Max(top, option - VisibleOptions(w) + 1));
         return 0;
-    });
+    }, change: false);
 
     /// <summary>
     /// Highlights the option, which brings it into view (the highlight itself is the viewer's drawing).
@@ -543,7 +543,7 @@ internal partial class Module1
         if (w != null)
         {
             XFont font = FontOf(w, out double size);
-            Change(a1, widget => ScrollList(widget, (int)Math.Floor(a3 / (font?.GetHeight() ?? size))));
+            Edit(a1, widget => { ScrollList(widget, (int)Math.Floor(a3 / (font?.GetHeight() ?? size))); return 0; }, change: false);
         }
     }
 
