@@ -131,6 +131,9 @@ internal sealed class NativeNameDictionary
     {
         if (mPending.Count == 0)
             return -984;
+        int code = Document.Change();
+        if (code != 0)
+            return code;
         PdfDocument pdf = Document.Pdf;
         PdfDictionary names = pdf.Internals.Catalog.Elements.GetDictionary("/Names");
         if (names == null)
