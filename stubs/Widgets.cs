@@ -145,7 +145,10 @@ internal partial class Module1
 
     private static int Rotation(PdfDictionary widget) => ((widget.Elements.GetDictionary("/MK")?.Elements.GetInteger("/R") ?? 0) % 360 + 360) % 360;
 
-    private static string Value(PdfDictionary widget) => Holder(widget, "/V")?.Elements.GetString("/V") ?? "";
+    /// <summary>
+    /// The text of the field's value; a value that is no text (a button's state, a signature) has none.
+    /// </summary>
+    private static string Value(PdfDictionary widget) => Resolve(Holder(widget, "/V")?.Elements["/V"]) is PdfString text ? text.Value : "";
 
     /// <summary>
     /// The lines of the text box's value (start offset, text): one for a single-line field; a multiline field

@@ -103,7 +103,7 @@ namespace PDF.Tests
             Action uri = null;
             Environment.Exec = (s, e) => uri = e.Action;
             w[2].Click();
-            Assert.Equal("/Yes", Native(w[2]).Elements.GetName("/AS"));
+            Assert.Equal(("/Yes", 0), (Native(w[2]).Elements.GetName("/AS"), w[2].ContentLength));
             w[2].Click();
             w[4].Click();
             Assert.Equal("/Off /B /Off", States(Native(w[4]).Elements.GetDictionary("/Parent")));
