@@ -22,9 +22,10 @@ internal sealed partial class NativeDocument
         public List<PdfPage> Pages;
         public PdfDictionary UserData;
         /// <summary>
-        /// The live objects by the numbers they have in the file.
+        /// The live objects by the numbers they have in the file, and the numbers they have in the document.
         /// </summary>
         public Dictionary<PdfObjectID, PdfObject> Objects;
+        public Dictionary<PdfObjectID, PdfObjectID> Numbers;
         public bool Modified, Undoable;
         public int Id;
     }
@@ -64,6 +65,26 @@ internal sealed partial class NativeDocument
     /// the stand-in keeps one live document, so it puts the streams and the object numbers back and
     /// lifts PDFsharp's saved mark afterwards.
     /// </summary>
+    /// <summary>
+    /// Gives the objects of a reopened document the numbers they had in the live one (by the numbers of the
+    /// file), and the others numbers that the live one never gave out.
+    /// </summary>
+    public static void Renumber(PdfDocument pdf, Dictionary<PdfObjectID, PdfObjectID> numbers, PdfDocument live)
+    {
+        object irefTable = IrefTable.GetValue(pdf);
+        var objectTable = (Dictionary<PdfObjectID, PdfReference>)ObjectTable.GetValue(irefTable);
+        List<PdfReference> references = objectTable.Values.ToList();
+        int max = Math.Max((int)MaxObjectNumber.GetValue(IrefTable.GetValue(live)), numbers.Count == 0 ? 0 : numbers.Values.Max(id => id.ObjectNumber));
+        objectTable.Clear();
+        foreach (PdfReference reference in references)
+        {
+            PdfObjectID id = numbers.TryGetValue(reference.ObjectID, out PdfObjectID number) ? number : new PdfObjectID(++max);
+            ReferenceId.SetValue(reference, id);
+            objectTable[id] = reference;
+        }
+        MaxObjectNumber.SetValue(irefTable, max);
+    }
+
     public byte[] Serialize(Dictionary<PdfObjectID, PdfObject> written = null)
     {
         var streams = Pdf.Internals.GetAllObjects().OfType<PdfDictionary>().Where(o => o.Stream != null)
@@ -148,10 +169,18 @@ internal sealed partial class NativeDocument
     /// </summary>
     public void Reopened(IEnumerable<(PdfObject, PdfObject)> objects)
     {
+        var replaced = new Dictionary<PdfObject, PdfObject>(ReferenceEqualityComparer.Instance);
         foreach (var (before, after) in objects)
         {
             if (after != null && !(before is PdfPage))
                 Module1.Rebind(before, after);
+            if (after != null)
+                replaced[before] = after;
+        }
+        foreach (UndoState state in States)
+        {
+            foreach (PdfObjectID id in state.Objects.Keys.ToList())
+                state.Objects[id] = replaced.GetValueOrDefault(state.Objects[id], state.Objects[id]);
         }
         ObjectsChanged();
         ObserverTarget?.RaiseOutlineReloaded();
@@ -467,7 +496,8 @@ internal static partial class NativeMethods
         {
             return -997;
         }
-        state.States.Add(new NativeDocument.UndoState { Pdf = pdf, Pages = state.PageList, UserData = Module1.StateOf<PdfDictionary>(userData), Objects = objects, Modified = state.Modified, Undoable = !disableUndo, Id = state.StateId });
+        var numbers = objects.ToDictionary(entry => entry.Key, entry => entry.Value.Reference.ObjectID);
+        state.States.Add(new NativeDocument.UndoState { Pdf = pdf, Pages = state.PageList, UserData = Module1.StateOf<PdfDictionary>(userData), Objects = objects, Numbers = numbers, Modified = state.Modified, Undoable = !disableUndo, Id = state.StateId });
         state.StateId = ++state.LastStateId;
         return 0;
     }
@@ -489,10 +519,12 @@ internal static partial class NativeMethods
             return code;
         state.States.Remove(last);
         List<PdfPage> before = state.PageList;
+        PdfDocument current = state.Pdf;
         state.SetPdf(pdf);
         for (int i = 0; i < last.Pages.Count; i++)
             state.Rebind(last.Pages[i], pdf.Pages[i]);
         state.Reopened(last.Objects.Select(entry => (entry.Value, pdf.Internals.GetObject(entry.Key))));
+        NativeDocument.Renumber(pdf, last.Numbers, current);
         state.Modified = last.Modified;
         state.StateId = last.Id;
         PDF.Document.Observer observer = state.ObserverTarget;

@@ -223,10 +223,18 @@ namespace PDF.Tests
         [Fact]
         public void ObjectsKeepTheirNumbersAcrossSavesAndStates()
         {
-            using (Document document = Open(MakePdf(pdf => AddPages(pdf, 1))))
-            using (var page = new Page(document, 0))
+            using (Document document = Open(MakePdf(pdf => AddPages(pdf, 4))))
             using (var image = new Dictionary())
             {
+                var removed = new List<ObjectId>();
+                document.PagesRemoved += (s, e) => removed.AddRange(e.Ids);
+                document.RemovePages(0, 1);
+                document.PushState();
+                document.RemovePages(0, 1);
+                document.RestoreLastStableState();
+                document.RemovePages(0, 1);
+                Assert.Equal(removed[1], removed[2]);
+                using var page = new Page(document, 0);
                 image.SetNameValue("Subtype", "Image");
                 image.SetValue("Width", 1);
                 image.SetValue("Height", 1);
