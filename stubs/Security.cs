@@ -45,12 +45,25 @@ internal sealed partial class NativeDocument
     /// <summary>
     /// Opens the document again from its bytes with the password: for modification with the owner password
     /// (PDFsharp modifies only then), else read-only with the user password. The live pages stand for the
-    /// reopened ones. An unencrypted document has no password to set.
+    /// reopened ones. An unencrypted document has no password to set, and one open for changes has full
+    /// access already: its password is only checked, so no change is lost.
     /// </summary>
     public int SetPassword(string password)
     {
         if (Pdf != null && Encryption == null)
             return 0;
+        if (Pdf != null && !IsReadOnly)
+        {
+            try
+            {
+                PdfReader.Open(new MemoryStream(Source), password, PdfDocumentOpenMode.Import);
+                return 0;
+            }
+            catch (PdfReaderException)
+            {
+                return -996;
+            }
+        }
         int code = Open(Source, password, out PdfDocument pdf);
         if (code == -996)
         {

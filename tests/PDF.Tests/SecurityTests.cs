@@ -78,6 +78,11 @@ namespace PDF.Tests
                 page.Rotate(90);
                 using (var again = new Page(document, 0))
                     Assert.Equal(90, again.Rotation);
+                // With full access the password is only checked: no change is lost.
+                document.RemovePages(1, 1);
+                document.SetPassword("user");
+                Assert.Throws<Error>(() => document.SetPassword("wrong"));
+                Assert.Equal(1, document.PageCount);
             }
             string xfa = MakePdf(pdf =>
             {
