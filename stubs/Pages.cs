@@ -87,6 +87,7 @@ internal sealed partial class NativeDocument
 
     public byte[] Serialize(Dictionary<PdfObjectID, PdfObject> written = null)
     {
+        KeepEncryption();
         var streams = Pdf.Internals.GetAllObjects().OfType<PdfDictionary>().Where(o => o.Stream != null)
             .Select(o => (o, o.Stream.Value, o.Elements["/Filter"])).ToList();
         object irefTable = IrefTable.GetValue(Pdf);

@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Permissions = PDF.Permissions;
@@ -96,6 +98,71 @@ internal sealed partial class NativeDocument
         if (SignatureValues().Count != signatures)
             ObserverTarget?.RaiseSignaturesChanged();
         return 0;
+    }
+
+    /// <summary>
+    /// Before a save: PDFsharp writes a document opened with its owner password unencrypted, so its
+    /// encryption is set again, with the owner password and the user password that /O holds (revisions 2
+    /// to 4 of the standard security handler; with revisions 5 and 6 it cannot be had and stays empty).
+    /// </summary>
+    public void KeepEncryption()
+    {
+        PdfDictionary handler = Encryption;
+        if (handler == null || IsReadOnly || Password == null)
+            return;
+        int version = handler.Elements.GetInteger("/V");
+        string method = handler.Elements.GetDictionary("/CF")?.Elements.GetDictionary("/StdCF")?.Elements.GetName("/CFM");
+        Pdf.SecuritySettings.UserPassword = version < 5 ? UserPassword(handler, Password) : "";
+        Pdf.SecuritySettings.OwnerPassword = Password;
+        if (version == 1)
+            Pdf.SecurityHandler.SetEncryptionToV1();
+        else if (version == 2)
+            Pdf.SecurityHandler.SetEncryptionToV2(handler.Elements.GetInteger("/Length"));
+        else if (version == 4 && method == "/AESV2")
+            Pdf.SecurityHandler.SetEncryptionToV4UsingAES(false);
+        else if (version == 4)
+            Pdf.SecurityHandler.SetEncryptionToV4UsingRC4(false);
+        else
+            Pdf.SecurityHandler.SetEncryptionToV5(false);
+    }
+
+    private static readonly byte[] PasswordPadding = { 0x28, 0xBF, 0x4E, 0x5E, 0x4E, 0x75, 0x8A, 0x41, 0x64, 0x00, 0x4E, 0x56, 0xFF, 0xFA, 0x01, 0x08,
+        0x2E, 0x2E, 0x00, 0xB6, 0xD0, 0x68, 0x3E, 0x80, 0x2F, 0x0C, 0xA9, 0xFE, 0x64, 0x53, 0x69, 0x7A };
+
+    /// <summary>
+    /// The user password that /O holds, RC4-encrypted with the key of the owner password (the PDF
+    /// specification's algorithm for it).
+    /// </summary>
+    private static string UserPassword(PdfDictionary handler, string ownerPassword)
+    {
+        int revision = handler.Elements.GetInteger("/R"), length = revision == 2 ? 5 : handler.Elements.GetInteger("/Length") / 8;
+        byte[] key = MD5.HashData(Encoding.Latin1.GetBytes(ownerPassword).Concat(PasswordPadding).Take(32).ToArray());
+        for (int i = 0; revision >= 3 && i < 50; i++)
+            key = MD5.HashData(key.Take(length).ToArray());
+        key = key.Take(length).ToArray();
+        byte[] data = Encoding.Latin1.GetBytes(handler.Elements.GetString("/O"));
+        for (int i = revision == 2 ? 0 : 19; i >= 0; i--)
+            data = Rc4(key.Select(b => (byte)(b ^ i)).ToArray(), data);
+        int end = Enumerable.Range(0, 33).First(n => n == 32 || data.Skip(n).SequenceEqual(PasswordPadding.Take(32 - n)));
+        return Encoding.Latin1.GetString(data, 0, end);
+    }
+
+    private static byte[] Rc4(byte[] key, byte[] data)
+    {
+        byte[] s = Enumerable.Range(0, 256).Select(i => (byte)i).ToArray(), result = new byte[data.Length];
+        for (int i = 0, j = 0; i < 256; i++)
+        {
+            j = (j + s[i] + key[i % key.Length]) & 255;
+            (s[i], s[j]) = (s[j], s[i]);
+        }
+        for (int k = 0, i = 0, j = 0; k < data.Length; k++)
+        {
+            i = (i + 1) & 255;
+            j = (j + s[i]) & 255;
+            (s[i], s[j]) = (s[j], s[i]);
+            result[k] = (byte)(data[k] ^ s[(s[i] + s[j]) & 255]);
+        }
+        return result;
     }
 
     /// <summary>

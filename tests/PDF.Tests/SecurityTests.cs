@@ -83,6 +83,15 @@ namespace PDF.Tests
                 document.SetPassword("user");
                 Assert.Throws<Error>(() => document.SetPassword("wrong"));
                 Assert.Equal(1, document.PageCount);
+                // A save keeps the encryption and both passwords.
+                string saved = System.IO.Path.Combine(Folder, "saved.pdf");
+                document.SaveOptimizedAsync(saved, System.Threading.CancellationToken.None, null).GetAwaiter().GetResult();
+                using (Document reopened = Open(saved))
+                {
+                    Assert.True(reopened.RequiresPassword);
+                    reopened.SetPassword("user");
+                    Assert.Equal(1, reopened.PageCount);
+                }
             }
             string xfa = MakePdf(pdf =>
             {
