@@ -142,7 +142,8 @@ internal sealed partial class NativeDocument
             cancellation.ThrowIfCancellationRequested();
             Pdf.Options.CompressContentStreams = true;
             Pdf.Options.FlateEncodeMode = PdfFlateEncodeMode.BestCompression;
-            byte[] bytes = Serialize();
+            // A read-only document cannot have changed: it is saved as the file it was opened from.
+            byte[] bytes = IsReadOnly ? Source : Serialize();
             progress?.Report(0.5f);
             cancellation.ThrowIfCancellationRequested();
             File.WriteAllBytes(file, bytes);
@@ -159,10 +160,6 @@ internal sealed partial class NativeDocument
         }
     }
 
-    /// <summary>
-    /// Moves the native page, the page observers and the kept states of a page to the page that
-    /// replaces it.
-    /// </summary>
     /// <summary>
     /// After the document was opened again: the natives of its objects (pages aside) stand for the
     /// reopened objects, and what is read from the document (names, layers, layouts, the outline) is read
@@ -187,6 +184,10 @@ internal sealed partial class NativeDocument
         ObserverTarget?.RaiseOutlineReloaded();
     }
 
+    /// <summary>
+    /// Moves the native page, the page observers and the kept states of a page to the page that
+    /// replaces it.
+    /// </summary>
     public void Rebind(PdfPage page, PdfPage replacement)
     {
         if (PageObservers.Remove(page, out List<nint> observers))

@@ -49,6 +49,11 @@ namespace PDF.Tests
                 using (var page = new Page(document, 0))
                     Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => page.Rotate(90)).Code);
                 Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => new Update(document).Add(new Dictionary(), new byte[1])).Code);
+                // Saving writes the unchanged file, still encrypted.
+                string copy = System.IO.Path.Combine(Folder, "copy.pdf");
+                document.SaveOptimizedAsync(copy, System.Threading.CancellationToken.None, null).GetAwaiter().GetResult();
+                using (Document reopened = Open(copy))
+                    Assert.True(reopened.RequiresPassword);
             }
         }
 
