@@ -622,6 +622,9 @@ internal static partial class NativeMethods
         {
             state.Path = state.SavePath;
             state.Modified = false;
+            // The kept states now differ from the saved file.
+            foreach (NativeDocument.UndoState kept in state.States)
+                kept.Modified = true;
         }
         return code;
     }

@@ -217,6 +217,11 @@ namespace PDF.Tests
 
                 document.PushState(true);
                 Assert.False(document.CanUndo);
+                // A state kept before a save differs from the saved file.
+                page.Rotate(90);
+                Save(document);
+                document.RestoreLastStableState();
+                Assert.True(document.IsModified);
             }
         }
 
