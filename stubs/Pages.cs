@@ -132,20 +132,26 @@ internal sealed partial class NativeDocument
     }
 
     /// <summary>
-    /// Saves the document to the file with PDFsharp's stream compression; PDFsharp cannot re-encode
-    /// or resample images, so the JPEG quality and image resolution of the options stay unapplied.
+    /// The document as it is saved, with PDFsharp's stream compression; PDFsharp cannot re-encode or
+    /// resample images, so the JPEG quality and image resolution of the options stay unapplied. A
+    /// read-only document cannot have changed: it is saved as the file it was opened from.
     /// </summary>
-    public int Save(string file, CancellationToken cancellation, IProgress<float> progress)
+    public byte[] SavedBytes()
+    {
+        Pdf.Options.CompressContentStreams = true;
+        Pdf.Options.FlateEncodeMode = PdfFlateEncodeMode.BestCompression;
+        return IsReadOnly ? Source : Serialize();
+    }
+
+    /// <summary>
+    /// Writes the saved document to the file.
+    /// </summary>
+    public static int Save(string file, byte[] bytes, CancellationToken cancellation, IProgress<float> progress)
     {
         try
         {
             cancellation.ThrowIfCancellationRequested();
-            Pdf.Options.CompressContentStreams = true;
-            Pdf.Options.FlateEncodeMode = PdfFlateEncodeMode.BestCompression;
-            // A read-only document cannot have changed: it is saved as the file it was opened from.
-            byte[] bytes = IsReadOnly ? Source : Serialize();
             progress?.Report(0.5f);
-            cancellation.ThrowIfCancellationRequested();
             File.WriteAllBytes(file, bytes);
             progress?.Report(1f);
             return 0;
@@ -596,9 +602,20 @@ internal static partial class NativeMethods
         IProgress<float> progress = Module1.StateOf<IProgress<float>>(listener);
         string file = state.SavePath;
         nint observerPointer = (nint)observer;
+        // The document is written out on the caller's thread, so changes made while the task runs do
+        // not meet the save; the task writes the file.
+        byte[] bytes;
+        try
+        {
+            bytes = state.SavedBytes();
+        }
+        catch (Exception)
+        {
+            return state.SaveResult = -997;
+        }
         Task<int> work = Task.Run(() =>
         {
-            int result = state.SaveResult = state.Save(file, cancellation, progress);
+            int result = state.SaveResult = NativeDocument.Save(file, bytes, cancellation, progress);
             Module1.CompleteAsyncTask(observerPointer, result);
             return result;
         });
