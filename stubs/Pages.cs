@@ -174,7 +174,7 @@ internal sealed partial class NativeDocument
     public void Reopened(IEnumerable<(PdfObject, PdfObject)> objects)
     {
         var replaced = new Dictionary<PdfObject, PdfObject>(ReferenceEqualityComparer.Instance);
-        foreach (var (before, after) in objects)
+        foreach (var (before, after) in objects.SelectMany(pair => WithDirect(pair.Item1, pair.Item2)))
         {
             if (after != null && !(before is PdfPage))
                 Module1.Rebind(before, after);
@@ -188,6 +188,27 @@ internal sealed partial class NativeDocument
         }
         ObjectsChanged();
         ObserverTarget?.RaiseOutlineReloaded();
+    }
+
+    /// <summary>
+    /// An object and its reopened one, then their direct dictionaries and arrays, paired by key or index.
+    /// </summary>
+    private static IEnumerable<(PdfObject, PdfObject)> WithDirect(PdfObject before, PdfObject after)
+    {
+        yield return (before, after);
+        IEnumerable<(PdfItem, PdfItem)> children = before is PdfDictionary dictionary && after is PdfDictionary other
+            ? dictionary.Elements.Keys.Select(key => (dictionary.Elements[key], other.Elements[key]))
+            : before is PdfArray array && after is PdfArray otherArray
+            ? array.Elements.Zip(otherArray.Elements, (item, otherItem) => (item, otherItem))
+            : Enumerable.Empty<(PdfItem, PdfItem)>();
+        foreach (var (child, otherChild) in children)
+        {
+            if (child is PdfObject { Reference: null } direct && otherChild is PdfObject { Reference: null } otherDirect)
+            {
+                foreach (var pair in WithDirect(direct, otherDirect))
+                    yield return pair;
+            }
+        }
     }
 
     /// <summary>

@@ -66,6 +66,9 @@ namespace PDF.Tests
             using (Form form = document.Form)
             {
                 Assert.True(form.IsEmpty);
+                // The form (a direct dictionary of the catalog) follows a restored state.
+                document.PushState();
+                document.RestoreLastStableState();
                 Assert.IsType<TextFormField>(form.AddField<TextFormField>("Name"));
                 Assert.IsType<ButtonFormField>(form.AddField<ButtonFormField>());
                 Assert.IsType<ChoiceFormField>(form.AddField<ChoiceFormField>());
