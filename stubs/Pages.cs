@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Advanced;
+using PdfSharp.Pdf.IO;
 
 internal sealed partial class NativeDocument
 {
@@ -36,7 +37,21 @@ internal sealed partial class NativeDocument
     private static readonly PropertyInfo MaxObjectNumber = IrefTable.PropertyType.GetProperty("MaxObjectNumber", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
     private static readonly FieldInfo ReferenceId = typeof(PdfReference).GetField("_objectID", BindingFlags.NonPublic | BindingFlags.Instance);
 
-    public bool Modified, ModificationsDisabled;
+    private bool modified;
+    public bool ModificationsDisabled;
+    /// <summary>
+    /// Changes made, and the count of them that the last save wrote.
+    /// </summary>
+    public int Changes, SavedChanges;
+
+    /// <summary>
+    /// Whether the document differs from its file; each time it is set, a change is counted.
+    /// </summary>
+    public bool Modified
+    {
+        get { return modified; }
+        set { modified = value; Changes += value ? 1 : 0; }
+    }
     public int StateId, LastStateId;
     public readonly List<UndoState> States = new List<UndoState>();
     /// <summary>
@@ -66,10 +81,10 @@ internal sealed partial class NativeDocument
     /// lifts PDFsharp's saved mark afterwards.
     /// </summary>
     /// <summary>
-    /// Gives the objects of a reopened document the numbers they had in the live one (by the numbers of the
-    /// file), and the others numbers that the live one never gave out.
+    /// Gives the objects of a reopened document the numbers that their live objects had, and the others
+    /// numbers that the live one never gave out.
     /// </summary>
-    public static void Renumber(PdfDocument pdf, Dictionary<PdfObjectID, PdfObjectID> numbers, PdfDocument live)
+    public static void Renumber(PdfDocument pdf, Dictionary<PdfObject, PdfObjectID> numbers, PdfDocument live)
     {
         object irefTable = IrefTable.GetValue(pdf);
         var objectTable = (Dictionary<PdfObjectID, PdfReference>)ObjectTable.GetValue(irefTable);
@@ -78,12 +93,18 @@ internal sealed partial class NativeDocument
         objectTable.Clear();
         foreach (PdfReference reference in references)
         {
-            PdfObjectID id = numbers.TryGetValue(reference.ObjectID, out PdfObjectID number) ? number : new PdfObjectID(++max);
+            PdfObjectID id = reference.Value != null && numbers.TryGetValue(reference.Value, out PdfObjectID number) ? number : new PdfObjectID(++max);
             ReferenceId.SetValue(reference, id);
             objectTable[id] = reference;
         }
         MaxObjectNumber.SetValue(irefTable, max);
     }
+
+    /// <summary>
+    /// The catalog entry that keeps every object of a kept state reachable while it is written, so that
+    /// PDFsharp writes them all.
+    /// </summary>
+    public const string KeptObjects = "/PDF.KeptObjects";
 
     public byte[] Serialize(Dictionary<PdfObjectID, PdfObject> written = null)
     {
@@ -93,6 +114,8 @@ internal sealed partial class NativeDocument
         object irefTable = IrefTable.GetValue(Pdf);
         var objectTable = (Dictionary<PdfObjectID, PdfReference>)ObjectTable.GetValue(irefTable);
         var numbers = objectTable.Values.Select(reference => (reference, reference.ObjectID)).ToList();
+        if (written != null)
+            Pdf.Internals.Catalog.Elements[KeptObjects] = new PdfArray(Pdf, numbers.Select(number => (PdfItem)number.reference).ToArray());
         var output = new MemoryStream();
         try
         {
@@ -100,6 +123,7 @@ internal sealed partial class NativeDocument
         }
         finally
         {
+            Pdf.Internals.Catalog.Elements.Remove(KeptObjects);
             foreach (var (o, value, filter) in streams)
             {
                 o.Stream.Value = value;
@@ -140,6 +164,7 @@ internal sealed partial class NativeDocument
     {
         Pdf.Options.CompressContentStreams = true;
         Pdf.Options.FlateEncodeMode = PdfFlateEncodeMode.BestCompression;
+        SavedChanges = Changes;
         return IsReadOnly ? Source : Serialize();
     }
 
@@ -188,6 +213,38 @@ internal sealed partial class NativeDocument
         }
         ObjectsChanged();
         ObserverTarget?.RaiseOutlineReloaded();
+    }
+
+    /// <summary>
+    /// The objects of two documents read from the same file, paired by their places in it: from the
+    /// catalog and the document information, through keys and indices.
+    /// </summary>
+    public static Dictionary<PdfObject, PdfObject> PairObjects(PdfDocument from, PdfDocument to)
+    {
+        // PDFsharp makes its page objects when the pages are first reached: they are made before pairing.
+        foreach (PdfDocument pdf in new[] { from, to })
+            pdf.Pages.Cast<PdfPage>().ToList();
+        var pairs = new Dictionary<PdfObject, PdfObject>(ReferenceEqualityComparer.Instance);
+        var pending = new Stack<(PdfItem, PdfItem)>();
+        pending.Push((from.Internals.Catalog, to.Internals.Catalog));
+        pending.Push((from.Info, to.Info));
+        while (pending.Count > 0)
+        {
+            var (a, b) = pending.Pop();
+            if (Deref(a) is not PdfObject first || Deref(b) is not PdfObject second || !pairs.TryAdd(first, second))
+                continue;
+            if (first is PdfDictionary dictionary && second is PdfDictionary other)
+            {
+                foreach (string key in dictionary.Elements.Keys)
+                    pending.Push((dictionary.Elements[key], other.Elements[key]));
+            }
+            else if (first is PdfArray array && second is PdfArray otherArray)
+            {
+                for (int i = 0; i < Math.Min(array.Elements.Count, otherArray.Elements.Count); i++)
+                    pending.Push((array.Elements[i], otherArray.Elements[i]));
+            }
+        }
+        return pairs;
     }
 
     /// <summary>
@@ -519,7 +576,8 @@ internal static partial class NativeMethods
         var objects = new Dictionary<PdfObjectID, PdfObject>();
         try
         {
-            pdf = state.Serialize(objects);
+            // A read-only document cannot have changed: its state is the file it was opened from.
+            pdf = state.IsReadOnly ? state.Source : state.Serialize(objects);
         }
         catch (Exception)
         {
@@ -543,17 +601,23 @@ internal static partial class NativeMethods
         if (state.States.Count == 0)
             return -998;
         NativeDocument.UndoState last = state.States[state.States.Count - 1];
-        code = NativeDocument.Open(last.Pdf, state.Password, out PdfDocument pdf);
+        code = NativeDocument.OpenWith(last.Pdf, state.Password, out PdfDocument pdf);
         if (code != 0)
             return code;
+        // The file's own numbers, which a document opened for changes does not keep, pair the kept live
+        // objects with the reopened ones.
+        PdfDocument numbered = PdfReader.Open(new MemoryStream(last.Pdf), state.Password, PdfDocumentOpenMode.Import);
+        Dictionary<PdfObject, PdfObject> places = NativeDocument.PairObjects(numbered, pdf);
+        var objects = last.Objects.Select(entry => (Live: entry.Value, Reopened: numbered.Internals.GetObject(entry.Key) is PdfObject file ? places.GetValueOrDefault(file) : null, Id: last.Numbers[entry.Key])).ToList();
+        pdf.Internals.Catalog.Elements.Remove(NativeDocument.KeptObjects);
         state.States.Remove(last);
         List<PdfPage> before = state.PageList;
         PdfDocument current = state.Pdf;
         state.SetPdf(pdf);
         for (int i = 0; i < last.Pages.Count; i++)
             state.Rebind(last.Pages[i], pdf.Pages[i]);
-        state.Reopened(last.Objects.Select(entry => (entry.Value, pdf.Internals.GetObject(entry.Key))));
-        NativeDocument.Renumber(pdf, last.Numbers, current);
+        state.Reopened(objects.Select(entry => (entry.Live, entry.Reopened)));
+        NativeDocument.Renumber(pdf, objects.Where(entry => entry.Reopened != null).ToDictionary(entry => entry.Reopened, entry => entry.Id, (IEqualityComparer<PdfObject>)ReferenceEqualityComparer.Instance), current);
         state.Modified = last.Modified;
         state.StateId = last.Id;
         PDF.Document.Observer observer = state.ObserverTarget;
@@ -659,7 +723,8 @@ internal static partial class NativeMethods
         if (code == 0)
         {
             state.Path = state.SavePath;
-            state.Modified = false;
+            // A change made while the save ran is not in the file.
+            state.Modified = state.Changes != state.SavedChanges;
             // The kept states now differ from the saved file.
             foreach (NativeDocument.UndoState kept in state.States)
                 kept.Modified = true;

@@ -66,30 +66,19 @@ internal sealed partial class NativeDocument
                 return -996;
             }
         }
-        int code = Open(Source, password, out PdfDocument pdf);
-        if (code == -996)
-        {
-            try
-            {
-                pdf = PdfReader.Open(new MemoryStream(Source), password, PdfDocumentOpenMode.Import);
-                code = 0;
-            }
-            catch (PdfReaderException)
-            {
-            }
-        }
+        int code = OpenWith(Source, password, out PdfDocument pdf);
         if (code != 0)
             return code;
         Permissions permissions = Granted;
         bool readOnly = IsReadOnly;
         int signatures = SignatureValues().Count;
         List<PdfPage> before = Pdf == null ? new List<PdfPage>() : PageList;
-        PdfObject[] objects = Pdf == null ? System.Array.Empty<PdfObject>() : Pdf.Internals.GetAllObjects();
+        Dictionary<PdfObject, PdfObject> objects = Pdf == null ? null : PairObjects(Pdf, pdf);
         SetPdf(pdf);
         for (int i = 0; i < Math.Min(before.Count, pdf.PageCount); i++)
             Rebind(before[i], pdf.Pages[i]);
-        if (objects.Length > 0)
-            Reopened(objects.Where(o => o.Reference != null).Select(o => (o, pdf.Internals.GetObject(o.Reference.ObjectID))));
+        if (objects != null)
+            Reopened(objects.Select(pair => (pair.Key, pair.Value)));
         Password = password;
         PasswordBuffer = GC.AllocateArray<char>(password.Length + 1, true);
         password.CopyTo(0, PasswordBuffer, 0, password.Length);
@@ -98,6 +87,26 @@ internal sealed partial class NativeDocument
         if (SignatureValues().Count != signatures)
             ObserverTarget?.RaiseSignaturesChanged();
         return 0;
+    }
+
+    /// <summary>
+    /// Opens a PDF with the password: for changes with the owner password, else read-only (PDFsharp opens
+    /// a document for changes only with the owner password).
+    /// </summary>
+    public static int OpenWith(byte[] source, string password, out PdfDocument pdf)
+    {
+        int code = Open(source, password, out pdf);
+        if (code != -996)
+            return code;
+        try
+        {
+            pdf = PdfReader.Open(new MemoryStream(source), password, PdfDocumentOpenMode.Import);
+            return 0;
+        }
+        catch (PdfReaderException)
+        {
+            return code;
+        }
     }
 
     /// <summary>
@@ -111,6 +120,7 @@ internal sealed partial class NativeDocument
         if (handler == null || IsReadOnly || Password == null)
             return;
         int version = handler.Elements.GetInteger("/V");
+        bool encryptMetadata = !(handler.Elements["/EncryptMetadata"] is PdfBoolean { Value: false });
         string method = handler.Elements.GetDictionary("/CF")?.Elements.GetDictionary("/StdCF")?.Elements.GetName("/CFM");
         Pdf.SecuritySettings.UserPassword = version < 5 ? UserPassword(handler, Password) : "";
         Pdf.SecuritySettings.OwnerPassword = Password;
@@ -119,11 +129,11 @@ internal sealed partial class NativeDocument
         else if (version == 2)
             Pdf.SecurityHandler.SetEncryptionToV2(handler.Elements.GetInteger("/Length"));
         else if (version == 4 && method == "/AESV2")
-            Pdf.SecurityHandler.SetEncryptionToV4UsingAES(false);
+            Pdf.SecurityHandler.SetEncryptionToV4UsingAES(encryptMetadata);
         else if (version == 4)
-            Pdf.SecurityHandler.SetEncryptionToV4UsingRC4(false);
+            Pdf.SecurityHandler.SetEncryptionToV4UsingRC4(encryptMetadata);
         else
-            Pdf.SecurityHandler.SetEncryptionToV5(false);
+            Pdf.SecurityHandler.SetEncryptionToV5(encryptMetadata);
     }
 
     private static readonly byte[] PasswordPadding = { 0x28, 0xBF, 0x4E, 0x5E, 0x4E, 0x75, 0x8A, 0x41, 0x64, 0x00, 0x4E, 0x56, 0xFF, 0xFA, 0x01, 0x08,

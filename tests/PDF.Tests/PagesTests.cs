@@ -248,6 +248,8 @@ namespace PDF.Tests
                 ObjectId id = new Update(document).Add(image, new byte[] { 0 });
                 document.PushState();
                 Save(document);
+                // The image, which nothing uses yet, is kept with the state.
+                document.RestoreLastStableState();
                 using (PageLayout layout = page.GetLayout())
                 using (layout.InsertImage(new Point(0, 0), id))
                     Assert.Equal(1, layout.ZOrderCount);
