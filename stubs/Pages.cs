@@ -606,19 +606,28 @@ internal static partial class NativeMethods
             return code;
         // The file's own numbers, which a document opened for changes does not keep, pair the kept live
         // objects with the reopened ones.
+        // A state kept as the file that a read-only document was opened from has no kept objects: the live
+        // ones, which cannot have changed, are paired by their places.
+        PdfDocument current = state.Pdf;
         PdfDocument numbered = PdfReader.Open(new MemoryStream(last.Pdf), state.Password, PdfDocumentOpenMode.Import);
         Dictionary<PdfObject, PdfObject> places = NativeDocument.PairObjects(numbered, pdf);
-        var objects = last.Objects.Select(entry => (Live: entry.Value, Reopened: numbered.Internals.GetObject(entry.Key) is PdfObject file ? places.GetValueOrDefault(file) : null, Id: last.Numbers[entry.Key])).ToList();
+        var objects = last.Objects.Count > 0
+            ? last.Objects.Select(entry => (Live: entry.Value, Reopened: numbered.Internals.GetObject(entry.Key) is PdfObject file ? places.GetValueOrDefault(file) : null, Id: last.Numbers[entry.Key])).ToList()
+            : NativeDocument.PairObjects(current, pdf).Select(pair => (Live: pair.Key, Reopened: pair.Value, Id: pair.Key.Reference?.ObjectID ?? default)).ToList();
         pdf.Internals.Catalog.Elements.Remove(NativeDocument.KeptObjects);
         state.States.Remove(last);
         List<PdfPage> before = state.PageList;
-        PdfDocument current = state.Pdf;
         state.SetPdf(pdf);
         for (int i = 0; i < last.Pages.Count; i++)
             state.Rebind(last.Pages[i], pdf.Pages[i]);
         state.Reopened(objects.Select(entry => (entry.Live, entry.Reopened)));
-        NativeDocument.Renumber(pdf, objects.Where(entry => entry.Reopened != null).ToDictionary(entry => entry.Reopened, entry => entry.Id, (IEqualityComparer<PdfObject>)ReferenceEqualityComparer.Instance), current);
+        var numbers = new Dictionary<PdfObject, PdfObjectID>(ReferenceEqualityComparer.Instance);
+        foreach (var entry in objects.Where(entry => entry.Reopened?.Reference != null && entry.Id.ObjectNumber != 0))
+            numbers[entry.Reopened] = entry.Id;
+        NativeDocument.Renumber(pdf, numbers, current);
         state.Modified = last.Modified;
+        // A save that runs meanwhile does not write the restored state.
+        state.Changes++;
         state.StateId = last.Id;
         PDF.Document.Observer observer = state.ObserverTarget;
         CPdfDictionary* userData = Module1.NativeOf<CPdfDictionary>(last.UserData);
