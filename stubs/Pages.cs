@@ -698,6 +698,8 @@ internal static partial class NativeMethods
         nint observerPointer = (nint)observer;
         // The document is written out on the caller's thread, so changes made while the task runs do
         // not meet the save; the task writes the file.
+        if (state.LosesUserPassword)
+            return state.SaveResult = -989;
         byte[] bytes;
         try
         {

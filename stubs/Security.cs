@@ -110,9 +110,15 @@ internal sealed partial class NativeDocument
     }
 
     /// <summary>
+    /// An AES-256 document (revisions 5 and 6) open for changes: its user password cannot be had from the
+    /// owner password, so saving it would lose its open protection.
+    /// </summary>
+    public bool LosesUserPassword => Encryption != null && !IsReadOnly && Encryption.Elements.GetInteger("/V") >= 5;
+
+    /// <summary>
     /// Before a save: PDFsharp writes a document opened with its owner password unencrypted, so its
     /// encryption is set again, with the owner password and the user password that /O holds (revisions 2
-    /// to 4 of the standard security handler; with revisions 5 and 6 it cannot be had and stays empty).
+    /// to 4 of the standard security handler; with revisions 5 and 6 it cannot be had: a kept state has an empty one, and a save is refused).
     /// </summary>
     public void KeepEncryption()
     {

@@ -58,6 +58,18 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void AnAes256DocumentIsNotSavedWithoutItsUserPassword()
+        {
+            string path = MakePdf(pdf => { AddPages(pdf, 1); pdf.SecurityHandler.SetEncryptionToV5(); Encrypt(pdf); });
+            using (Document document = Open(path))
+            {
+                document.SetPassword("owner");
+                var save = Assert.ThrowsAny<Exception>(() => document.SaveOptimizedAsync(System.IO.Path.Combine(Folder, "out.pdf"), System.Threading.CancellationToken.None, null).GetAwaiter().GetResult());
+                Assert.Equal((int)ErrorCode.Unsupported, Assert.IsType<Error>(save).Code);
+            }
+        }
+
+        [Fact]
         public void EmptyUserPasswordOpensWithoutAsking()
         {
             string path = MakePdf(pdf => { AddPages(pdf, 2); pdf.SecuritySettings.OwnerPassword = "owner"; pdf.SecuritySettings.PermitPrint = false; });
