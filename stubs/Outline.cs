@@ -12,6 +12,11 @@ using PdfSharp.Pdf;
 internal sealed class NativeOutline
 {
     public NativeDocument Document;
+    /// <summary>
+    /// The document whose outline was recorded; a document opened again (a restored state, a new password)
+    /// is recorded anew, its selection dropped.
+    /// </summary>
+    public PdfDocument Recorded;
     public readonly List<PdfDictionary> Selected = new List<PdfDictionary>();
     public readonly Dictionary<PdfDictionary, KeyValuePair<string, PdfItem>[]> Saved = new Dictionary<PdfDictionary, KeyValuePair<string, PdfItem>[]>();
 }
@@ -98,6 +103,19 @@ internal partial class Module1
         return count;
     }
 
+    private static unsafe NativeOutline OutlineOf(CPdfOutline* outline)
+    {
+        NativeOutline state = StateOf<NativeOutline>(outline);
+        if (state.Recorded != state.Document.Pdf)
+        {
+            state.Saved.Clear();
+            state.Selected.Clear();
+            state.Recorded = state.Document.Pdf;
+            RecordOutline(state, OutlineRoot(state.Recorded));
+        }
+        return state;
+    }
+
     private static void RecordOutline(NativeOutline outline, PdfDictionary node)
     {
         if (node == null)
@@ -117,7 +135,7 @@ internal partial class Module1
             return -999;
         if (state.Pdf == null)
             return -993;
-        var outline = new NativeOutline { Document = state };
+        var outline = new NativeOutline { Document = state, Recorded = state.Pdf };
         RecordOutline(outline, OutlineRoot(state.Pdf));
         *result = NativeOf<CPdfOutline>(outline);
         return 0;
@@ -128,7 +146,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CPdfOutlineItem* CPdfOutline_GetItem(CPdfOutline* outline, CPdfOutlineContainer* container, ulong index)
     {
-        PdfDictionary node = container == null ? OutlineRoot(StateOf<NativeOutline>(outline).Document.Pdf) : StateOf<PdfDictionary>(container);
+        PdfDictionary node = container == null ? OutlineRoot(OutlineOf(outline).Document.Pdf) : StateOf<PdfDictionary>(container);
         List<PdfDictionary> children = OutlineChildren(node);
         return index < (ulong)children.Count ? NativeOf<CPdfOutlineItem>(children[(int)index]) : null;
     }
@@ -138,7 +156,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int iyo(CPdfOutline* a0)
     {
-        NativeOutline outline = StateOf<NativeOutline>(a0);
+        NativeOutline outline = OutlineOf(a0);
         int code = outline.Document.Change();
         if (code != 0)
             return code;
@@ -160,7 +178,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int iyp(CPdfOutline* a0, CPdfOutlineContainer* a1, ulong a2)
     {
-        NativeOutline outline = StateOf<NativeOutline>(a0);
+        NativeOutline outline = OutlineOf(a0);
         if (outline.Selected.Count == 0)
             return -998;
         PdfDictionary root = OutlineRoot(outline.Document.Pdf);
@@ -201,7 +219,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int iyq(CPdfOutline* a0)
     {
-        NativeOutline outline = StateOf<NativeOutline>(a0);
+        NativeOutline outline = OutlineOf(a0);
         if (outline.Selected.Count == 0)
             return -998;
         int code = outline.Document.Change();
@@ -229,7 +247,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int iyr(CPdfOutline* a0, CPdfOutlineItem* a1)
     {
-        NativeOutline outline = StateOf<NativeOutline>(a0);
+        NativeOutline outline = OutlineOf(a0);
         PdfDictionary item = StateOf<PdfDictionary>(a1);
         if (item == null)
             return -996;

@@ -75,9 +75,11 @@ namespace PDF.Tests
                 document.RestoreLastStableState();
                 Assert.Equal("0(1,2),3,4(5)", Shape(document.Outline));
                 Items(outline)[1].Bold = true;
+                outline.RevertChanges();
+                Items(outline)[1].Italic = true;
                 string path = Path.Combine(Folder, "restored.pdf");
                 document.SaveOptimizedAsync(path, System.Threading.CancellationToken.None, null).GetAwaiter().GetResult();
-                Assert.Equal(2, PdfReader.Open(path, PdfDocumentOpenMode.Import).Outlines[1].Elements.GetInteger("/F"));
+                Assert.Equal(1, PdfReader.Open(path, PdfDocumentOpenMode.Import).Outlines[1].Elements.GetInteger("/F"));
             }
         }
 
