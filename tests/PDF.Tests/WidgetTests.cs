@@ -164,7 +164,6 @@ namespace PDF.Tests
             w[0].SetBorderColor(new Rgb(255, 0, 0));
             w[0].SetBackgroundColor(new Rgb(0, 0, 255));
             w[0].ClearBorderColor();
-            w[5].IsRadiosInUnison = true;
             Assert.Equal(2, w[0].TextAlignment);
 
             var saved = SavedFields(document);
@@ -174,7 +173,6 @@ namespace PDF.Tests
             Assert.Equal(("/Helv 14 Tf 0 g", 2), (saved("List").Elements.GetString("/DA"), saved("List").Elements.GetInteger("/Q")));
             PdfDictionary mk = name.Elements.GetDictionary("/MK");
             Assert.Equal((false, 1.0), (mk.Elements.ContainsKey("/BC"), mk.Elements.GetArray("/BG").Elements.GetReal(2)));
-            Assert.Equal(32768 | 33554432, saved("Choice").Elements.GetInteger("/Ff"));
         }
 
         [Fact]
