@@ -16,7 +16,6 @@ internal sealed partial class NativeDocument
     private static readonly ConditionalWeakTable<PdfDocument, NativeDocument> ByPdf = new ConditionalWeakTable<PdfDocument, NativeDocument>();
 
     public PdfDocument Pdf;
-    public string Path;
     /// <summary>
     /// The file as read when it was opened; an encrypted one is opened again from it with the password.
     /// </summary>
@@ -145,7 +144,7 @@ internal partial class Module1
         int code = NativeDocument.Open(source, null, out PdfDocument pdf);
         if (code != 0)
             return code;
-        NativeDocument document = new NativeDocument { Path = file, Source = source, Environment = environment };
+        NativeDocument document = new NativeDocument { Source = source, Environment = environment };
         document.SetPdf(pdf);
         // An encrypted file whose user password is empty opens without asking, as in any reader.
         if (document.RequiresPassword)

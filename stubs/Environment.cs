@@ -33,7 +33,6 @@ internal static partial class NativeMethods
     internal sealed class DocumentEnvironmentState
     {
         public nint Environment;
-        public string CacheDir;
     }
 
     internal static unsafe int _CreateDocumentEnvironment(CPdfEnvironment* environment, string cacheDir, bool createCacheDir, CPdfDocumentEnvironment** result)
@@ -46,7 +45,7 @@ internal static partial class NativeMethods
                 return -999;
             Directory.CreateDirectory(cacheDir);
         }
-        *result = Module1.NativeOf<CPdfDocumentEnvironment>(new DocumentEnvironmentState { Environment = (nint)environment, CacheDir = cacheDir });
+        *result = Module1.NativeOf<CPdfDocumentEnvironment>(new DocumentEnvironmentState { Environment = (nint)environment });
         return 0;
     }
 

@@ -84,7 +84,6 @@ internal sealed class LayoutState
 /// </summary>
 internal sealed class PageTextState
 {
-    public bool IncludeForeground;
     public int Length;
 
     /// <summary>
@@ -195,7 +194,7 @@ internal static partial class NativeMethods
         if (pdfPage == null)
             return -999;
         NativeDocument document = NativeDocument.Of(pdfPage);
-        PageTextState text = new PageTextState { IncludeForeground = includeForeground, Length = PageTextState.LengthOf(pdfPage, ContentReader.ReadContent(pdfPage)) };
+        PageTextState text = new PageTextState { Length = PageTextState.LengthOf(pdfPage, ContentReader.ReadContent(pdfPage)) };
         if (!includeForeground && document.Layouts.TryGetValue(pdfPage, out LayoutState layout) && layout.Foreground != null)
             text.Length -= PageTextState.LengthOf(pdfPage, layout.Foreground.Content);
         document.Texts[pdfPage] = text;

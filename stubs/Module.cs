@@ -1,6 +1,5 @@
 // Stand-in for the SDK's native core: library start and shutdown, and the services (certificate
 // store, time stamp server) that the library holds while it runs, built on plain managed state.
-using System;
 
 internal static partial class NativeModule
 {
@@ -12,11 +11,10 @@ internal static partial class NativeModule
     internal static unsafe CPdfTimeStampServer* TimeStampServer;
 
     /// <summary>
-    /// The time stamp server of the library; its URL comes from the signing settings.
+    /// The time stamp server of the library.
     /// </summary>
     internal sealed class TimeStampServerState
     {
-        public Uri Url;
     }
 
     internal static void InitializeLibrary()

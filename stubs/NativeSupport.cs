@@ -16,6 +16,5 @@ public class ModuleLoadException : Exception
 
 public class ModuleLoadExceptionHandlerException : ModuleLoadException
 {
-    public ModuleLoadExceptionHandlerException(string message, Exception innerException, object nestedException) : base(message, innerException) { NestedException = nestedException; }
-    public object NestedException { get; }
+    public ModuleLoadExceptionHandlerException(string message, Exception innerException, object nestedException) : base(message, innerException) { }
 }

@@ -287,13 +287,37 @@ namespace PDF
 			mPrintAnnotations = printAnnotations;
 		}
 
+		/// <summary>
+		/// Whether the print dialog box is shown.
+		/// </summary>
 		public bool PrintDlgBox { get { return mPrintDlgBox; } }
+		/// <summary>
+		/// Whether a dialog box lets the user cancel the printing.
+		/// </summary>
 		public bool CancelDlgBox { get { return mCancelDlgBox; } }
+		/// <summary>
+		/// Whether pages are shrunk to fit the printable area.
+		/// </summary>
 		public bool FitPage { get { return mFitPage; } }
+		/// <summary>
+		/// Whether pages are printed as images.
+		/// </summary>
 		public bool PrintAsImage { get { return mPrintAsImage; } }
+		/// <summary>
+		/// Whether pages are printed in reverse order.
+		/// </summary>
 		public bool ReverseOrder { get { return mReverseOrder; } }
+		/// <summary>
+		/// Whether annotations are printed.
+		/// </summary>
 		public bool PrintAnnotations { get { return mPrintAnnotations; } }
+		/// <summary>
+		/// Zero-based number of the first page to print.
+		/// </summary>
 		public int StartPage { get { return mStartPage; } }
+		/// <summary>
+		/// Zero-based number of the last page to print.
+		/// </summary>
 		public int EndPage { get { return mEndPage; } }
 
 		private bool mPrintDlgBox;
