@@ -150,6 +150,8 @@ internal partial class Module1
         // An encrypted file whose user password is empty opens without asking, as in any reader.
         if (document.RequiresPassword)
             document.SetPassword("");
+        else
+            ScriptEngine.RunInitScripts(document);
         *(CPdfDocument**)result = NativeOf<CPdfDocument>(document);
         return 0;
     }

@@ -79,12 +79,14 @@ internal static partial class NativeMethods
 internal partial class Module1
 {
     /// <summary>
-    /// The event handler: its first eight bytes hold the GCHandle of the host it calls back.
+    /// The event handler: its first eight bytes hold the GCHandle of the host it calls back, the next one
+    /// whether a document's init scripts wait instead of running as it opens.
     /// </summary>
     internal static unsafe int ggl(PDF.Environment environment, CPdfDocument* document, bool postponeInitScripts, bool a3, CPdfEventHandler** result)
     {
         CPdfEventHandler* handler = (CPdfEventHandler*)@new(16);
         SetHostTarget(AllocHostHandle((ByteRange*)handler), environment);
+        *((bool*)handler + 8) = postponeInitScripts;
         *result = handler;
         return 0;
     }

@@ -94,6 +94,16 @@ internal sealed class NativeNameDictionary
     }
 
     /// <summary>
+    /// The values of a name tree in name order.
+    /// </summary>
+    public static IEnumerable<PdfItem> Values(PdfDictionary tree)
+    {
+        var entries = new SortedDictionary<string, Entry>(StringComparer.Ordinal);
+        ReadTree(tree, entries);
+        return entries.Values.Select(entry => entry.Value);
+    }
+
+    /// <summary>
     /// Reads the names again and raises ItemInserted, ItemModified and ItemRemoved for each change.
     /// </summary>
     public void Refresh()

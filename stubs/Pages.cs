@@ -469,6 +469,8 @@ internal static partial class NativeMethods
             }
             state.WriteLabels(moved, position, pdf.PageCount - 1);
         }
+        // The current page moves with the pages after the inserted ones.
+        state.CurrentPage += state.CurrentPage >= position ? count : 0;
         state.ObserverTarget?.RaisePagesInserted(new PDF.PageRangeEventArgs(position, position + count - 1));
     }
 
@@ -502,6 +504,8 @@ internal static partial class NativeMethods
                 kept[from] = NativeDocument.Continued(after.Value, end - after.Key);
             state.WriteLabels(kept, from, pdf.PageCount - 1);
         }
+        // The current page moves with the pages after the removed ones; one among them goes to the first page after them.
+        state.CurrentPage = Math.Max(0, Math.Min(state.CurrentPage >= end ? state.CurrentPage - (int)count : Math.Min(state.CurrentPage, from), pdf.PageCount - 1));
         state.ObserverTarget?.RaisePagesRemoved(new PDF.PageRangeIdsEventArgs(from, ids));
         return 0;
     }
@@ -626,6 +630,7 @@ internal static partial class NativeMethods
             numbers[entry.Reopened] = entry.Id;
         NativeDocument.Renumber(pdf, numbers, current);
         state.Modified = last.Modified;
+        state.CurrentPage = Math.Max(0, Math.Min(state.CurrentPage, pdf.PageCount - 1));
         // A save that runs meanwhile does not write the restored state.
         state.Changes++;
         state.StateId = last.Id;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Jint;
 using Jint.Native;
+using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
@@ -83,6 +84,26 @@ internal static partial class ScriptEngine
     }
 
     /// <summary>
+    /// Runs the init scripts of a document that opens in an environment that handles events and does not
+    /// postpone them: the scripts of the /Names /JavaScript tree in name order, then the /OpenAction action.
+    /// A script error is logged and stops none of the others.
+    /// </summary>
+    internal static unsafe void RunInitScripts(NativeDocument document)
+    {
+        CPdfEventHandler* handler = document.Host?.PdfEventHandler();
+        if (handler == null || *((bool*)handler + 8))
+            return;
+        PdfSharp.Pdf.PdfDictionary catalog = document.Pdf.Internals.Catalog;
+        foreach (PdfSharp.Pdf.PdfItem script in NativeNameDictionary.Values(catalog.Elements.GetDictionary("/Names")?.Elements.GetDictionary("/JavaScript")))
+        {
+            if (ActionExecutor.Deref(script) is PdfSharp.Pdf.PdfDictionary action)
+                ActionExecutor.Run(document, action);
+        }
+        if (ActionExecutor.Deref(catalog.Elements["/OpenAction"]) is PdfSharp.Pdf.PdfDictionary openAction)
+            ActionExecutor.Run(document, openAction);
+    }
+
+    /// <summary>
     /// The host that the environment's event handler calls back; none without event handling.
     /// </summary>
     private static unsafe PDF.Host HostOf(PDF.Environment environment)
@@ -132,6 +153,7 @@ internal static partial class ScriptEngine
         app.Set("alert", Function(engine, a =>
         {
             // alert(cMsg, nIcon, nType, cTitle) returns the host's answer; Cancel without a host.
+            a = Named(a, "cMsg", "nIcon", "nType", "cTitle");
             string title = a.At(3).IsUndefined() ? null : TypeConverter.ToString(a.At(3));
             PDF.Host host = HostOf(document.ScriptEnvironment);
             return (int)(host?.OnAlert(TypeConverter.ToString(a.At(0)), (AlertIcon)Int(a, 1, 0), (AlertType)Int(a, 2, 0), title) ?? AlertResult.Cancel);
@@ -155,6 +177,7 @@ internal static partial class ScriptEngine
         // without nStart, the page nStart alone without nEnd.
         engine.SetValue("print", Function(engine, a =>
         {
+            a = Named(a, "bUI", "nStart", "nEnd", "bSilent", "bShrinkToFit", "bPrintAsImage", "bReverse", "bAnnotations");
             int start = Int(a, 1, 0);
             HostOf(document.ScriptEnvironment)?.OnPrint(Bool(a, 0, true), start, Int(a, 2, a.At(1).IsUndefined() ? document.Pdf.PageCount - 1 : start), !Bool(a, 3, false), Bool(a, 4, false), Bool(a, 5, false), Bool(a, 6, false), Bool(a, 7, true));
         }));
@@ -169,6 +192,14 @@ internal static partial class ScriptEngine
     private static ClrFunction Function(Engine engine, System.Action<JsValue[]> body)
     {
         return new ClrFunction(engine, "", (self, arguments) => { body(arguments); return JsValue.Undefined; });
+    }
+
+    /// <summary>
+    /// The arguments by position; when the first one is an object, its members of these names in turn.
+    /// </summary>
+    private static JsValue[] Named(JsValue[] arguments, params string[] names)
+    {
+        return arguments.At(0) is ObjectInstance parameters ? System.Array.ConvertAll(names, name => parameters.Get(name)) : arguments;
     }
 
     private static int Int(JsValue[] arguments, int index, int missing)

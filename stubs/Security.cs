@@ -86,6 +86,9 @@ internal sealed partial class NativeDocument
             ObserverTarget?.RaiseEffectivePermissionsChanged();
         if (SignatureValues().Count != signatures)
             ObserverTarget?.RaiseSignaturesChanged();
+        // A document opens when it is first unlocked.
+        if (objects == null)
+            ScriptEngine.RunInitScripts(this);
         return 0;
     }
 

@@ -83,6 +83,23 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void CurrentPageFollowsInsertedAndRemovedPages()
+        {
+            using (Document document = Open(MakePdf(pdf => AddPages(pdf, 6))))
+            {
+                var seen = new List<string>();
+                Environment.ConsoleWrite = (s, e) => seen.Add(e.Text);
+                document.EvaluateScript("this.pageNum = 3");
+                foreach (System.Action change in new System.Action[] { () => document.InsertPage(0, Box), () => document.RemovePages(3, 2), () => document.RemovePages(1, 4) })
+                {
+                    change();
+                    document.EvaluateScript("console.println(this.pageNum)");
+                }
+                Assert.Equal(new[] { "4\n", "3\n", "0\n" }, seen);
+            }
+        }
+
+        [Fact]
         public void ExtendsAndSplitsPageLabelRanges()
         {
             using (Document document = Open(MakePdf(pdf => { AddPages(pdf, 5); Labels(pdf, (0, "/R"), (2, "/D")); })))

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PdfSharp.Pdf;
 using Xunit;
 
 namespace PDF.Tests
@@ -32,6 +33,39 @@ namespace PDF.Tests
                     "print 1-2 False True True", "page 3", "write 3\n", "ended" }, calls);
                 Assert.False(document.IsProcessingScript);
             }
+        }
+
+        [Fact]
+        public void AlertAndPrintTakeNamedParameters()
+        {
+            var calls = new List<string>();
+            Environment.Alert = (s, e) => calls.Add($"alert {e.Message} {e.Icon} {e.Type} {e.Title}");
+            Environment.Print = (s, e) => { var p = (PrintEventArgs)e; calls.Add($"print {p.StartPage}-{p.EndPage} {p.PrintDlgBox}"); };
+            using (Document document = OpenPages(3))
+                document.EvaluateScript("app.alert({cMsg: 'Hi', nIcon: 3, nType: 2, cTitle: 'T'}); this.print({bUI: false, nStart: 1})");
+            Assert.Equal(new[] { "alert Hi Status YesNo T", "print 1-1 False" }, calls);
+        }
+
+        [Fact]
+        public void DocumentScriptsRunOnOpenInOrder()
+        {
+            string path = MakePdf(pdf =>
+            {
+                AddPages(pdf, 1);
+                PdfDictionary Js(string script) { var a = new PdfDictionary(pdf); a.Elements.SetName("/S", "/JavaScript"); a.Elements.SetString("/JS", script); return a; }
+                PdfDictionary names = new PdfDictionary(pdf), tree = new PdfDictionary(pdf);
+                tree.Elements["/Names"] = new PdfArray(pdf, new PdfString("b"), Js("console.println('b')"), new PdfString("a"), Js("app.alert('a')"));
+                names.Elements["/JavaScript"] = tree;
+                pdf.Internals.Catalog.Elements["/Names"] = names;
+                pdf.Internals.Catalog.Elements["/OpenAction"] = Js("console.println('open'); missing()");
+            });
+            var calls = new List<string>();
+            Environment.EventProcessingStarted = (s, e) => calls.Add("[");
+            Environment.EventProcessingEnded = (s, e) => calls.Add("]");
+            Environment.ConsoleWrite = (s, e) => calls.Add(e.Text);
+            Environment.Alert = (s, e) => calls.Add(e.Message);
+            using (Open(path))
+                Assert.Equal("[a][b\n][open\n]", string.Concat(calls));
         }
 
         [Fact]
