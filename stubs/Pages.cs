@@ -738,7 +738,6 @@ internal static partial class NativeMethods
         state.SaveResult = -998;
         if (code == 0)
         {
-            state.Path = state.SavePath;
             // A change made while the save ran is not in the file.
             state.Modified = state.Changes != state.SavedChanges;
             // The kept states now differ from the saved file.
