@@ -99,7 +99,18 @@ internal static class AnnotationSupport
         return code;
     }
 
-    internal static unsafe void Change(void* annotation, Action<PdfDictionary> change) => Edit(annotation, a => { change(a); return 0; });
+    internal static unsafe void Change(void* annotation, Action<PdfDictionary> change) => Reported(AnnotationOf(annotation), Edit(annotation, a => { change(a); return 0; }));
+
+    /// <summary>
+    /// The code of a change by a native that returns none: a refusal or failure reaches the document's
+    /// observer, so its ErrorOccurred fires.
+    /// </summary>
+    internal static int Reported(PdfObject item, int code)
+    {
+        if (code != 0)
+            DocumentOf(item)?.ObserverTarget?.RaiseErrorOccurred(code);
+        return code;
+    }
 
     internal static PdfArray Color(PdfDocument pdf, byte r, byte g, byte b) => new PdfArray(pdf, new PdfReal(r / 255.0), new PdfReal(g / 255.0), new PdfReal(b / 255.0));
 
@@ -368,6 +379,9 @@ internal partial class Module1
             return 0;
         if (pdfPage.Owner != a.Owner)
             return -996;
+        int code = DocumentOf(a).Change();
+        if (code != 0)
+            return code;
         a.Elements["/P"] = pdfPage;
         bool inserted = DocumentOf(a).PendingRemovals.Remove(a);
         if (!AnnotationsOf(pdfPage).Exists(x => x == a))

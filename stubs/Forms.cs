@@ -334,7 +334,7 @@ internal partial class Module1
     internal static unsafe void CPdfTextFormField_SetMaxLenght(CPdfTextFormField* field, int length)
     {
         PdfDictionary state = StateOf<PdfDictionary>(field);
-        if (state == null || NativeDocument.Of(state.Owner).Change() != 0)
+        if (state == null || AnnotationSupport.Reported(state, NativeDocument.Of(state.Owner).Change()) != 0)
             return;
         state.Elements.SetInteger("/MaxLen", length);
         FieldChanged(state);
@@ -373,7 +373,7 @@ internal partial class Module1
     {
         PdfDictionary state = StateOf<PdfDictionary>(field);
         NativeRichTextStyle richTextStyle = StateOf<NativeRichTextStyle>(style);
-        if (state != null && richTextStyle != null && NativeDocument.Of(state.Owner).Change() == 0)
+        if (state != null && richTextStyle != null && AnnotationSupport.Reported(state, NativeDocument.Of(state.Owner).Change()) == 0)
         {
             richTextStyle.WriteTo(state, (Holder(state, "/DA") ?? AcroFormOf(state))?.Elements.GetString("/DA"));
             FieldChanged(state);

@@ -559,9 +559,22 @@ internal static partial class NativeMethods
 
     internal static unsafe bool _PdfIsModified(CPdfDocumentBase* document) => NativeDocument.Of(document).Modified;
 
-    internal static unsafe void _EnableModifications(CPdfDocumentBase* document) => NativeDocument.Of(document).ModificationsDisabled = false;
+    internal static unsafe void _EnableModifications(CPdfDocumentBase* document) => DisableModifications(document, false);
 
-    internal static unsafe void _DisableModifications(CPdfDocumentBase* document) => NativeDocument.Of(document).ModificationsDisabled = true;
+    internal static unsafe void _DisableModifications(CPdfDocumentBase* document) => DisableModifications(document, true);
+
+    /// <summary>
+    /// Disabled modifications make the document read-only to _PdfIsReadOnly: its effective permissions
+    /// change when that does.
+    /// </summary>
+    private static unsafe void DisableModifications(CPdfDocumentBase* document, bool disabled)
+    {
+        NativeDocument state = NativeDocument.Of(document);
+        bool readOnly = _PdfIsReadOnly(document);
+        state.ModificationsDisabled = disabled;
+        if (_PdfIsReadOnly(document) != readOnly)
+            state.ObserverTarget?.RaiseEffectivePermissionsChanged();
+    }
 
     /// <summary>
     /// Keeps the current state (the document as a file, its pages, the modification flag and the user

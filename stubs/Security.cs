@@ -251,9 +251,13 @@ internal static partial class NativeMethods
         return (long)(NativeDocument.Of(document)?.FullAccess ?? PDF.Permissions.None);
     }
 
+    /// <summary>
+    /// Read-only, or with modifications disabled.
+    /// </summary>
     internal static unsafe bool _PdfIsReadOnly(CPdfDocumentBase* document)
     {
-        return NativeDocument.Of(document)?.IsReadOnly ?? true;
+        NativeDocument state = NativeDocument.Of(document);
+        return state == null || state.IsReadOnly || state.ModificationsDisabled;
     }
 
     internal static unsafe bool _IsSigned(CPdfDocument* document)

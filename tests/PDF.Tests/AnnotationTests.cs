@@ -165,6 +165,27 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void DisabledModificationsReportRefusalsAndReadOnlyPermissions()
+        {
+            using Document document = Open(MakeAnnotated());
+            using var page = new Page(document, 0);
+            var a = page.Annotations;
+            var raised = new List<string>();
+            document.ErrorOccurred += (s, e) => raised.Add(((int)e.ErrorCode).ToString());
+            document.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+            document.DisableModifications();
+            Assert.Equal(Permissions.ReadOnly, document.EffectivePermissions);
+            a[0].SetColor(1, 2, 3);
+            Assert.Equal(-993, Assert.Throws<Error>(() => a[5].Reload(page)).Code);
+            Assert.False(document.IsModified);
+            document.EnableModifications();
+            Assert.Equal(new[] { "EffectivePermissions", "-993", "EffectivePermissions" }, raised);
+            Assert.Equal(document.Permissions, document.EffectivePermissions);
+            a[5].Reload(page);
+            Assert.True(document.IsModified);
+        }
+
+        [Fact]
         public void SubclassMembersWriteTheirEntries()
         {
             using Document document = Open(MakeAnnotated());
