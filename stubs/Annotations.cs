@@ -436,7 +436,7 @@ internal partial class Module1
 
     /// <summary>
     /// Sets the default style: its font size into the annotation's own /DA (keeping its font and colours),
-    /// its alignment into /Q, and /DS.
+    /// its alignment into /Q, its font size and other values into /DS (keeping the declarations it does not set).
     /// </summary>
     internal static unsafe int iod(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style)
     {
@@ -444,13 +444,13 @@ internal partial class Module1
         return Edit(freeText, a =>
         {
             richTextStyle?.WriteTo(a, a.Elements.GetString("/DA"));
-            a.Elements.SetString("/DS", Css(a.Elements.GetString("/DA")));
+            NativeRichTextStyle.SetCss(a, Css(a.Elements.GetString("/DA")));
             return 0;
         });
     }
 
     /// <summary>
-    /// Reads the default style from /DA (font size) and /Q (alignment) into the style.
+    /// Reads the default style from /DA (font size), /Q (alignment) and /DS (the other values) into the style.
     /// </summary>
     internal static unsafe int ioe(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style)
     {
@@ -460,6 +460,7 @@ internal partial class Module1
         string[] da = Tokens(a);
         int i = Array.IndexOf(da, "Tf");
         int code = i < 1 ? 0 : CPdfRichTextStyle_SetFontSize(style, double.Parse(da[i - 1], CultureInfo.InvariantCulture), CPdfRichTextStyle.Unit.Points);
+        StateOf<NativeRichTextStyle>(style)?.ReadCss(a.Elements.GetString("/DS"));
         return code != 0 || !a.Elements.ContainsKey("/Q") ? code : CPdfRichTextStyle_SetTextAlign(style, (CPdfRichTextStyle.TAlign)a.Elements.GetInteger("/Q"));
     }
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using PdfSharp.Pdf;
@@ -13,6 +14,17 @@ using PdfSharp.Pdf;
 internal sealed class NativeRichTextStyle
 {
     private static readonly Regex FontSizeOperand = new Regex(@"[-+.\d]+(\s+Tf\b)");
+    /// <summary>
+    /// The CSS properties of the default style string (/DS) for the values that reach no /DA or /Q, by the name
+    /// of their setter; the units as CSS writes them, by CPdfRichTextStyle.Unit (automatic: a bare number).
+    /// </summary>
+    private static readonly Dictionary<string, string> CssProperties = new Dictionary<string, string>
+    {
+        ["FontStretch"] = "font-stretch", ["FontHorizontalScaleXfa"] = "xfa-font-horizontal-scale", ["LetterSpacing"] = "letter-spacing",
+        ["BaselineOffset"] = "vertical-align", ["LineHeight"] = "line-height", ["MarginTop"] = "margin-top",
+        ["MarginRight"] = "margin-right", ["MarginBottom"] = "margin-bottom", ["MarginLeft"] = "margin-left",
+    };
+    private static readonly string[] CssUnits = { "pt", "%", "" };
 
     /// <summary>
     /// The values set, by the name of their setter.
@@ -31,7 +43,8 @@ internal sealed class NativeRichTextStyle
     /// <summary>
     /// Writes the style to the default appearance of a field or annotation: a font size in points to the
     /// size operand of the Tf in /DA (based on <paramref name="appearance"/>, the /DA it has or inherits), the
-    /// alignment to /Q (which has no value for justified text). What the style does not set stays as it is.
+    /// alignment to /Q (which has no value for justified text), the other values to /DS. What the style does not
+    /// set stays as it is.
     /// </summary>
     public void WriteTo(PdfDictionary dictionary, string appearance)
     {
@@ -44,6 +57,55 @@ internal sealed class NativeRichTextStyle
         }
         if (Align != null && Align != CPdfRichTextStyle.TAlign.Justify)
             dictionary.Elements.SetInteger("/Q", (int)Align);
+        string css = Italic == null ? "" : Italic.Value ? "font-style:italic" : "font-style:normal";
+        foreach (var property in CssProperties.Where(p => Values.ContainsKey(p.Key)))
+            css += ";" + property.Value + ":" + AnnotationSupport.Number(Values[property.Key].Value) + CssUnits[(int)Values[property.Key].Unit];
+        SetCss(dictionary, css);
+    }
+
+    /// <summary>
+    /// Reads the values that the default style string (/DS) declares.
+    /// </summary>
+    public void ReadCss(string ds)
+    {
+        Dictionary<string, string> css = Declarations(ds);
+        if (css.TryGetValue("font-style", out string style))
+            Italic = style == "italic";
+        foreach (var property in CssProperties)
+        {
+            int unit = css.TryGetValue(property.Value, out string value) ? Array.FindIndex(CssUnits, value.EndsWith) : -1;
+            if (unit >= 0 && double.TryParse(value.Substring(0, value.Length - CssUnits[unit].Length), NumberStyles.Float, CultureInfo.InvariantCulture, out double number))
+                Values[property.Key] = (number, (CPdfRichTextStyle.Unit)unit);
+        }
+    }
+
+    /// <summary>
+    /// The declarations (property, value) of a CSS declaration list, in order.
+    /// </summary>
+    private static Dictionary<string, string> Declarations(string css)
+    {
+        Dictionary<string, string> declarations = new Dictionary<string, string>();
+        foreach (string declaration in (css ?? "").Split(';'))
+        {
+            int colon = declaration.IndexOf(':');
+            if (colon > 0)
+                declarations[declaration.Substring(0, colon).Trim()] = declaration.Substring(colon + 1).Trim();
+        }
+        return declarations;
+    }
+
+    /// <summary>
+    /// Puts the declarations of <paramref name="css"/> into the dictionary's /DS in place of those of the same
+    /// properties, keeping the others that it holds.
+    /// </summary>
+    public static void SetCss(PdfDictionary dictionary, string css)
+    {
+        Dictionary<string, string> declarations = Declarations(css), ds = Declarations(dictionary.Elements.GetString("/DS"));
+        if (declarations.Count == 0)
+            return;
+        foreach (var declaration in declarations)
+            ds[declaration.Key] = declaration.Value;
+        dictionary.Elements.SetString("/DS", string.Join(";", ds.Select(d => d.Key + ":" + d.Value)));
     }
 }
 
@@ -394,6 +456,7 @@ internal partial class Module1
             ? ScriptText(stream.Stream.UnfilteredValue) : calculate?.Elements.GetString("/JS");
         if (string.IsNullOrEmpty(script))
             return -984;
+        ValueChanging(NativeDocument.Of(state.Owner));
         int code = NativeDocument.Of(state.Owner).Change();
         if (code != 0)
             return code;
@@ -403,6 +466,16 @@ internal partial class Module1
             return code;
         state.Elements.SetString("/V", Convert.ToString(value, CultureInfo.InvariantCulture));
         return 0;
+    }
+
+    /// <summary>
+    /// Before a field value changes (a click, a reset, a calculation): tells the host of the document's environment
+    /// when the document cannot save its filled-in form.
+    /// </summary>
+    private static unsafe void ValueChanging(NativeDocument document)
+    {
+        if (!NativeMethods._CanSaveWritableForm(FindNative<CPdfDocument>(document)))
+            document.Host.OnCannotSaveWritable();
     }
 
     /// <summary>

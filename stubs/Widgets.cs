@@ -25,7 +25,7 @@ internal sealed partial class NativeDocument
 
 internal partial class Module1
 {
-    private const int RequiredFlag = 2, MultilineFlag = 4096, RadioFlag = 32768, PushFlag = 65536, ComboFlag = 131072, MultiSelectFlag = 2097152, DoNotScrollFlag = 8388608, UnisonFlag = 33554432;
+    private const int RequiredFlag = 2, MultilineFlag = 4096, NoToggleToOffFlag = 16384, RadioFlag = 32768, PushFlag = 65536, ComboFlag = 131072, MultiSelectFlag = 2097152, DoNotScrollFlag = 8388608, UnisonFlag = 33554432;
     private static readonly ConcurrentDictionary<string, XGlyphTypeface> Typefaces = new ConcurrentDictionary<string, XGlyphTypeface>();
     private static XGraphics measurer;
 
@@ -315,8 +315,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// A click: a check box toggles, a radio button turns on, a push button runs its action, a text field asks the
-    /// host to edit it, a combo box opens its list; other widgets have nothing to do.
+    /// A click: a check box toggles, a radio button turns on (or off when on, without NoToggleToOff), a push
+    /// button runs its action, a text field asks the host to edit it, a combo box opens its list; other widgets
+    /// have nothing to do.
     /// </summary>
     internal static unsafe int irq(CPdfWidgetAnnotation* a0)
     {
@@ -332,7 +333,8 @@ internal partial class Module1
                 PdfDictionary action = w.Elements.GetDictionary("/A");
                 return action == null ? -984 : ActionExecutor.Run(document, action);
             case "/Btn":
-                return Edit(a0, widget => SetChecked(widget, (flags & RadioFlag) != 0 || widget.Elements.GetName("/AS") is "" or "/Off"));
+                ValueChanging(document);
+                return Edit(a0, widget => SetChecked(widget, (flags & (RadioFlag | NoToggleToOffFlag)) == (RadioFlag | NoToggleToOffFlag) || widget.Elements.GetName("/AS") is "" or "/Off"));
             case "/Tx":
                 PdfPage page = PageOf(w);
                 if (page == null)
@@ -373,7 +375,8 @@ internal partial class Module1
     internal static unsafe int irr(CPdfWidgetAnnotation* a0, int a1) => EditField(a0, f => CPdfFormField_SetTextAlignment((CPdfFormField*)f, a1));
 
     /// <summary>
-    /// Reads the default style: the font size of the /DA that the widget has or inherits, its field's alignment.
+    /// Reads the default style: the font size of the /DA that the widget has or inherits, its field's alignment,
+    /// the other values of the /DS of its field.
     /// </summary>
     internal static unsafe int imu(CPdfWidgetAnnotation* a0, CPdfRichTextStyle* a1)
     {
@@ -383,6 +386,7 @@ internal partial class Module1
         string[] da = Tokens(Holder(w, "/DA") ?? AcroFormOf(w));
         int i = Array.IndexOf(da, "Tf");
         int code = i < 1 ? 0 : CPdfRichTextStyle_SetFontSize(a1, double.Parse(da[i - 1], System.Globalization.CultureInfo.InvariantCulture), CPdfRichTextStyle.Unit.Points);
+        StateOf<NativeRichTextStyle>(a1)?.ReadCss(Holder(w, "/DS")?.Elements.GetString("/DS"));
         return code != 0 ? code : CPdfRichTextStyle_SetTextAlign(a1, (CPdfRichTextStyle.TAlign)irs(a0));
     }
 

@@ -128,6 +128,36 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void ARadioButtonTurnsOffUnlessNoToggleToOff()
+        {
+            var w = Widgets();
+            PdfDictionary choice = Native(w[4]).Elements.GetDictionary("/Parent");
+            w[4].Click();
+            w[4].Click();
+            Assert.Equal(("/Off", "/Off /Off /Off"), (choice.Elements.GetName("/V"), States(choice)));
+            using (Form form = document.Form)
+                ((ButtonFormField)form.AddField<ButtonFormField>("Choice")).IsNoToggleToOff = true;
+            w[4].Click();
+            w[4].Click();
+            Assert.Equal(("/B", "/Off /B /Off"), (choice.Elements.GetName("/V"), States(choice)));
+        }
+
+        [Fact]
+        public void AClickWithoutFormFillRightsRaisesCannotSaveWritable()
+        {
+            PdfDocument pdf = PdfReader.Open(MakeWidgets(), PdfDocumentOpenMode.Modify);
+            pdf.SecuritySettings.OwnerPassword = "owner";
+            pdf.SecuritySettings.PermitFormsFill = pdf.SecuritySettings.PermitAnnotations = false;
+            pdf.Save(Path.Combine(Folder, "locked.pdf"));
+            document = Open(Path.Combine(Folder, "locked.pdf"));
+            page = new Page(document, 0);
+            int raised = 0;
+            Environment.CannotSaveWritable = (s, e) => raised++;
+            Assert.Equal((int)ErrorCode.AccessDenied, Assert.Throws<Error>(() => ((WidgetAnnotation)page.Annotations[2]).Click()).Code);
+            Assert.Equal(1, raised);
+        }
+
+        [Fact]
         public void ACheckBoxTurnsItsWidgetsOfTheSameStateOnTogether()
         {
             var w = Widgets();
@@ -173,6 +203,24 @@ namespace PDF.Tests
             Assert.Equal(("/Helv 14 Tf 0 g", 2), (saved("List").Elements.GetString("/DA"), saved("List").Elements.GetInteger("/Q")));
             PdfDictionary mk = name.Elements.GetDictionary("/MK");
             Assert.Equal((false, 1.0), (mk.Elements.ContainsKey("/BC"), mk.Elements.GetArray("/BG").Elements.GetReal(2)));
+        }
+
+        [Fact]
+        public void StyleValuesReachDsAndComeBack()
+        {
+            var w = Widgets();
+            using (Form form = document.Form)
+            using (var style = new RichTextStyle { FontStyle = FontStyle.Italic, LetterSpacing = 1.5, MarginLeft = 3 })
+                form.AddField<TextFormField>("Name").DefaultStyle = style;
+            using (RichTextStyle style = w[0].GetDefaultStyle())
+                w[7].SetDefaultStyle(style);
+            // What /DS holds that a style does not set stays.
+            using (var style = new RichTextStyle { MarginLeft = 5 })
+                w[0].SetDefaultStyle(style);
+
+            var saved = SavedFields(document);
+            Assert.Equal("font-style:italic;letter-spacing:1.5pt;margin-left:5pt", saved("Name").Elements.GetString("/DS"));
+            Assert.Equal("font-style:italic;letter-spacing:1.5pt;margin-left:3pt", saved("List").Elements.GetString("/DS"));
         }
 
         [Fact]
