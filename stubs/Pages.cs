@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Advanced;
+using PdfSharp.Pdf.Filters;
 using PdfSharp.Pdf.IO;
 
 internal sealed partial class NativeDocument
@@ -106,11 +107,18 @@ internal sealed partial class NativeDocument
     /// </summary>
     public const string KeptObjects = "/PDF.KeptObjects";
 
-    public byte[] Serialize(Dictionary<PdfObjectID, PdfObject> written = null)
+    public byte[] Serialize(Dictionary<PdfObjectID, PdfObject> written = null, bool compress = false)
     {
         KeepEncryption();
         var streams = Pdf.Internals.GetAllObjects().OfType<PdfDictionary>().Where(o => o.Stream != null)
             .Select(o => (o, o.Stream.Value, o.Elements["/Filter"])).ToList();
+        // PDFsharp compresses only the content that it wrapped itself: with compress, the streams
+        // that have no filter are written with Flate.
+        foreach (var (o, value, filter) in streams.Where(stream => compress && stream.Item3 == null))
+        {
+            o.Stream.Value = Filtering.FlateDecode.Encode(value, Pdf.Options.FlateEncodeMode);
+            o.Elements.SetName("/Filter", "/FlateDecode");
+        }
         object irefTable = IrefTable.GetValue(Pdf);
         var objectTable = (Dictionary<PdfObjectID, PdfReference>)ObjectTable.GetValue(irefTable);
         var numbers = objectTable.Values.Select(reference => (reference, reference.ObjectID)).ToList();
@@ -156,7 +164,7 @@ internal sealed partial class NativeDocument
     }
 
     /// <summary>
-    /// The document as it is saved, with PDFsharp's stream compression; PDFsharp cannot re-encode or
+    /// The document as it is saved, its streams compressed with Flate; PDFsharp cannot re-encode or
     /// resample images, so the JPEG quality and image resolution of the options stay unapplied. A
     /// read-only document cannot have changed: it is saved as the file it was opened from.
     /// </summary>
@@ -165,7 +173,7 @@ internal sealed partial class NativeDocument
         Pdf.Options.CompressContentStreams = true;
         Pdf.Options.FlateEncodeMode = PdfFlateEncodeMode.BestCompression;
         SavedChanges = Changes;
-        return IsReadOnly ? Source : Serialize();
+        return IsReadOnly ? Source : Serialize(null, true);
     }
 
     /// <summary>
@@ -678,8 +686,8 @@ internal static partial class NativeMethods
 
     /// <summary>
     /// Saves the document to path in a task of the stand-in; the observer is told the result code
-    /// when the task ends, and _OnSaveSucceeded takes it. PDFsharp writes whole files only, so an
-    /// incremental save is unsupported.
+    /// when the task ends, and _OnSaveSucceeded takes it. PDFsharp writes whole files only, so the flag
+    /// incremental is not read.
     /// </summary>
     internal static unsafe int _SaveDocumentAsync(CPdfDocumentBase* document, char* path, bool incremental, CPdfCompressionOptions* options, CPdfCancellationSignal* cancellationSignal, CPdfProgressListenerImpl* listener, CPdfAsyncTaskObserver* observer, IPdfRefObject** taskHandle)
     {
@@ -687,8 +695,6 @@ internal static partial class NativeMethods
         if (state == null)
             return code;
         state.SavePath = new string(path);
-        if (code == 0 && incremental)
-            code = -989;
         state.SaveResult = code != 0 ? code : -997;
         if (code != 0)
             return code;

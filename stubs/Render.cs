@@ -1,15 +1,18 @@
-// Stand-in for the SDK's native core: the renderer (a white bitmap of the page's size at the asked
-// resolution), the XPS glyph output with the fonts it asks the environment for, and the hidden optional
-// content groups of an encoding, built on PDFsharp.
+// Stand-in for the SDK's native core: the renderer, built on PDFtoImage (PDFium), which renders the page,
+// with its annotations, of the document as a save writes it at the asked resolution, hidden optional
+// content turned off; the XPS glyph output with the fonts it asks the environment for, and the hidden
+// optional content groups of an encoding, built on PDFsharp.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Xml;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Content;
 using PdfSharp.Pdf.Content.Objects;
+using PdfSharp.Pdf.IO;
+using SkiaSharp;
 
 /// <summary>
 /// A rendered bitmap: its native memory is the pixels, 3 bytes (RGB) a pixel, row after row.
@@ -51,7 +54,10 @@ internal static partial class NativeMethods
 internal static partial class NativeModule
 {
     /// <summary>
-    /// Renders the page at the resolution (pixels an inch) into a white bitmap of its size.
+    /// Renders the page at the resolution (pixels an inch) into a bitmap of its size: PDFium renders the
+    /// document as a save writes it, so unsaved changes show; the hidden groups are put into the /OCGs and
+    /// the /D /OFF of the optional content properties of a copy, so they do not show. A document open
+    /// read-only (with its user password) cannot be copied for changes: hiding groups in it is unsupported.
     /// </summary>
     internal static unsafe int RenderPage(CPdfPage* page, TextSegmentHandle* hiddenGroups, double horizontalDpi, double verticalDpi, TPdfBitmap** result)
     {
@@ -60,12 +66,54 @@ internal static partial class NativeModule
         if (code != 0)
             return code;
         RenderedBitmap bitmap = new RenderedBitmap { Width = (int)Math.Round(width * horizontalDpi / 72.0), Height = (int)Math.Round(height * verticalDpi / 72.0) };
-        nuint size = (nuint)bitmap.Width * (nuint)bitmap.Height * 3;
-        void* pixels = Module1.@new(size);
-        NativeMemory.Fill(pixels, size, 0xFF);
+        PdfPage pdfPage = Module1.StateOf<PdfPage>(page);
+        NativeDocument state = NativeDocument.Of(pdfPage);
+        ISet<PDF.ObjectId> hidden = Module1.StateOf<ISet<PDF.ObjectId>>(hiddenGroups);
+        if (hidden?.Count > 0 && state.IsReadOnly)
+            return -989;
+        byte[] bytes = state.IsReadOnly ? state.Source : state.Serialize();
+        if (hidden?.Count > 0)
+        {
+            PdfDocument copy = PdfReader.Open(new MemoryStream(bytes), state.Password, PdfDocumentOpenMode.Modify);
+            PdfDictionary properties = Entry(copy.Internals.Catalog, "/OCProperties", new PdfDictionary(copy));
+            PdfArray groups = Entry(properties, "/OCGs", new PdfArray(copy));
+            PdfArray off = Entry(Entry(properties, "/D", new PdfDictionary(copy)), "/OFF", new PdfArray(copy));
+            foreach (var (live, copied) in NativeDocument.PairObjects(state.Pdf, copy))
+            {
+                if (live.Reference == null || copied.Reference == null || !hidden.Contains(new PDF.ObjectId((uint)live.Reference.ObjectNumber, (uint)live.Reference.GenerationNumber)))
+                    continue;
+                if (!groups.Elements.Contains(copied.Reference))
+                    groups.Elements.Add(copied.Reference);
+                off.Elements.Add(copied.Reference);
+            }
+            var output = new MemoryStream();
+            copy.Save(output);
+            bytes = output.ToArray();
+        }
+        using SKBitmap image = PDFtoImage.Conversion.ToImage(bytes, state.PageList.IndexOf(pdfPage), state.Password,
+            new PDFtoImage.RenderOptions(Width: bitmap.Width, Height: bitmap.Height, WithAnnotations: true));
+        SKColor[] colors = image.Pixels;
+        byte* pixels = (byte*)Module1.@new((nuint)colors.Length * 3);
+        for (int i = 0; i < colors.Length; i++)
+        {
+            pixels[i * 3] = colors[i].Red;
+            pixels[i * 3 + 1] = colors[i].Green;
+            pixels[i * 3 + 2] = colors[i].Blue;
+        }
         Module1.Attach(pixels, bitmap);
         *result = (TPdfBitmap*)pixels;
         return 0;
+    }
+
+    /// <summary>
+    /// The entry of the dictionary, set to the given new one when it has none.
+    /// </summary>
+    private static T Entry<T>(PdfDictionary dictionary, string key, T created) where T : PdfObject
+    {
+        if (ActionExecutor.Deref(dictionary.Elements[key]) is T entry)
+            return entry;
+        dictionary.Elements[key] = created;
+        return created;
     }
 
     /// <summary>

@@ -7,16 +7,17 @@ namespace PDF
 	public partial class Document
 	{
 		/// <summary>
-		/// Saves the PDF document to <paramref name="path"/> asynchronously with optimizations. The file lock is
-		/// released for the save, so the document can be saved over the file it was opened from; when the save
-		/// ends, <c>OnSaveSuccess</c> locks the saved file, or the previous one again.
+		/// Saves the PDF document to <paramref name="path"/> asynchronously with the native save task, which is
+		/// handed the flag and the compression options. The file lock is released for the save, so the document
+		/// can be saved over the file it was opened from; when the save ends, <c>OnSaveSuccess</c> locks the
+		/// saved file, or the previous one again.
 		/// </summary>
 		/// <param name="path">The file path where the PDF will be saved.</param>
-		/// <param name="incremental">If set, the changes are appended to the file.</param>
-		/// <param name="compressionOptions">Image compression options.</param>
+		/// <param name="incremental">Handed to the native save.</param>
+		/// <param name="compressionOptions">Handed to the native save.</param>
 		/// <param name="cancellationToken">A token to cancel the save operation if needed.</param>
 		/// <param name="progress">Progress from 0.0 to 1.0.</param>
-		public Task SaveOptimizedAsync(string path, bool incremental, CompressionOptions compressionOptions, CancellationToken cancellationToken, IProgress<float> progress)
+		private Task SaveOptimizedAsync(string path, bool incremental, CompressionOptions compressionOptions, CancellationToken cancellationToken, IProgress<float> progress)
 		{
 			mSaveSrcPath = mPath;
 			mSaveDestPath = path;

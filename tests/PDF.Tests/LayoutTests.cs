@@ -157,10 +157,11 @@ namespace PDF.Tests
         private class Resources : IXpsResources
         {
             public readonly List<(int Width, int Height, byte Pixel)> Images = new List<(int, int, byte)>();
+            public byte[] Row;
 
             public Uri AddImage(ObjectId imageId, Bitmap bitmap, int horizontalDpi, int verticalDpi, XpsPixelFormat pixelFormat)
             {
-                unsafe { Images.Add((bitmap.Width, bitmap.Height, *(byte*)bitmap.Pixels)); }
+                unsafe { Images.Add((bitmap.Width, bitmap.Height, *(byte*)bitmap.Pixels)); Row = new ReadOnlySpan<byte>((void*)bitmap.Pixels, bitmap.Width * 3).ToArray(); }
                 return new Uri("/Resources/" + Images.Count + ".png", UriKind.Relative);
             }
         }
@@ -204,6 +205,42 @@ namespace PDF.Tests
 
             Assert.Throws<OperationCanceledException>(() => Encode(encoder, page, token: new CancellationToken(true)));
             Assert.Equal(2, resources.Images.Count);
+        }
+
+        [Fact]
+        public void EncodingRendersThePageWithoutItsHiddenGroups()
+        {
+            string path = MakePdf(pdf =>
+            {
+                PdfPage page = pdf.AddPage();
+                page.Width = PdfSharp.Drawing.XUnit.FromPoint(200);
+                page.Height = PdfSharp.Drawing.XUnit.FromPoint(100);
+                Content(page, "0 0 100 100 re f /OC /oc1 BDC 100 0 100 100 re f EMC");
+                Indirect(pdf, new PdfDictionary(pdf), "/Properties", "/oc1");
+            });
+            using Document document = Open(path);
+            using var page = new Page(document, 0);
+            var resources = new Resources();
+            var encoder = new XpfPageEncoder { Resources = resources };
+            Encode(encoder, page, new HashSet<ObjectId> { IdOf(path, "/Properties", "/oc1") });
+            Assert.Equal((0, 0xFF), (resources.Row[0], resources.Row[^1]));
+            Encode(encoder, page);
+            Assert.Equal((0, 0), (resources.Row[0], resources.Row[^1]));
+        }
+
+        [Fact]
+        public void SaveCompressesUnfilteredStreamsAndKeepsThePageText()
+        {
+            string path = MakePdf(pdf => { pdf.Options.CompressContentStreams = false; Content(pdf.AddPage(), "BT /F1 12 Tf (Hello) Tj ET"); });
+            using Document document = Open(path);
+            using var page = new Page(document, 0);
+            string saved = Save(page);
+            Assert.Equal("/FlateDecode", PdfReader.Open(saved, PdfDocumentOpenMode.Import).Pages[0].Elements.GetDictionary("/Contents").Elements.GetName("/Filter"));
+            Assert.Contains("(Hello)Tj", ContentOf(saved, out _));
+            using Document reopened = Open(saved);
+            using var again = new Page(reopened, 0);
+            using PageRichText text = again.GetText();
+            Assert.Equal(5, text.ContentLength);
         }
 
         [Fact]

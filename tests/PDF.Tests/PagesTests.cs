@@ -150,13 +150,11 @@ namespace PDF.Tests
 
                 string copy = Path.Combine(Folder, "copy.pdf");
                 document.InsertPage(0, Box);
-                await document.SaveOptimizedAsync(copy, false, new CompressionOptions { JpegQuality = 50 }, CancellationToken.None, null);
+                await document.SaveOptimizedAsync(copy, CancellationToken.None, null);
                 File.OpenWrite(path).Dispose();
                 Assert.Throws<IOException>(() => File.OpenWrite(copy).Dispose());
                 Assert.Equal(2, PdfReader.Open(copy, PdfDocumentOpenMode.Import).PageCount);
 
-                var error = await Assert.ThrowsAsync<Error>(() => document.SaveOptimizedAsync(path, true, default, CancellationToken.None, null));
-                Assert.Equal((int)ErrorCode.Unsupported, error.Code);
                 await Assert.ThrowsAnyAsync<OperationCanceledException>(() => document.SaveOptimizedAsync(path, new CancellationToken(true), null));
                 Assert.Throws<IOException>(() => File.OpenWrite(copy).Dispose());
             }
