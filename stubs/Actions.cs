@@ -159,6 +159,7 @@ internal static partial class ActionExecutor
     /// </summary>
     private static int ResetForm(NativeDocument document, PdfDictionary action)
     {
+        Module1.ValueChanging(document);
         int code = document.Change();
         if (code != 0)
             return code;

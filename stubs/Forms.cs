@@ -472,7 +472,7 @@ internal partial class Module1
     /// Before a field value changes (a click, a reset, a calculation): tells the host of the document's environment
     /// when the document cannot save its filled-in form.
     /// </summary>
-    private static unsafe void ValueChanging(NativeDocument document)
+    internal static unsafe void ValueChanging(NativeDocument document)
     {
         if (!NativeMethods._CanSaveWritableForm(FindNative<CPdfDocument>(document)))
             document.Host.OnCannotSaveWritable();
