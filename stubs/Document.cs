@@ -113,8 +113,15 @@ internal partial class Module1
         nint environmentPointer = (nint)environment, resultPointer = (nint)result, observerPointer = (nint)observer;
         Task<int> work = Task.Run(() =>
         {
-            int code = OpenNativeDocument(file, environmentPointer, resultPointer);
-            CompleteAsyncTask(observerPointer, code);
+            int code = -997;
+            try
+            {
+                code = OpenNativeDocument(file, environmentPointer, resultPointer);
+            }
+            finally
+            {
+                CompleteAsyncTask(observerPointer, code);
+            }
             return code;
         });
         if (taskHandle != null)

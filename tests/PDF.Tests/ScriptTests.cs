@@ -69,6 +69,24 @@ namespace PDF.Tests
         }
 
         [Fact]
+        public void OpenEndsWithFailedWhenAHostHandlerThrows()
+        {
+            string path = MakePdf(pdf =>
+            {
+                AddPages(pdf, 1);
+                var action = new PdfDictionary(pdf);
+                action.Elements.SetName("/S", "/JavaScript");
+                action.Elements.SetString("/JS", "app.alert('open action ran')");
+                pdf.Internals.Catalog.Elements["/OpenAction"] = action;
+            });
+            Environment.Alert = (s, e) => throw new System.InvalidOperationException(e.Message);
+            var document = new Document(DocumentEnvironment);
+            System.Threading.Tasks.Task open = document.OpenAsync(path);
+            Assert.Equal(0, System.Threading.Tasks.Task.WaitAny(new[] { open }, System.TimeSpan.FromSeconds(30)));
+            Assert.Equal((int)ErrorCode.Failed, Assert.IsType<Error>(open.Exception?.InnerException).Code);
+        }
+
+        [Fact]
         public void ScriptErrorThrowsAndIsLogged()
         {
             using (Document document = OpenPages(1))
