@@ -31,7 +31,7 @@ internal partial class Module1
     {
         if (items != null)
         {
-            IEnumerator<PDF.OptionalContent.Item> enumerator = items.GetEnumerator();
+            using IEnumerator<PDF.OptionalContent.Item> enumerator = items.GetEnumerator();
             if (enumerator.MoveNext())
             {
                 do

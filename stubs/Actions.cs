@@ -178,7 +178,7 @@ internal static partial class ActionExecutor
         return 0;
     }
 
-    private static void ResetFields(PdfArray kids, string parentName, List<object> listed, bool exclude, bool inList, PdfItem parentValue)
+    internal static void ResetFields(PdfArray kids, string parentName, List<object> listed, bool exclude, bool inList, PdfItem parentValue)
     {
         if (kids == null)
             return;

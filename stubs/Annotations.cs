@@ -584,15 +584,16 @@ internal partial class Module1
         return destination == null ? -984 : ActionExecutor.GoTo(document, destination, null);
     }
 
-    internal static unsafe void imn(CPdfFileAttachmentAnnotation* attachment, CPdfFileSpecification* fileSpecification)
+    internal static unsafe int imn(CPdfFileAttachmentAnnotation* attachment, CPdfFileSpecification* fileSpecification)
     {
         PdfItem specification = StateOf<PdfItem>(fileSpecification);
-        Change(attachment, a =>
+        return Edit(attachment, a =>
         {
             if (specification == null)
                 a.Elements.Remove("/FS");
             else
                 a.Elements["/FS"] = specification;
+            return 0;
         });
     }
 

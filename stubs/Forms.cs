@@ -443,47 +443,27 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Recomputes the field's value (/V) with its calculation script (/AA /C): event.value starts as the
-    /// current value and ends as the new one. A field without the script has nothing to report.
+    /// Resets the field (with its kids) to its default value, as a reset-form action does.
     /// </summary>
-    internal static unsafe int CPdfFormField_AutoCalculate(CPdfFormField* field)
+    internal static unsafe int CPdfFormField_ResetValue(CPdfFormField* field)
     {
         PdfDictionary state = StateOf<PdfDictionary>(field);
         if (state == null)
             return -999;
-        PdfDictionary calculate = state.Elements.GetDictionary("/AA")?.Elements.GetDictionary("/C");
-        string script = calculate?.Elements.GetValue("/JS") is PdfDictionary { Stream: not null } stream
-            ? ScriptText(stream.Stream.UnfilteredValue) : calculate?.Elements.GetString("/JS");
-        if (string.IsNullOrEmpty(script))
-            return -984;
         ValueChanging(NativeDocument.Of(state.Owner));
         int code = NativeDocument.Of(state.Owner).Change();
-        if (code != 0)
-            return code;
-        object value = Holder(state, "/V")?.Elements.GetString("/V");
-        code = ScriptEngine.Run(NativeDocument.Of(state.Owner), script, ref value);
-        if (code != 0)
-            return code;
-        state.Elements.SetString("/V", Convert.ToString(value, CultureInfo.InvariantCulture));
-        return 0;
+        if (code == 0)
+            ActionExecutor.ResetFields(new PdfArray(state.Owner, state), null, null, false, false, null);
+        return code;
     }
 
     /// <summary>
-    /// Before a field value changes (a click, a reset, a calculation): tells the host of the document's environment
+    /// Before a field value changes (a click, a reset): tells the host of the document's environment
     /// when the document cannot save its filled-in form.
     /// </summary>
     internal static unsafe void ValueChanging(NativeDocument document)
     {
         if (!NativeMethods._CanSaveWritableForm(FindNative<CPdfDocument>(document)))
             document.Host.OnCannotSaveWritable();
-    }
-
-    /// <summary>
-    /// The text of a script stream: UTF-16 after its byte order mark, else one byte a character.
-    /// </summary>
-    private static string ScriptText(byte[] bytes)
-    {
-        return bytes.Length >= 2 && bytes[0] == 0xFE && bytes[1] == 0xFF
-            ? Encoding.BigEndianUnicode.GetString(bytes, 2, bytes.Length - 2) : Encoding.Latin1.GetString(bytes);
     }
 }

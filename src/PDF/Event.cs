@@ -33,9 +33,9 @@ namespace PDF
 
 		#region 内部メンバ
         /// <summary>
-        /// Called when the asynchronous task finishes, with the native error code. Handler
-        /// exceptions are caught and only written to the debug output, so a failing subscriber
-        /// never reaches the caller.
+        /// Called when the asynchronous task finishes, with the native error code. Completed is
+        /// raised either way; then a handler's exception is thrown again, and a failure code is
+        /// thrown as an Error, so both reach the caller.
         /// </summary>
         internal virtual void OnResult(int error)
         {
@@ -52,6 +52,9 @@ namespace PDF
             // Keeps this instance reachable until the handlers have run, so the finalizer cannot
             // release native state while Completed is being raised.
             GC.KeepAlive(this);
+            if (exc != null)
+                ExceptionDispatchInfo.Capture(exc).Throw();
+            Error.ThrowIfError(error);
         }
 
 		unsafe internal CPdfEvent* PdfEvent()

@@ -27,10 +27,9 @@ namespace PDF
       set
       {
         var fileAttachment = FileAttachment();
-        // Null detaches the file specification; the native return value is ignored, so failures go
-        // unreported.
-        if (value != null) Module1.imn(fileAttachment, value.PdfFileSpecification());
-        else Module1.imn(fileAttachment, null);
+        // Null detaches the file specification; a failure status is thrown as an Error.
+        if (value != null) Error.ThrowIfError(Module1.imn(fileAttachment, value.PdfFileSpecification()));
+        else Error.ThrowIfError(Module1.imn(fileAttachment, null));
         System.GC.KeepAlive(this);
       }
     }

@@ -90,14 +90,12 @@ namespace PDF
         /// </summary>
         internal void OnEventProcessingStarted()
         {
-            if (this.EventProcessingStarted != null)
-                EventProcessingStarted(this, EventArgs.Empty);
+            EventProcessingStarted?.Invoke(this, EventArgs.Empty);
         }
 
         internal void OnEventProcessingEnded()
         {
-            if (this.EventProcessingEnded != null)
-                EventProcessingEnded(this, EventArgs.Empty);
+            EventProcessingEnded?.Invoke(this, EventArgs.Empty);
         }
 
         internal void OnCannotSaveWritable()

@@ -9,11 +9,11 @@ namespace PDF
     public class SigningInfo
     {
         /// <summary>
-        /// Defaults: detached PKCS#7, SHA1 digest, RSA, no MDP permissions, no field lock, no time
+        /// Defaults: detached PKCS#7, SHA256 digest, RSA, no MDP permissions, no field lock, no time
         /// stamp server and no revocation info.
         /// </summary>
         private SignatureType mType = SignatureType.Adbe_pkcs7_detached;
-        private DigestAlgorithm mDigestAlgorithm = DigestAlgorithm.SHA1;
+        private DigestAlgorithm mDigestAlgorithm = DigestAlgorithm.SHA256;
         private EncryptAlgorithm mEncryptAlgorithm = EncryptAlgorithm.RSA;
         private MDPAccessPermissions mMDPAccessPermissions = MDPAccessPermissions.DocumentAccessNone;
         private FieldsLockAction mFieldsLockAction = FieldsLockAction.NoFieldLock;

@@ -475,8 +475,8 @@ namespace PDF
 
         unsafe public void ResetValue()
         {
-            // Despite its name, ResetValue runs the native auto-calculate.
-            Error.ThrowIfError(CPdfFormField_AutoCalculate(PdfFormField()));
+            // Restores the field's default value (/DV), as a reset-form action does.
+            Error.ThrowIfError(CPdfFormField_ResetValue(PdfFormField()));
             GC.KeepAlive(this);
         }
 

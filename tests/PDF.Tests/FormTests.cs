@@ -235,19 +235,15 @@ namespace PDF.Tests
         }
 
         [Fact]
-        public void ResetValueRunsTheCalculationScript()
+        public void ResetValueRestoresTheDefaultValue()
         {
             string path = MakeForm((pdf, fields) =>
             {
                 var total = AddField(pdf, fields, "Total", "/Tx", 0);
                 total.Elements.SetString("/V", "1");
-                var calculate = new PdfDictionary(pdf);
-                calculate.Elements.SetName("/S", "/JavaScript");
-                calculate.Elements.SetString("/JS", "event.value = event.value * 2 + 40;");
-                var actions = new PdfDictionary(pdf);
-                actions.Elements["/C"] = calculate;
-                total.Elements["/AA"] = actions;
+                total.Elements.SetString("/DV", "0");
                 AddField(pdf, fields, "Plain", "/Tx", 0).Elements.SetString("/V", "7");
+                AddField(pdf, fields, "Kept", "/Tx", 0).Elements.SetString("/V", "8");
             });
             using (Document document = Open(path))
             using (Form form = document.Form)
@@ -255,8 +251,9 @@ namespace PDF.Tests
                 form.AddField<TextFormField>("Total").ResetValue();
                 form.AddField<TextFormField>("Plain").ResetValue();
                 PdfArray fields = Fields(Saved(document));
-                Assert.Equal("42", Field(fields, 0).Elements.GetString("/V"));
-                Assert.Equal("7", Field(fields, 1).Elements.GetString("/V"));
+                Assert.Equal("0", Field(fields, 0).Elements.GetString("/V"));
+                Assert.False(Field(fields, 1).Elements.ContainsKey("/V"));
+                Assert.Equal("8", Field(fields, 2).Elements.GetString("/V"));
             }
         }
     }

@@ -122,6 +122,9 @@ namespace PDF.Tests
                 document.ResumeScripts();
                 Assert.Equal(2, completed);
                 Assert.True(document.IsEventQueueEmpty);
+                posted.Completed += (s, e) => throw new System.InvalidOperationException("handler");
+                Assert.Equal("handler", Assert.Throws<System.InvalidOperationException>(() => document.Post(posted)).Message);
+                Assert.Equal(3, completed);
             }
         }
 
