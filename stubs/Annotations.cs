@@ -268,7 +268,7 @@ internal partial class Module1
     /// <summary>
     /// Takes the annotation off the page's list; the removal reaches /Annots now or at the page's Serialize.
     /// </summary>
-    internal static unsafe int jdx(CPdfPage* page, CPdfAnnotation* annotation, bool serialize)
+    internal static unsafe int CPdfPage_RemoveAnnotation(CPdfPage* page, CPdfAnnotation* annotation, bool serialize)
     {
         PdfPage pdfPage = StateOf<PdfPage>(page);
         PdfDictionary a = AnnotationOf(annotation);
@@ -282,13 +282,13 @@ internal partial class Module1
         if (document.FocusedAnnotation == a)
             document.FocusedAnnotation = null;
         Notify(pdfPage, a, 2, false);
-        return serialize ? iqe(page) : 0;
+        return serialize ? CPdfPage_SerializeAnnotations(page) : 0;
     }
 
     /// <summary>
     /// Writes the page's pending annotation removals into its /Annots.
     /// </summary>
-    internal static unsafe int iqe(CPdfPage* page)
+    internal static unsafe int CPdfPage_SerializeAnnotations(CPdfPage* page)
     {
         Serialize(StateOf<PdfPage>(page));
         return 0;
@@ -398,19 +398,19 @@ internal partial class Module1
 
     // Subclasses
 
-    internal static unsafe int iqg(CPdfLineAnnotation* line, CPdfAnnotation.TLineEnding ending) => SetLineEnding(line, 0, ending);
+    internal static unsafe int CPdfLineAnnotation_SetLineEnding1(CPdfLineAnnotation* line, CPdfAnnotation.TLineEnding ending) => SetLineEnding(line, 0, ending);
 
-    internal static unsafe int iqf(CPdfLineAnnotation* line, CPdfAnnotation.TLineEnding ending) => SetLineEnding(line, 1, ending);
+    internal static unsafe int CPdfLineAnnotation_SetLineEnding2(CPdfLineAnnotation* line, CPdfAnnotation.TLineEnding ending) => SetLineEnding(line, 1, ending);
 
     /// <summary>
     /// No path of /InkList has a point.
     /// </summary>
-    internal static unsafe bool iqo(CPdfInkAnnotation* ink) => AnnotationOf(ink)?.Elements.GetArray("/InkList")?.Elements.All(path => !(Resolve(path) is PdfArray { Elements.Count: > 0 })) ?? true;
+    internal static unsafe bool CPdfInkAnnotation_IsEmpty(CPdfInkAnnotation* ink) => AnnotationOf(ink)?.Elements.GetArray("/InkList")?.Elements.All(path => !(Resolve(path) is PdfArray { Elements.Count: > 0 })) ?? true;
 
     /// <summary>
     /// Ends the stroke in progress (the last path, when it has points): the next points start a new path.
     /// </summary>
-    internal static unsafe int iql(CPdfInkAnnotation* ink) => Edit(ink, a =>
+    internal static unsafe int CPdfInkAnnotation_EndPath(CPdfInkAnnotation* ink) => Edit(ink, a =>
     {
         PdfArray paths = a.Elements.GetArray("/InkList");
         if (paths != null && paths.Elements.Count > 0 && Resolve(paths.Elements[paths.Elements.Count - 1]) is PdfArray { Elements.Count: > 0 })
@@ -418,25 +418,25 @@ internal partial class Module1
         return 0;
     });
 
-    internal static unsafe void iqj(CPdfShapeAnnotation* shape, byte r, byte g, byte b) => Change(shape, a => a.Elements["/IC"] = Color(a.Owner, r, g, b));
+    internal static unsafe void CPdfShapeAnnotation_SetInteriorColor(CPdfShapeAnnotation* shape, byte r, byte g, byte b) => Change(shape, a => a.Elements["/IC"] = Color(a.Owner, r, g, b));
 
-    internal static unsafe void fvb(CPdfShapeAnnotation* shape) => Change(shape, a => a.Elements.Remove("/IC"));
+    internal static unsafe void CPdfShapeAnnotation_ClearInteriorColor(CPdfShapeAnnotation* shape) => Change(shape, a => a.Elements.Remove("/IC"));
 
-    internal static unsafe bool iox(CPdfTextMarkupAnnotation* markup) => AnnotationOf(markup)?.Elements.GetArray("/QuadPoints")?.Elements.Count >= 8;
+    internal static unsafe bool CPdfTextMarkupAnnotation_ContainsQuadrilaterals(CPdfTextMarkupAnnotation* markup) => AnnotationOf(markup)?.Elements.GetArray("/QuadPoints")?.Elements.Count >= 8;
 
-    internal static unsafe int ioq(CPdfFreeTextAnnotation* freeText) => AnnotationOf(freeText)?.Elements.GetString("/Contents").Length ?? 0;
+    internal static unsafe int CPdfFreeTextAnnotation_GetContentLength(CPdfFreeTextAnnotation* freeText) => AnnotationOf(freeText)?.Elements.GetString("/Contents").Length ?? 0;
 
     /// <summary>
     /// The border colour: the stroke colour (RG) of /DA, black when it has none.
     /// </summary>
-    internal static unsafe uint iny(CPdfFreeTextAnnotation* freeText)
+    internal static unsafe uint CPdfFreeTextAnnotation_GetBorderColor(CPdfFreeTextAnnotation* freeText)
     {
         string[] da = Tokens(AnnotationOf(freeText));
         int i = Array.LastIndexOf(da, "RG");
         return i < 3 ? 0U : new PDF.Rgb(Channel(da[i - 3]), Channel(da[i - 2]), Channel(da[i - 1]));
     }
 
-    internal static unsafe int inz(CPdfFreeTextAnnotation* freeText, uint rgb) => Edit(freeText, a =>
+    internal static unsafe int CPdfFreeTextAnnotation_SetBorderColor(CPdfFreeTextAnnotation* freeText, uint rgb) => Edit(freeText, a =>
     {
         List<string> da = Tokens(a).ToList();
         int i = da.LastIndexOf("RG");
@@ -452,7 +452,7 @@ internal partial class Module1
     /// Sets the default style: its font size into the annotation's own /DA (keeping its font and colours),
     /// its alignment into /Q, its font size and other values into /DS (keeping the declarations it does not set).
     /// </summary>
-    internal static unsafe int iod(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style)
+    internal static unsafe int CPdfFreeTextAnnotation_SetDefaultStyle(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style)
     {
         NativeRichTextStyle richTextStyle = StateOf<NativeRichTextStyle>(style);
         return Edit(freeText, a =>
@@ -466,7 +466,7 @@ internal partial class Module1
     /// <summary>
     /// Reads the default style from /DA (font size), /Q (alignment) and /DS (the other values) into the style.
     /// </summary>
-    internal static unsafe int ioe(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style)
+    internal static unsafe int CPdfFreeTextAnnotation_GetDefaultStyle(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style)
     {
         PdfDictionary a = AnnotationOf(freeText);
         if (a == null)
@@ -482,17 +482,17 @@ internal partial class Module1
     /// Makes the style, with its unset values taken from the current default, the default style; overriding
     /// the content drops its own styles (/RC).
     /// </summary>
-    internal static unsafe int ioc(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style, bool overrideContent)
+    internal static unsafe int CPdfFreeTextAnnotation_UpdateDefaultStyle(CPdfFreeTextAnnotation* freeText, CPdfRichTextStyle* style, bool overrideContent)
     {
         CPdfRichTextStyle* merged = CPdfRichTextStyle_Construct((CPdfRichTextStyle*)@new(208));
         CPdfRichTextStyle* current = CPdfRichTextStyle_Construct((CPdfRichTextStyle*)@new(208));
         int code = CPdfRichTextStyle_CopyFrom(merged, style, false);
         if (code == 0)
-            code = ioe(freeText, current);
+            code = CPdfFreeTextAnnotation_GetDefaultStyle(freeText, current);
         if (code == 0)
             code = CPdfRichTextStyle_MergeWith(merged, current);
         if (code == 0)
-            code = iod(freeText, merged);
+            code = CPdfFreeTextAnnotation_SetDefaultStyle(freeText, merged);
         if (code == 0 && overrideContent)
             AnnotationOf(freeText).Elements.Remove("/RC");
         CPdfRichTextStyle_Reset(merged);
@@ -505,7 +505,7 @@ internal partial class Module1
     /// <summary>
     /// Styles a range of /Contents: /RC is rewritten with a span per run of equally styled characters.
     /// </summary>
-    internal static unsafe int ioa(CPdfFreeTextAnnotation* freeText, ulong offset, ulong length, CPdfRichTextStyle* style)
+    internal static unsafe int CPdfFreeTextAnnotation_SetStyle(CPdfFreeTextAnnotation* freeText, ulong offset, ulong length, CPdfRichTextStyle* style)
     {
         nint styleValue = (nint)style;
         return Edit(freeText, a =>
@@ -538,7 +538,7 @@ internal partial class Module1
         });
     }
 
-    internal static unsafe int ioz(CPdfLinkAnnotation* link, CPdfAction* action)
+    internal static unsafe int CPdfLinkAnnotation_SetAction(CPdfLinkAnnotation* link, CPdfAction* action)
     {
         PdfDictionary actionDictionary = StateOf<PdfDictionary>(action);
         return Edit(link, a =>
@@ -555,14 +555,14 @@ internal partial class Module1
     /// <summary>
     /// The highlighting mode (/H), Invert when the link has none.
     /// </summary>
-    internal static unsafe CPdfAnnotationAppearanceBase.THighlightMode iqr(CPdfLinkAnnotation* link)
+    internal static unsafe CPdfAnnotationAppearanceBase.THighlightMode CPdfLinkAnnotation_GetHighlightMode(CPdfLinkAnnotation* link)
     {
         string mode = AnnotationSupport.NameOf(AnnotationOf(link)?.Elements.GetName("/H"));
         int i = mode == null ? -1 : HighlightModes.IndexOf(mode[0]);
         return i < 0 ? CPdfAnnotationAppearanceBase.THighlightMode.Invert : (CPdfAnnotationAppearanceBase.THighlightMode)i;
     }
 
-    internal static unsafe void iqq(CPdfLinkAnnotation* link, CPdfAnnotationAppearanceBase.THighlightMode mode) => Change(link, a =>
+    internal static unsafe void CPdfLinkAnnotation_SetHighlightMode(CPdfLinkAnnotation* link, CPdfAnnotationAppearanceBase.THighlightMode mode) => Change(link, a =>
     {
         if ((uint)mode < HighlightModes.Length)
             a.Elements.SetName("/H", "/" + HighlightModes[(int)mode]);
@@ -571,7 +571,7 @@ internal partial class Module1
     /// <summary>
     /// Runs the link's action, or goes to its destination (/Dest), through the action executor.
     /// </summary>
-    internal static unsafe int iqp(CPdfLinkAnnotation* link)
+    internal static unsafe int CPdfLinkAnnotation_Click(CPdfLinkAnnotation* link)
     {
         PdfDictionary a = AnnotationOf(link);
         NativeDocument document = DocumentOf(a);
@@ -584,7 +584,7 @@ internal partial class Module1
         return destination == null ? -984 : ActionExecutor.GoTo(document, destination, null);
     }
 
-    internal static unsafe int imn(CPdfFileAttachmentAnnotation* attachment, CPdfFileSpecification* fileSpecification)
+    internal static unsafe int CPdfFileAttachmentAnnotation_SetFileSpecification(CPdfFileAttachmentAnnotation* attachment, CPdfFileSpecification* fileSpecification)
     {
         PdfItem specification = StateOf<PdfItem>(fileSpecification);
         return Edit(attachment, a =>

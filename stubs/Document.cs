@@ -243,7 +243,7 @@ internal static partial class NativeMethods
 
 internal partial class Module1
 {
-    internal static unsafe int ipp(CPdfPage* page)
+    internal static unsafe int CPdfPage_GetRotation(CPdfPage* page)
     {
         PdfPage pdfPage = StateOf<PdfPage>(page);
         return pdfPage == null ? 0 : ((pdfPage.Rotate % 360) + 360) % 360;

@@ -210,26 +210,26 @@ internal static partial class NativeMethods
 
 internal partial class Module1
 {
-    internal static unsafe bool jdu(CPdfPage* page)
+    internal static unsafe bool CPdfPage_IsTextLoaded(CPdfPage* page)
     {
         PdfPage pdfPage = StateOf<PdfPage>(page);
         return pdfPage != null && NativeDocument.Of(pdfPage).Texts.ContainsKey(pdfPage);
     }
 
-    internal static unsafe bool jei(CPdfPage* page)
+    internal static unsafe bool CPdfPage_GetDrawForegroundContents(CPdfPage* page)
     {
         PdfPage pdfPage = StateOf<PdfPage>(page);
         return pdfPage != null && NativeDocument.Of(pdfPage).Layouts.TryGetValue(pdfPage, out LayoutState layout) && layout.CreateForeground && layout.Foreground != null;
     }
 
-    internal static unsafe void ipn(CPdfPage* page)
+    internal static unsafe void CPdfPage_ReleaseLayout(CPdfPage* page)
     {
         PdfPage pdfPage = StateOf<PdfPage>(page);
         if (pdfPage != null)
             NativeDocument.Of(pdfPage).Layouts.Remove(pdfPage);
     }
 
-    internal static unsafe int ipm(CPdfLayoutElement* element)
+    internal static unsafe int CPdfLayoutElement_Focus(CPdfLayoutElement* element)
     {
         LayoutBlock block = StateOf<LayoutBlock>(element);
         return block == null ? -996 : block.Owner.SetForeground(block);
@@ -238,7 +238,7 @@ internal partial class Module1
     /// <summary>
     /// Writes the blocks in their order as the page content and the inserted images into its resources.
     /// </summary>
-    internal static unsafe int izs(CPdfPageLayout* pageLayout)
+    internal static unsafe int CPdfPageLayout_SaveChanges(CPdfPageLayout* pageLayout)
     {
         LayoutState layout = StateOf<LayoutState>(pageLayout);
         if (layout == null)
@@ -265,7 +265,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int izt(CPdfLayoutRoot* root, CPdfLayoutElement* element)
+    internal static unsafe int CPdfLayoutRoot_SetForegroundElement(CPdfLayoutRoot* root, CPdfLayoutElement* element)
     {
         LayoutState layout = StateOf<LayoutState>(root);
         LayoutBlock block = StateOf<LayoutBlock>(element);
@@ -278,7 +278,7 @@ internal partial class Module1
     /// Tells the page's observers that the foreground contents changed; nothing to do without a foreground
     /// element.
     /// </summary>
-    internal static unsafe int izu(CPdfLayoutRoot* root)
+    internal static unsafe int CPdfLayoutRoot_UpdateForegroundContents(CPdfLayoutRoot* root)
     {
         LayoutState layout = StateOf<LayoutState>(root);
         if (layout == null)
@@ -286,12 +286,12 @@ internal partial class Module1
         return layout.Foreground == null ? -998 : layout.SetForeground(layout.Foreground);
     }
 
-    internal static unsafe int izv(CPdfLayoutRoot* root)
+    internal static unsafe int CPdfLayoutRoot_GetZOrderCount(CPdfLayoutRoot* root)
     {
         return StateOf<LayoutState>(root)?.Children.Count ?? 0;
     }
 
-    internal static unsafe int izw(CPdfLayoutRoot* root, ulong source, ulong destination)
+    internal static unsafe int CPdfLayoutRoot_MoveChildInZOrder(CPdfLayoutRoot* root, ulong source, ulong destination)
     {
         LayoutState layout = StateOf<LayoutState>(root);
         if (layout == null)
@@ -307,7 +307,7 @@ internal partial class Module1
     /// <summary>
     /// Removes the clipping operators (W, W*) of a child block, or of all blocks for the layout itself.
     /// </summary>
-    internal static unsafe int jab(CPdfLayoutRoot* root, CPdfLayoutElement* element)
+    internal static unsafe int CPdfLayoutRoot_RemoveClip(CPdfLayoutRoot* root, CPdfLayoutElement* element)
     {
         LayoutState layout = StateOf<LayoutState>(root);
         LayoutBlock block = StateOf<LayoutBlock>(element);
@@ -327,7 +327,7 @@ internal partial class Module1
         return removed == 0 ? -998 : 0;
     }
 
-    internal static unsafe int jbb(CPdfPageRichText* text)
+    internal static unsafe int CPdfPageRichText_GetContentLength(CPdfPageRichText* text)
     {
         return StateOf<PageTextState>(text)?.Length ?? 0;
     }

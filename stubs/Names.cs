@@ -307,13 +307,13 @@ internal sealed class NativeOptionalContent
 
 internal partial class Module1
 {
-    internal static unsafe int ixo(CPdfNameDictionary* nameDictionary)
+    internal static unsafe int CPdfNameDictionary_CommitModifications(CPdfNameDictionary* nameDictionary)
     {
         NativeNameDictionary state = StateOf<NativeNameDictionary>(nameDictionary);
         return state == null ? -999 : state.Commit();
     }
 
-    internal static unsafe int iye(CPdfOptionalContent* content)
+    internal static unsafe int CPdfOptionalContent_Reset(CPdfOptionalContent* content)
     {
         NativeOptionalContent state = StateOf<NativeOptionalContent>(content);
         if (state == null)

@@ -4,31 +4,31 @@ using PdfSharp.Pdf;
 
 internal partial class Module1
 {
-    internal static unsafe CPdfDictionary* iuc() => NativeOf<CPdfDictionary>(new PdfDictionary());
+    internal static unsafe CPdfDictionary* CPdfDictionary_Create() => NativeOf<CPdfDictionary>(new PdfDictionary());
 
-    internal static unsafe uint iub(CPdfDictionary* dictionary) => (uint)StateOf<PdfDictionary>(dictionary).Elements.Count;
+    internal static unsafe uint CPdfDictionary_GetSize(CPdfDictionary* dictionary) => (uint)StateOf<PdfDictionary>(dictionary).Elements.Count;
 
-    internal static unsafe int iua(CPdfDictionary* dictionary, sbyte* key, CPdfObject* value) => SetValue(dictionary, key, StateOf<PdfObject>(value));
+    internal static unsafe int CPdfDictionary_SetValue(CPdfDictionary* dictionary, sbyte* key, CPdfObject* value) => SetValue(dictionary, key, StateOf<PdfObject>(value));
 
-    internal static unsafe int iua(CPdfDictionary* dictionary, sbyte* key, double value) => SetValue(dictionary, key, new PdfReal(value));
+    internal static unsafe int CPdfDictionary_SetValue(CPdfDictionary* dictionary, sbyte* key, double value) => SetValue(dictionary, key, new PdfReal(value));
 
-    internal static unsafe int iua(CPdfDictionary* dictionary, sbyte* key, int value) => SetValue(dictionary, key, new PdfInteger(value));
+    internal static unsafe int CPdfDictionary_SetValue(CPdfDictionary* dictionary, sbyte* key, int value) => SetValue(dictionary, key, new PdfInteger(value));
 
-    internal static unsafe int iua(CPdfDictionary* dictionary, sbyte* key, sbyte* name) => SetValue(dictionary, key, new PdfName(NameOf(name)));
+    internal static unsafe int CPdfDictionary_SetValue(CPdfDictionary* dictionary, sbyte* key, sbyte* name) => SetValue(dictionary, key, new PdfName(NameOf(name)));
 
-    internal static unsafe int iua(CPdfDictionary* dictionary, sbyte* key, uint objectNumber, uint generation) => SetValue(dictionary, key, ReferenceTo(objectNumber, generation));
+    internal static unsafe int CPdfDictionary_SetValue(CPdfDictionary* dictionary, sbyte* key, uint objectNumber, uint generation) => SetValue(dictionary, key, ReferenceTo(objectNumber, generation));
 
-    internal static unsafe CPdfArray* itx() => NativeOf<CPdfArray>(new PdfArray());
+    internal static unsafe CPdfArray* CPdfArray_Create() => NativeOf<CPdfArray>(new PdfArray());
 
-    internal static unsafe int ity(CPdfArray* array) => StateOf<PdfArray>(array).Elements.Count;
+    internal static unsafe int CPdfArray_GetSize(CPdfArray* array) => StateOf<PdfArray>(array).Elements.Count;
 
-    internal static unsafe int fyc(CPdfArray* array, double value) => Append(array, new PdfReal(value));
+    internal static unsafe int CPdfArray_Append(CPdfArray* array, double value) => Append(array, new PdfReal(value));
 
-    internal static unsafe int fyc(CPdfArray* array, int value) => Append(array, new PdfInteger(value));
+    internal static unsafe int CPdfArray_Append(CPdfArray* array, int value) => Append(array, new PdfInteger(value));
 
-    internal static unsafe int fyc(CPdfArray* array, sbyte* name) => Append(array, new PdfName(NameOf(name)));
+    internal static unsafe int CPdfArray_Append(CPdfArray* array, sbyte* name) => Append(array, new PdfName(NameOf(name)));
 
-    internal static unsafe int fyc(CPdfArray* array, uint objectNumber, uint generation) => Append(array, ReferenceTo(objectNumber, generation));
+    internal static unsafe int CPdfArray_Append(CPdfArray* array, uint objectNumber, uint generation) => Append(array, ReferenceTo(objectNumber, generation));
 
     /// <summary>
     /// A PDF name from the 8-bit string, with or without its leading slash.

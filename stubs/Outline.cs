@@ -154,7 +154,7 @@ internal partial class Module1
     /// <summary>
     /// RevertChanges: the outline goes back to the state it was made in, and is reloaded.
     /// </summary>
-    internal static unsafe int iyo(CPdfOutline* a0)
+    internal static unsafe int CPdfOutline_RevertChanges(CPdfOutline* a0)
     {
         NativeOutline outline = OutlineOf(a0);
         int code = outline.Document.Change();
@@ -176,7 +176,7 @@ internal partial class Module1
     /// the container (null: the top level); Moved gives its path before and after. The selection
     /// ends, as after a delete.
     /// </summary>
-    internal static unsafe int iyp(CPdfOutline* a0, CPdfOutlineContainer* a1, ulong a2)
+    internal static unsafe int CPdfOutline_MoveSelectedItems(CPdfOutline* a0, CPdfOutlineContainer* a1, ulong a2)
     {
         NativeOutline outline = OutlineOf(a0);
         if (outline.Selected.Count == 0)
@@ -217,7 +217,7 @@ internal partial class Module1
     /// DeleteSelectedItems: each selected item still in the outline is removed with its children;
     /// Deleted gives the path it had.
     /// </summary>
-    internal static unsafe int iyq(CPdfOutline* a0)
+    internal static unsafe int CPdfOutline_DeleteSelectedItems(CPdfOutline* a0)
     {
         NativeOutline outline = OutlineOf(a0);
         if (outline.Selected.Count == 0)
@@ -245,7 +245,7 @@ internal partial class Module1
     /// <summary>
     /// SelectItem: adds the item to the selection, which a delete or move acts on and ends.
     /// </summary>
-    internal static unsafe int iyr(CPdfOutline* a0, CPdfOutlineItem* a1)
+    internal static unsafe int CPdfOutline_SelectItem(CPdfOutline* a0, CPdfOutlineItem* a1)
     {
         NativeOutline outline = OutlineOf(a0);
         PdfDictionary item = StateOf<PdfDictionary>(a1);
@@ -259,7 +259,7 @@ internal partial class Module1
     /// <summary>
     /// Click: runs the item's action, or goes to its destination.
     /// </summary>
-    internal static unsafe int iys(CPdfOutlineItem* a0)
+    internal static unsafe int CPdfOutlineItem_Click(CPdfOutlineItem* a0)
     {
         PdfDictionary item = StateOf<PdfDictionary>(a0);
         NativeDocument document = NativeDocument.Of(item.Owner);
@@ -273,7 +273,7 @@ internal partial class Module1
     /// <summary>
     /// Color: /C from 0xRRGGBB.
     /// </summary>
-    internal static unsafe int iyt(CPdfOutlineItem* a0, uint a1)
+    internal static unsafe int CPdfOutlineItem_SetColor(CPdfOutlineItem* a0, uint a1)
     {
         PdfDictionary item = StateOf<PdfDictionary>(a0);
         int code = NativeDocument.Of(item.Owner).Change();
@@ -286,17 +286,17 @@ internal partial class Module1
     /// <summary>
     /// Italic: bit 1 of /F.
     /// </summary>
-    internal static unsafe int iyu(CPdfOutlineItem* a0, bool a1) => SetOutlineStyle(StateOf<PdfDictionary>(a0), 1, a1);
+    internal static unsafe int CPdfOutlineItem_SetItalic(CPdfOutlineItem* a0, bool a1) => SetOutlineStyle(StateOf<PdfDictionary>(a0), 1, a1);
 
     /// <summary>
     /// Bold: bit 2 of /F.
     /// </summary>
-    internal static unsafe int iyv(CPdfOutlineItem* a0, bool a1) => SetOutlineStyle(StateOf<PdfDictionary>(a0), 2, a1);
+    internal static unsafe int CPdfOutlineItem_SetBold(CPdfOutlineItem* a0, bool a1) => SetOutlineStyle(StateOf<PdfDictionary>(a0), 2, a1);
 
     /// <summary>
     /// Action: /A (replacing a /Dest); null removes /A.
     /// </summary>
-    internal static unsafe int iyw(CPdfOutlineItem* a0, CPdfAction* a1)
+    internal static unsafe int CPdfOutlineItem_SetAction(CPdfOutlineItem* a0, CPdfAction* a1)
     {
         PdfDictionary item = StateOf<PdfDictionary>(a0);
         PdfDictionary action = StateOf<PdfDictionary>(a1);

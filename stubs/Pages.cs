@@ -400,7 +400,7 @@ internal partial class Module1
     /// <summary>
     /// Rotates the page by degrees (a multiple of 90).
     /// </summary>
-    internal static unsafe int ipo(CPdfPage* page, int degrees)
+    internal static unsafe int CPdfPage_Rotate(CPdfPage* page, int degrees)
     {
         PdfPage pdfPage = StateOf<PdfPage>(page);
         NativeDocument document = pdfPage == null ? null : NativeDocument.Of(pdfPage.Owner);

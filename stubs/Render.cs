@@ -33,7 +33,7 @@ internal static partial class NativeMethods
         PdfPage pdfPage = Module1.StateOf<PdfPage>(page);
         if (pdfPage == null)
             return -999;
-        bool turned = Module1.ipp(page) % 180 != 0;
+        bool turned = Module1.CPdfPage_GetRotation(page) % 180 != 0;
         *width = turned ? pdfPage.MediaBox.Height : pdfPage.MediaBox.Width;
         *height = turned ? pdfPage.MediaBox.Width : pdfPage.MediaBox.Height;
         return 0;
@@ -143,7 +143,7 @@ internal static partial class NativeModule
             .ToDictionary(name => name, name => FontUri(NativeDocument.Of(pdfPage).Host, fonts.Elements.GetDictionary(name)));
         double unit = scale * 96.0 / 72.0, size = 0, lineX = 0, lineY = 0;
         PdfRectangle box = pdfPage.MediaBox;
-        int rotation = Module1.ipp(page);
+        int rotation = Module1.CPdfPage_GetRotation(page);
         string font = null;
         Stack<bool> hidden = new Stack<bool>();
         foreach (COperator op in ContentReader.ReadContent(pdfPage).OfType<COperator>())

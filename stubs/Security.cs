@@ -319,7 +319,7 @@ internal partial class Module1
     /// The permissions that a signature leaves: by its DocMDP transform (/Reference ... /TransformParams /P,
     /// 2 when absent) 1 no changes, 2 also form filling and signing, 3 also annotations; all without one.
     /// </summary>
-    internal static unsafe ulong ivx(CPdfSignature* signature)
+    internal static unsafe ulong CPdfSignature_GetPermissions(CPdfSignature* signature)
     {
         PdfArray references = StateOf<PdfDictionary>(signature)?.Elements.GetArray("/Reference");
         for (int i = 0; references != null && i < references.Elements.Count; i++)

@@ -261,13 +261,13 @@ internal partial class Module1
 
     // Kind and binding
 
-    internal static unsafe bool fvd(CPdfWidgetAnnotation* a0)
+    internal static unsafe bool CPdfWidgetAnnotation_IsCheckBoxWidget(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         return w != null && FieldType(FieldOf(w)) == "/Btn" && (FieldFlags(FieldOf(w)) & (RadioFlag | PushFlag)) == 0;
     }
 
-    internal static unsafe bool fve(CPdfWidgetAnnotation* a0)
+    internal static unsafe bool CPdfWidgetAnnotation_IsRadioButtonWidget(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         return w != null && FieldType(FieldOf(w)) == "/Btn" && (FieldFlags(FieldOf(w)) & (RadioFlag | PushFlag)) == RadioFlag;
@@ -276,7 +276,7 @@ internal partial class Module1
     /// <summary>
     /// Binds the widget to the field (a kid of it, out of its former parent's /Kids); null unbinds it.
     /// </summary>
-    internal static unsafe int irz(CPdfWidgetAnnotation* a0, CPdfFormField* a1)
+    internal static unsafe int CPdfWidgetAnnotation_SetField(CPdfWidgetAnnotation* a0, CPdfFormField* a1)
     {
         PdfDictionary field = StateOf<PdfDictionary>(a1);
         return Edit(a0, w =>
@@ -301,7 +301,7 @@ internal partial class Module1
         });
     }
 
-    internal static unsafe int inu(CPdfWidgetAnnotation* a0, CPdfAction* a1)
+    internal static unsafe int CPdfWidgetAnnotation_SetAction(CPdfWidgetAnnotation* a0, CPdfAction* a1)
     {
         PdfDictionary action = StateOf<PdfDictionary>(a1);
         return Edit(a0, w =>
@@ -319,7 +319,7 @@ internal partial class Module1
     /// button runs its action, a text field asks the host to edit it, a combo box opens its list; other widgets
     /// have nothing to do.
     /// </summary>
-    internal static unsafe int irq(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_Click(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         if (w == null)
@@ -353,32 +353,32 @@ internal partial class Module1
 
     // Field attributes
 
-    internal static unsafe int irx(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, RequiredFlag, a1);
-    internal static unsafe int irv(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 1, a1);
-    internal static unsafe int irl(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 8192, a1);
-    internal static unsafe int irj(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, MultilineFlag, a1);
-    internal static unsafe int irh(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, DoNotScrollFlag, a1);
-    internal static unsafe int irf(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 33554432, a1);
-    internal static unsafe int ird(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 16777216, a1);
-    internal static unsafe int iqz(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, UnisonFlag, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetRequired(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, RequiredFlag, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetFieldReadOnly(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 1, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetPassword(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 8192, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetMultiline(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, MultilineFlag, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetDoNotScroll(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, DoNotScrollFlag, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetRichText(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 33554432, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetComb(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 16777216, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetRadiosInUnison(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, UnisonFlag, a1);
 
-    internal static unsafe int irb(CPdfWidgetAnnotation* a0, int a1) => EditField(a0, f =>
+    internal static unsafe int CPdfWidgetAnnotation_SetMaxLength(CPdfWidgetAnnotation* a0, int a1) => EditField(a0, f =>
     {
         CPdfTextFormField_SetMaxLenght((CPdfTextFormField*)f, a1);
         return 0;
     });
 
-    internal static unsafe int ima(CPdfWidgetAnnotation* a0, bool a1) => Edit(a0, w => SetChecked(w, a1));
+    internal static unsafe int CPdfWidgetAnnotation_SetChecked(CPdfWidgetAnnotation* a0, bool a1) => Edit(a0, w => SetChecked(w, a1));
 
-    internal static unsafe int irs(CPdfWidgetAnnotation* a0) => OnField(a0, f => CPdfFormField_GetTextAlignment((CPdfFormField*)f));
+    internal static unsafe int CPdfWidgetAnnotation_GetTextAlignment(CPdfWidgetAnnotation* a0) => OnField(a0, f => CPdfFormField_GetTextAlignment((CPdfFormField*)f));
 
-    internal static unsafe int irr(CPdfWidgetAnnotation* a0, int a1) => EditField(a0, f => CPdfFormField_SetTextAlignment((CPdfFormField*)f, a1));
+    internal static unsafe int CPdfWidgetAnnotation_SetTextAlignment(CPdfWidgetAnnotation* a0, int a1) => EditField(a0, f => CPdfFormField_SetTextAlignment((CPdfFormField*)f, a1));
 
     /// <summary>
     /// Reads the default style: the font size of the /DA that the widget has or inherits, its field's alignment,
     /// the other values of the /DS of its field.
     /// </summary>
-    internal static unsafe int imu(CPdfWidgetAnnotation* a0, CPdfRichTextStyle* a1)
+    internal static unsafe int CPdfWidgetAnnotation_GetDefaultStyle(CPdfWidgetAnnotation* a0, CPdfRichTextStyle* a1)
     {
         PdfDictionary w = AnnotationOf(a0);
         if (w == null)
@@ -387,10 +387,10 @@ internal partial class Module1
         int i = Array.IndexOf(da, "Tf");
         int code = i < 1 ? 0 : CPdfRichTextStyle_SetFontSize(a1, double.Parse(da[i - 1], System.Globalization.CultureInfo.InvariantCulture), CPdfRichTextStyle.Unit.Points);
         StateOf<NativeRichTextStyle>(a1)?.ReadCss(Holder(w, "/DS")?.Elements.GetString("/DS"));
-        return code != 0 ? code : CPdfRichTextStyle_SetTextAlign(a1, (CPdfRichTextStyle.TAlign)irs(a0));
+        return code != 0 ? code : CPdfRichTextStyle_SetTextAlign(a1, (CPdfRichTextStyle.TAlign)CPdfWidgetAnnotation_GetTextAlignment(a0));
     }
 
-    internal static unsafe int imt(CPdfWidgetAnnotation* a0, CPdfRichTextStyle* a1)
+    internal static unsafe int CPdfWidgetAnnotation_SetDefaultStyle(CPdfWidgetAnnotation* a0, CPdfRichTextStyle* a1)
     {
         nint style = (nint)a1;
         return EditField(a0, f =>
@@ -412,27 +412,27 @@ internal partial class Module1
         return 0;
     });
 
-    internal static unsafe int iqx(CPdfWidgetAnnotation* a0, PDF.Rgb a1) => SetAppearanceColor(a0, "/BC", a1);
-    internal static unsafe int iqw(CPdfWidgetAnnotation* a0) => SetAppearanceColor(a0, "/BC", null);
-    internal static unsafe int iqu(CPdfWidgetAnnotation* a0, PDF.Rgb a1) => SetAppearanceColor(a0, "/BG", a1);
-    internal static unsafe int iqt(CPdfWidgetAnnotation* a0) => SetAppearanceColor(a0, "/BG", null);
+    internal static unsafe int CPdfWidgetAnnotation_SetBorderColor(CPdfWidgetAnnotation* a0, PDF.Rgb a1) => SetAppearanceColor(a0, "/BC", a1);
+    internal static unsafe int CPdfWidgetAnnotation_ClearBorderColor(CPdfWidgetAnnotation* a0) => SetAppearanceColor(a0, "/BC", null);
+    internal static unsafe int CPdfWidgetAnnotation_SetBackgroundColor(CPdfWidgetAnnotation* a0, PDF.Rgb a1) => SetAppearanceColor(a0, "/BG", a1);
+    internal static unsafe int CPdfWidgetAnnotation_ClearBackgroundColor(CPdfWidgetAnnotation* a0) => SetAppearanceColor(a0, "/BG", null);
 
     // Text boxes
 
-    internal static unsafe int ins(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetContentLength(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         return w == null ? 0 : Value(w).Length;
     }
 
-    internal static unsafe double irp(CPdfWidgetAnnotation* a0)
+    internal static unsafe double CPdfWidgetAnnotation_GetTextBoxContentWidth(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         XFont font = w == null ? null : FontOf(w, out _);
         return font == null ? 0 : Lines(w, font, Value(w)).Max(line => Measure(font, line.Text));
     }
 
-    internal static unsafe double iro(CPdfWidgetAnnotation* a0)
+    internal static unsafe double CPdfWidgetAnnotation_GetTextBoxContentHeight(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         XFont font = w == null ? null : FontOf(w, out _);
@@ -443,7 +443,7 @@ internal partial class Module1
     /// Scrolls the text box as little as brings the caret before the character at the offset into view; a caret
     /// where a line wraps stays at the end of the earlier line when asked to keep at the current line.
     /// </summary>
-    internal static unsafe int imw(CPdfWidgetAnnotation* a0, ulong a1, bool a2)
+    internal static unsafe int CPdfWidgetAnnotation_ScrollToMakeCaretVisible(CPdfWidgetAnnotation* a0, ulong a1, bool a2)
     {
         PdfDictionary w = AnnotationOf(a0);
         if (w == null)
@@ -465,30 +465,30 @@ internal partial class Module1
 
     // List and combo boxes
 
-    internal static unsafe int irn(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetOptionsCount(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         return w == null ? 0 : Options(FieldOf(w)).Count;
     }
 
-    internal static unsafe int inh(CPdfWidgetAnnotation* a0, ulong a1) => Select(a0, a1, true);
+    internal static unsafe int CPdfWidgetAnnotation_SelectOption(CPdfWidgetAnnotation* a0, ulong a1) => Select(a0, a1, true);
 
-    internal static unsafe int ing(CPdfWidgetAnnotation* a0, ulong a1) => Select(a0, a1, false);
+    internal static unsafe int CPdfWidgetAnnotation_DeselectOption(CPdfWidgetAnnotation* a0, ulong a1) => Select(a0, a1, false);
 
-    internal static unsafe bool ind(CPdfWidgetAnnotation* a0, ulong a1)
+    internal static unsafe bool CPdfWidgetAnnotation_IsOptionSelected(CPdfWidgetAnnotation* a0, ulong a1)
     {
         PdfDictionary w = AnnotationOf(a0);
         List<string> options = w == null ? new List<string>() : Options(FieldOf(w));
         return a1 < (ulong)options.Count && Selected(FieldOf(w), options[(int)a1]);
     }
 
-    internal static unsafe int inb(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetTopOption(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         return w == null ? 0 : TopIndex(w);
     }
 
-    internal static unsafe int ina(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetBottomOption(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         return w == null ? 0 : Math.Min(Options(FieldOf(w)).Count, TopIndex(w) + VisibleOptions(w)) - 1;
@@ -497,7 +497,7 @@ internal partial class Module1
     /// <summary>
     /// Scrolls the list as little as shows the option; scrolling is viewing, allowed on any document.
     /// </summary>
-    internal static unsafe int inc(CPdfWidgetAnnotation* a0, ulong a1) => Edit(a0, w =>
+    internal static unsafe int CPdfWidgetAnnotation_ScrollToMakeOptionVisible(CPdfWidgetAnnotation* a0, ulong a1) => Edit(a0, w =>
     {
         if (a1 >= (ulong)Options(FieldOf(w)).Count)
             return -996;
@@ -509,9 +509,9 @@ internal partial class Module1
     /// <summary>
     /// Highlights the option, which brings it into view (the highlight itself is the viewer's drawing).
     /// </summary>
-    internal static unsafe int inf(CPdfWidgetAnnotation* a0, ulong a1) => inc(a0, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetHighlightedOption(CPdfWidgetAnnotation* a0, ulong a1) => CPdfWidgetAnnotation_ScrollToMakeOptionVisible(a0, a1);
 
-    internal static unsafe bool imv(CPdfWidgetAnnotation* a0)
+    internal static unsafe bool CPdfWidgetAnnotation_IsExpanded(CPdfWidgetAnnotation* a0)
     {
         PdfDictionary w = AnnotationOf(a0);
         return w != null && DocumentOf(w)?.ExpandedCombos.Contains(w) == true;
@@ -522,19 +522,19 @@ internal partial class Module1
 {
     // Page side
 
-    internal static unsafe double ipz(CPdfPage* a0, CPdfWidgetAnnotation* a1)
+    internal static unsafe double CPdfPage_GetTextBoxBorderWidth(CPdfPage* a0, CPdfWidgetAnnotation* a1)
     {
         PdfDictionary w = AnnotationOf(a1);
         return w == null ? 0 : BorderWidth(w);
     }
 
-    internal static unsafe int ipy(CPdfPage* a0, CPdfWidgetAnnotation* a1)
+    internal static unsafe int CPdfPage_GetWidgetContentRotation(CPdfPage* a0, CPdfWidgetAnnotation* a1)
     {
         PdfDictionary w = AnnotationOf(a1);
         return w == null ? 0 : Rotation(w);
     }
 
-    internal static unsafe void ipw(CPdfPage* a0, CPdfWidgetAnnotation* a1, double a2, double a3)
+    internal static unsafe void CPdfPage_TextBoxScrollTo(CPdfPage* a0, CPdfWidgetAnnotation* a1, double a2, double a3)
     {
         PdfDictionary w = AnnotationOf(a1);
         if (w != null)
@@ -544,7 +544,7 @@ internal partial class Module1
     /// <summary>
     /// Scrolls the list to the vertical position: the option at it (in lines of the font's height) comes first.
     /// </summary>
-    internal static unsafe void ips(CPdfPage* a0, CPdfWidgetAnnotation* a1, double a2, double a3)
+    internal static unsafe void CPdfPage_ListBoxScrollTo(CPdfPage* a0, CPdfWidgetAnnotation* a1, double a2, double a3)
     {
         PdfDictionary w = AnnotationOf(a1);
         if (w != null)
@@ -554,7 +554,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe int ipq(CPdfPage* a0, CPdfWidgetAnnotation* a1)
+    internal static unsafe int CPdfPage_ComboBoxCollapse(CPdfPage* a0, CPdfWidgetAnnotation* a1)
     {
         PdfDictionary w = AnnotationOf(a1);
         if (w == null)

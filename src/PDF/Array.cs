@@ -13,7 +13,7 @@ namespace PDF
 		/// </summary>
 		unsafe public Array()
 		{
-			m_pArray = Module1.itx();
+			m_pArray = Module1.CPdfArray_Create();
 			GC.KeepAlive(this);
 		}
 
@@ -25,7 +25,7 @@ namespace PDF
 			get
 			{
 				// The native size is narrowed to int.
-				int ret = (int)Module1.ity(m_pArray);
+				int ret = (int)Module1.CPdfArray_GetSize(m_pArray);
 				GC.KeepAlive(this);
 				return ret;
 			}
@@ -51,7 +51,7 @@ namespace PDF
 			b = id.mObject;
 			a = id.mGeneration;
 
-			Error.ThrowIfError(Module1.fyc(m_pArray, b, a));
+			Error.ThrowIfError(Module1.CPdfArray_Append(m_pArray, b, a));
 			GC.KeepAlive(this);
 		}
 
@@ -61,7 +61,7 @@ namespace PDF
 		/// <param name="value">The value to append.</param>
 		unsafe public void Append(int value)
 		{
-			Error.ThrowIfError(Module1.fyc(m_pArray, value));
+			Error.ThrowIfError(Module1.CPdfArray_Append(m_pArray, value));
 			GC.KeepAlive(this);
 		}
 
@@ -71,7 +71,7 @@ namespace PDF
 		/// <param name="value">The value to append.</param>
 		unsafe public void Append(Double value)
 		{
-			Error.ThrowIfError(Module1.fyc(m_pArray, value));
+			Error.ThrowIfError(Module1.CPdfArray_Append(m_pArray, value));
 			GC.KeepAlive(this);
 		}
 
@@ -82,7 +82,7 @@ namespace PDF
 		unsafe public void AppendName(string value)
 		{
 			IntPtr pBytes = Marshal.StringToHGlobalAnsi(value);
-			int rV = Module1.fyc(m_pArray, (sbyte*)pBytes.ToPointer());
+			int rV = Module1.CPdfArray_Append(m_pArray, (sbyte*)pBytes.ToPointer());
 			// The buffer is freed before the status check, so an error code does not leak it.
 			Marshal.FreeHGlobal(pBytes);
 			Error.ThrowIfError(rV);

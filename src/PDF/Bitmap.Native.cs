@@ -39,7 +39,7 @@ namespace PDF
       }
     }
 
-    private void jxn()
+    private void ReleaseNative()
     {
       if (m_pBitmap != null)
       {

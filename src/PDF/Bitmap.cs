@@ -39,7 +39,7 @@ namespace PDF
 
     private void Cleanup_()
     {
-      jxn();
+      ReleaseNative();
     }
 
     /// <summary>

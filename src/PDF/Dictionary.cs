@@ -14,7 +14,7 @@ namespace PDF
 		/// </summary>
 		unsafe public Dictionary()
 		{
-			m_pDictionary = Module1.iuc();
+			m_pDictionary = Module1.CPdfDictionary_Create();
 			GC.KeepAlive(this);
 		}
 
@@ -27,7 +27,7 @@ namespace PDF
 			{
 				// The native count is unsigned; a value above int.MaxValue would wrap to a
 				// negative number.
-				uint ret = Module1.iub(m_pDictionary);
+				uint ret = Module1.CPdfDictionary_GetSize(m_pDictionary);
 				GC.KeepAlive(this);
 				return (int)ret;
 			}
@@ -53,7 +53,7 @@ namespace PDF
 			// do not survive the conversion.
 			IntPtr pKey = Marshal.StringToHGlobalAnsi(key);
 			IntPtr pValue = Marshal.StringToHGlobalAnsi(value);
-			int rV = Module1.iua(m_pDictionary, (sbyte*)pKey.ToPointer(), (sbyte*)pValue.ToPointer());
+			int rV = Module1.CPdfDictionary_SetValue(m_pDictionary, (sbyte*)pKey.ToPointer(), (sbyte*)pValue.ToPointer());
 			// The buffers are freed before the status is checked, so an error does not leak them;
 			// an exception thrown by the native call itself would still leak them.
 			Marshal.FreeHGlobal(pKey);
@@ -70,7 +70,7 @@ namespace PDF
 		unsafe public void SetValue(string key, ObjectId value)
 		{
 			IntPtr pKey = Marshal.StringToHGlobalAnsi(key);
-			int rV = Module1.iua(m_pDictionary, (sbyte*)pKey.ToPointer(), value.mObject, value.mGeneration);
+			int rV = Module1.CPdfDictionary_SetValue(m_pDictionary, (sbyte*)pKey.ToPointer(), value.mObject, value.mGeneration);
 			Marshal.FreeHGlobal(pKey);
 			Error.ThrowIfError(rV);
 			GC.KeepAlive(this);
@@ -84,7 +84,7 @@ namespace PDF
 		unsafe public void SetValue(string key, int value)
 		{
 			IntPtr pKey = Marshal.StringToHGlobalAnsi(key);
-			int rV = Module1.iua(m_pDictionary, (sbyte*)pKey.ToPointer(), value);
+			int rV = Module1.CPdfDictionary_SetValue(m_pDictionary, (sbyte*)pKey.ToPointer(), value);
 			Marshal.FreeHGlobal(pKey);
 			Error.ThrowIfError(rV);
 			GC.KeepAlive(this);
@@ -98,7 +98,7 @@ namespace PDF
 		unsafe public void SetValue(string key, double value)
 		{
 			IntPtr pKey = Marshal.StringToHGlobalAnsi(key);
-			int rV = Module1.iua(m_pDictionary, (sbyte*)pKey.ToPointer(), value);
+			int rV = Module1.CPdfDictionary_SetValue(m_pDictionary, (sbyte*)pKey.ToPointer(), value);
 			Marshal.FreeHGlobal(pKey);
 			Error.ThrowIfError(rV);
 			GC.KeepAlive(this);
@@ -114,8 +114,7 @@ namespace PDF
 			IntPtr pKey = Marshal.StringToHGlobalAnsi(key);
 			// Only the native pointer is stored in this dictionary, not the managed wrapper, so
 			// value has to stay undisposed for as long as the engine reads it.
-			CPdfDictionary* value2 = value.m_pDictionary;
-			int rV = Module1.iua(m_pDictionary, (sbyte*)pKey.ToPointer(), (CPdfObject*)value2);
+			int rV = Module1.CPdfDictionary_SetValue(m_pDictionary, (sbyte*)pKey.ToPointer(), (CPdfObject*)value.m_pDictionary);
 			Marshal.FreeHGlobal(pKey);
 			Error.ThrowIfError(rV);
 			GC.KeepAlive(this);
@@ -130,7 +129,7 @@ namespace PDF
 		{
 			IntPtr pKey = Marshal.StringToHGlobalAnsi(key);
 			// The array is passed as a generic native object, the same as a nested Dictionary.
-			int rV = Module1.iua(m_pDictionary, (sbyte*)pKey.ToPointer(), (CPdfObject*)value.PdfArray());
+			int rV = Module1.CPdfDictionary_SetValue(m_pDictionary, (sbyte*)pKey.ToPointer(), (CPdfObject*)value.PdfArray());
 			Marshal.FreeHGlobal(pKey);
 			Error.ThrowIfError(rV);
 			GC.KeepAlive(this);

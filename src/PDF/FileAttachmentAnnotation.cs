@@ -28,8 +28,8 @@ namespace PDF
       {
         var fileAttachment = FileAttachment();
         // Null detaches the file specification; a failure status is thrown as an Error.
-        if (value != null) Error.ThrowIfError(Module1.imn(fileAttachment, value.PdfFileSpecification()));
-        else Error.ThrowIfError(Module1.imn(fileAttachment, null));
+        if (value != null) Error.ThrowIfError(Module1.CPdfFileAttachmentAnnotation_SetFileSpecification(fileAttachment, value.PdfFileSpecification()));
+        else Error.ThrowIfError(Module1.CPdfFileAttachmentAnnotation_SetFileSpecification(fileAttachment, null));
         System.GC.KeepAlive(this);
       }
     }

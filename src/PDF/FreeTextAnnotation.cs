@@ -27,7 +27,7 @@ namespace PDF
     {
       get
       {
-        int result = (int)Module1.ioq(FreeText());
+        int result = (int)Module1.CPdfFreeTextAnnotation_GetContentLength(FreeText());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -40,7 +40,7 @@ namespace PDF
     public unsafe RichTextStyle GetDefaultStyle()
     {
       RichTextStyle val = new RichTextStyle();
-      Error.ThrowIfError(Module1.ioe(FreeText(), val.PdfStyle()));
+      Error.ThrowIfError(Module1.CPdfFreeTextAnnotation_GetDefaultStyle(FreeText(), val.PdfStyle()));
       System.GC.KeepAlive(this);
       return val;
     }
@@ -51,7 +51,7 @@ namespace PDF
     /// <param name="style">RichTextStyle</param>
     public unsafe void SetDefaultStyle(RichTextStyle style)
     {
-      Error.ThrowIfError(Module1.iod(FreeText(), style.PdfStyle()));
+      Error.ThrowIfError(Module1.CPdfFreeTextAnnotation_SetDefaultStyle(FreeText(), style.PdfStyle()));
       System.GC.KeepAlive(this);
     }
 
@@ -64,7 +64,7 @@ namespace PDF
     {
       // overrideOnctent is forwarded unchanged; the native side decides how existing content
       // styles are affected.
-      Error.ThrowIfError(Module1.ioc(FreeText(), style.PdfStyle(), overrideOnctent));
+      Error.ThrowIfError(Module1.CPdfFreeTextAnnotation_UpdateDefaultStyle(FreeText(), style.PdfStyle(), overrideOnctent));
       System.GC.KeepAlive(this);
     }
 
@@ -78,7 +78,7 @@ namespace PDF
     {
       // Negative offset or length wrap to huge ulong values after the cast instead of failing
       // here.
-      Error.ThrowIfError(Module1.ioa(FreeText(), (ulong)offset, (ulong)lenght, style.PdfStyle()));
+      Error.ThrowIfError(Module1.CPdfFreeTextAnnotation_SetStyle(FreeText(), (ulong)offset, (ulong)lenght, style.PdfStyle()));
       System.GC.KeepAlive(this);
     }
 
@@ -90,14 +90,14 @@ namespace PDF
       get
       {
         // The getter assumes the native value uses the same packed layout that the setter writes.
-        Rgb result = new Rgb(Module1.iny(FreeText()));
+        Rgb result = new Rgb(Module1.CPdfFreeTextAnnotation_GetBorderColor(FreeText()));
         System.GC.KeepAlive(this);
         return result;
       }
       set
       {
         // Packs the colour as 0xRRGGBB, for example R=0x12, G=0x34, B=0x56 gives 0x123456.
-        Error.ThrowIfError(Module1.inz(FreeText(), (uint)((( value.R << 8) | value.G) << 8) | value.B));
+        Error.ThrowIfError(Module1.CPdfFreeTextAnnotation_SetBorderColor(FreeText(), (uint)((( value.R << 8) | value.G) << 8) | value.B));
         System.GC.KeepAlive(this);
       }
     }

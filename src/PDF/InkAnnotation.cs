@@ -26,7 +26,7 @@ namespace PDF
     {
       get
       {
-        bool val = Module1.iqo(Ink());
+        bool val = Module1.CPdfInkAnnotation_IsEmpty(Ink());
         System.GC.KeepAlive(this);
         return val;
       }
@@ -38,7 +38,7 @@ namespace PDF
     public unsafe void EndPath()
     {
       // Ends the stroke currently in progress; IsEmpty reports whether any path data exists.
-      Error.ThrowIfError(Module1.iql(Ink()));
+      Error.ThrowIfError(Module1.CPdfInkAnnotation_EndPath(Ink()));
       System.GC.KeepAlive(this);
     }
 

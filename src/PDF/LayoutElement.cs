@@ -15,7 +15,7 @@ namespace PDF
 		/// </summary>
 		unsafe public void Focus()
 		{
-			Error.ThrowIfError(Module1.ipm(m_pLayoutElement));
+			Error.ThrowIfError(Module1.CPdfLayoutElement_Focus(m_pLayoutElement));
 			GC.KeepAlive(this);
 		}
 

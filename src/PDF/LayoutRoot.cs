@@ -28,7 +28,7 @@ namespace PDF
 			{
 				Error.ThrowIfError(-999);
 			}
-			Error.ThrowIfError(Module1.jab(PdfLayoutRoot, element.PdfLayoutElement));
+			Error.ThrowIfError(Module1.CPdfLayoutRoot_RemoveClip(PdfLayoutRoot, element.PdfLayoutElement));
 			GC.KeepAlive(this);
 		}
 
@@ -41,7 +41,7 @@ namespace PDF
 		{
 			// Negative indices become very large unsigned values after the cast, so range checking
 			// is left to the native side.
-			Error.ThrowIfError(Module1.izw(PdfLayoutRoot, (ulong)srcIndex, (ulong)dstIndex));
+			Error.ThrowIfError(Module1.CPdfLayoutRoot_MoveChildInZOrder(PdfLayoutRoot, (ulong)srcIndex, (ulong)dstIndex));
 			GC.KeepAlive(this);
 		}
 
@@ -56,7 +56,7 @@ namespace PDF
 			get
 			{
 				// The native count is narrowed to int; counts above int.MaxValue would wrap.
-				int count = (int)Module1.izv(PdfLayoutRoot);
+				int count = (int)Module1.CPdfLayoutRoot_GetZOrderCount(PdfLayoutRoot);
 				GC.KeepAlive(this);
 				return count;
 			}
@@ -67,7 +67,7 @@ namespace PDF
 		/// </summary>
 		unsafe public void UpdateForegroundContents()
 		{
-			Error.ThrowIfError(Module1.izu(PdfLayoutRoot));
+			Error.ThrowIfError(Module1.CPdfLayoutRoot_UpdateForegroundContents(PdfLayoutRoot));
 			GC.KeepAlive(this);
 		}
 
@@ -84,7 +84,7 @@ namespace PDF
 			{
 				layoutElement = editedElement.PdfLayoutElement;
 			}
-			Error.ThrowIfError(Module1.izt(PdfLayoutRoot, layoutElement));
+			Error.ThrowIfError(Module1.CPdfLayoutRoot_SetForegroundElement(PdfLayoutRoot, layoutElement));
 			GC.KeepAlive(this);
 		}
 		#endregion

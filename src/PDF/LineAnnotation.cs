@@ -28,7 +28,7 @@ namespace PDF
       {
         // The managed LineEnding value is cast straight to the native enum, so both must share
         // numbering.
-        Error.ThrowIfError(Module1.iqg(Line(), (CPdfAnnotation.TLineEnding)value));
+        Error.ThrowIfError(Module1.CPdfLineAnnotation_SetLineEnding1(Line(), (CPdfAnnotation.TLineEnding)value));
         System.GC.KeepAlive(this);
       }
     }
@@ -41,7 +41,7 @@ namespace PDF
       set
       {
         // LineEnding2 applies to the other end of the line and follows the same enum rule.
-        Error.ThrowIfError(Module1.iqf(Line(), (CPdfAnnotation.TLineEnding)value));
+        Error.ThrowIfError(Module1.CPdfLineAnnotation_SetLineEnding2(Line(), (CPdfAnnotation.TLineEnding)value));
         System.GC.KeepAlive(this);
       }
     }

@@ -29,11 +29,11 @@ namespace PDF
       {
         if (value == null)
         {
-          Error.ThrowIfError(Module1.ioz(Link(), null));
+          Error.ThrowIfError(Module1.CPdfLinkAnnotation_SetAction(Link(), null));
         }
         else
         {
-          Error.ThrowIfError(Module1.ioz(Link(), value.PdfAction));
+          Error.ThrowIfError(Module1.CPdfLinkAnnotation_SetAction(Link(), value.PdfAction));
         }
         System.GC.KeepAlive(this);
       }
@@ -46,7 +46,7 @@ namespace PDF
     {
       get
       {
-        CPdfAnnotationAppearanceBase.THighlightMode result = Module1.iqr(Link());
+        CPdfAnnotationAppearanceBase.THighlightMode result = Module1.CPdfLinkAnnotation_GetHighlightMode(Link());
         System.GC.KeepAlive(this);
         // The managed enum is a direct cast of the native value, so both enums must keep matching
         // numbering.
@@ -55,7 +55,7 @@ namespace PDF
       set
       {
         // The setter ignores any native return value, so an invalid mode raises no exception here.
-        Module1.iqq(Link(), (CPdfAnnotationAppearanceBase.THighlightMode)value);
+        Module1.CPdfLinkAnnotation_SetHighlightMode(Link(), (CPdfAnnotationAppearanceBase.THighlightMode)value);
         System.GC.KeepAlive(this);
       }
     }
@@ -65,7 +65,7 @@ namespace PDF
     /// </summary>
     public unsafe void Click()
     {
-      Error.ThrowIfError(Module1.iqp(Link()));
+      Error.ThrowIfError(Module1.CPdfLinkAnnotation_Click(Link()));
       System.GC.KeepAlive(this);
     }
 

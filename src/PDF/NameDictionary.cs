@@ -55,7 +55,7 @@ namespace PDF
         {
             // Sends pending name dictionary changes to the document; a nonzero error code is
             // thrown.
-            Error.ThrowIfError(Module1.ixo(m_pNameDictionary));
+            Error.ThrowIfError(Module1.CPdfNameDictionary_CommitModifications(m_pNameDictionary));
             GC.KeepAlive(this);
         }
 

@@ -47,7 +47,7 @@ namespace PDF
         {
             // The event is raised only when the native reset succeeds; on error ThrowIfError
             // throws first and no event is raised.
-            Error.ThrowIfError(Module1.iye(m_pOptionalContent));
+            Error.ThrowIfError(Module1.CPdfOptionalContent_Reset(m_pOptionalContent));
             raise_VisibilityChanged(this, EventArgs.Empty);
         }
 

@@ -53,13 +53,13 @@ namespace PDF
 
         public unsafe void SelectItem(Outline.Item item)
         {
-            Error.ThrowIfError(Module1.iyr(m_pOutline, item.PdfOulineItem));
+            Error.ThrowIfError(Module1.CPdfOutline_SelectItem(m_pOutline, item.PdfOulineItem));
             GC.KeepAlive(this);
         }
 
         public unsafe void DeleteSelectedItems()
         {
-            Error.ThrowIfError(Module1.iyq(m_pOutline));
+            Error.ThrowIfError(Module1.CPdfOutline_DeleteSelectedItems(m_pOutline));
             GC.KeepAlive(this);
         }
 
@@ -68,7 +68,7 @@ namespace PDF
             // A null parent is passed as a null container pointer, so the items are moved to the
             // top level.
             CPdfOutlineItem* pParent = (parent != null) ? parent.PdfOulineItem : null;
-            Error.ThrowIfError(Module1.iyp(m_pOutline, (CPdfOutlineContainer*)pParent, (ulong)index));
+            Error.ThrowIfError(Module1.CPdfOutline_MoveSelectedItems(m_pOutline, (CPdfOutlineContainer*)pParent, (ulong)index));
             GC.KeepAlive(this);
         }
 
@@ -81,7 +81,7 @@ namespace PDF
 
         public unsafe void RevertChanges()
         {
-            Error.ThrowIfError(Module1.iyo(m_pOutline));
+            Error.ThrowIfError(Module1.CPdfOutline_RevertChanges(m_pOutline));
             GC.KeepAlive(this);
         }
 
@@ -270,7 +270,7 @@ namespace PDF
                     CPdfAction* pAction = null;
                     if (value != null)
                         pAction = value.PdfAction;
-                    Error.ThrowIfError(Module1.iyw(m_pItem, pAction));
+                    Error.ThrowIfError(Module1.CPdfOutlineItem_SetAction(m_pItem, pAction));
                     GC.KeepAlive(this);
                 }
             }
@@ -279,7 +279,7 @@ namespace PDF
             {
                 set
                 {
-                    Error.ThrowIfError(Module1.iyv(m_pItem, value));
+                    Error.ThrowIfError(Module1.CPdfOutlineItem_SetBold(m_pItem, value));
                     GC.KeepAlive(this);
                 }
             }
@@ -288,7 +288,7 @@ namespace PDF
             {
                 set
                 {
-                    Error.ThrowIfError(Module1.iyu(m_pItem, value));
+                    Error.ThrowIfError(Module1.CPdfOutlineItem_SetItalic(m_pItem, value));
                     GC.KeepAlive(this);
                 }
             }
@@ -297,7 +297,7 @@ namespace PDF
             {
                 set
                 {
-                    Error.ThrowIfError(Module1.iyt(m_pItem, value));
+                    Error.ThrowIfError(Module1.CPdfOutlineItem_SetColor(m_pItem, value));
                     GC.KeepAlive(this);
                 }
             }
@@ -322,7 +322,7 @@ namespace PDF
 
             public unsafe void Click()
             {
-                Error.ThrowIfError(Module1.iys(m_pItem));
+                Error.ThrowIfError(Module1.CPdfOutlineItem_Click(m_pItem));
                 GC.KeepAlive(this);
             }
 

@@ -42,7 +42,7 @@ namespace PDF
 				// The result is read into a local first so that GC.KeepAlive runs after the native
 				// call; otherwise the finalizer could free m_pPage while the call is still
 				// running.
-				bool ret = Module1.jei(m_pPage);
+				bool ret = Module1.CPdfPage_GetDrawForegroundContents(m_pPage);
 				GC.KeepAlive(this);
 				return ret;
 			}
@@ -56,16 +56,16 @@ namespace PDF
 		/// <summary>
 		/// Raises the <see cref="E:OptionalContentVisibilityChanged" /> event.
 		/// </summary>
-		/// <param name="value0">The source of the event.</param>
-		/// <param name="value1">A <see cref="EventArgs"/> that contains the event data.</param>
-		protected void raise_OptionalContentVisibilityChanged(object value0, EventArgs value1)
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <see cref="EventArgs"/> that contains the event data.</param>
+		protected void raise_OptionalContentVisibilityChanged(object sender, EventArgs e)
 		{
 			// Copying the delegate to a local before the null check means a handler removed on
 			// another thread cannot turn the check into a null invocation.
 			EventHandler<EventArgs> handler = OptionalContentVisibilityChanged;
 			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -77,14 +77,14 @@ namespace PDF
 		/// <summary>
 		/// Raises the <see cref="E:SizeChanged" /> event.
 		/// </summary>
-		/// <param name="value0">The source of the event.</param>
-		/// <param name="value1">A <see cref="EventArgs"/> that contains the event data.</param>
-		protected void raise_SizeChanged(object value0, EventArgs value1)
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <see cref="EventArgs"/> that contains the event data.</param>
+		protected void raise_SizeChanged(object sender, EventArgs e)
 		{
 			EventHandler<EventArgs> handler = SizeChanged;
 			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -96,14 +96,14 @@ namespace PDF
 		/// <summary>
 		/// Raises the <see cref="E:ContentChanged" /> event.
 		/// </summary>
-		/// <param name="value0">The source of the event.</param>
-		/// <param name="value1">A <see cref="PageContentChangedEventArgs"/> that contains the event data.</param>
-		protected void raise_ContentChanged(object value0, PageContentChangedEventArgs value1)
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <see cref="PageContentChangedEventArgs"/> that contains the event data.</param>
+		protected void raise_ContentChanged(object sender, PageContentChangedEventArgs e)
 		{
 			EventHandler<PageContentChangedEventArgs> handler = ContentChanged;
 			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -115,14 +115,14 @@ namespace PDF
 		/// <summary>
 		/// Raises the <see cref="E:AnnotationChanged" /> event.
 		/// </summary>
-		/// <param name="value0">The source of the event.</param>
-		/// <param name="value1">A <see cref="AnnotationEventArgs"/> that contains the event data.</param>
-		protected void raise_AnnotationChanged(object value0, AnnotationEventArgs value1)
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <see cref="AnnotationEventArgs"/> that contains the event data.</param>
+		protected void raise_AnnotationChanged(object sender, AnnotationEventArgs e)
 		{
 			EventHandler<AnnotationEventArgs> handler = AnnotationChanged;
 			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -134,14 +134,14 @@ namespace PDF
 		/// <summary>
 		/// Raises the <see cref="E:AnnotationInserted" /> event.
 		/// </summary>
-		/// <param name="value0">The source of the event.</param>
-		/// <param name="value1">A <see cref="AnnotationEventArgs"/> that contains the event data.</param>
-		protected void raise_AnnotationInserted(object value0, AnnotationEventArgs value1)
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <see cref="AnnotationEventArgs"/> that contains the event data.</param>
+		protected void raise_AnnotationInserted(object sender, AnnotationEventArgs e)
 		{
 			EventHandler<AnnotationEventArgs> handler = AnnotationInserted;
 			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -153,14 +153,14 @@ namespace PDF
 		/// <summary>
 		/// Raises the <see cref="E:AnnotationRemoved" /> event.
 		/// </summary>
-		/// <param name="value0">The source of the event.</param>
-		/// <param name="value1">A <see cref="AnnotationEventArgs"/> that contains the event data.</param>
-		protected void raise_AnnotationRemoved(object value0, AnnotationEventArgs value1)
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <see cref="AnnotationEventArgs"/> that contains the event data.</param>
+		protected void raise_AnnotationRemoved(object sender, AnnotationEventArgs e)
 		{
 			EventHandler<AnnotationEventArgs> handler = AnnotationRemoved;
 			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace PDF
 		{
 			// A nonzero native status is turned into a managed exception by Error.ThrowIfError;
 			// zero means success.
-			Error.ThrowIfError(Module1.iqe(m_pPage));
+			Error.ThrowIfError(Module1.CPdfPage_SerializeAnnotations(m_pPage));
 			GC.KeepAlive(this);
 		}
 
@@ -184,7 +184,7 @@ namespace PDF
 		{
 			// Passing false here leaves the removal unserialized until Serialize is called; the
 			// single-argument overload always passes true.
-			Error.ThrowIfError(Module1.jdx(m_pPage, annotation.PdfAnnotation(), serialize));
+			Error.ThrowIfError(Module1.CPdfPage_RemoveAnnotation(m_pPage, annotation.PdfAnnotation(), serialize));
 			GC.KeepAlive(this);
 		}
 
@@ -217,7 +217,7 @@ namespace PDF
 		/// <returns>The border width of the text box.</returns>
 		unsafe public double TextBoxBorderWidth(WidgetAnnotation widget)
 		{
-			double ret = Module1.ipz(m_pPage, widget.Widget());
+			double ret = Module1.CPdfPage_GetTextBoxBorderWidth(m_pPage, widget.Widget());
 			GC.KeepAlive(this);
 			return ret;
 		}
@@ -229,7 +229,7 @@ namespace PDF
 		/// <returns>The content rotation of the widget.</returns>
 		unsafe public int WidgetContentRotation(WidgetAnnotation widget)
 		{
-			int ret = Module1.ipy(m_pPage, widget.Widget());
+			int ret = Module1.CPdfPage_GetWidgetContentRotation(m_pPage, widget.Widget());
 			GC.KeepAlive(this);
 			return ret;
 		}
@@ -244,7 +244,7 @@ namespace PDF
 		{
 			// No status is returned or checked here, so an out-of-range scroll position raises no
 			// exception.
-			Module1.ipw(m_pPage, widget.Widget(), x, y);
+			Module1.CPdfPage_TextBoxScrollTo(m_pPage, widget.Widget(), x, y);
 			GC.KeepAlive(this);
 		}
 
@@ -256,7 +256,7 @@ namespace PDF
 		/// <param name="y">vertical scroll position.</param>
 		unsafe public void ListBoxScrollTo(WidgetAnnotation widget, double x, double y)
 		{
-			Module1.ips(m_pPage, widget.Widget(), x, y);
+			Module1.CPdfPage_ListBoxScrollTo(m_pPage, widget.Widget(), x, y);
 			GC.KeepAlive(this);
 		}
 
@@ -266,7 +266,7 @@ namespace PDF
 		/// <param name="widget">combo box widget annotation to collapse.</param>
 		unsafe public void ComboBoxCollapse(WidgetAnnotation widget)
 		{
-			Error.ThrowIfError(Module1.ipq(m_pPage, widget.Widget()));
+			Error.ThrowIfError(Module1.CPdfPage_ComboBoxCollapse(m_pPage, widget.Widget()));
 			GC.KeepAlive(this);
 		}
 
@@ -278,7 +278,7 @@ namespace PDF
 		{
 			get
 			{
-				int ret = Module1.ipp(m_pPage);
+				int ret = Module1.CPdfPage_GetRotation(m_pPage);
 				GC.KeepAlive(this);
 				return ret;
 			}
@@ -293,7 +293,7 @@ namespace PDF
 			// A zero rotation skips the native call entirely, so no error can come from Rotate(0).
 			if (degrees != 0)
 			{
-				Error.ThrowIfError(Module1.ipo(m_pPage, degrees));
+				Error.ThrowIfError(Module1.CPdfPage_Rotate(m_pPage, degrees));
 				GC.KeepAlive(this);
 			}
 		}
@@ -315,7 +315,7 @@ namespace PDF
 		{
 			// The native call reports no status, so a layout that cannot be released does not
 			// raise an error.
-			Module1.ipn(m_pPage);
+			Module1.CPdfPage_ReleaseLayout(m_pPage);
 			GC.KeepAlive(this);
 		}
 
@@ -338,7 +338,7 @@ namespace PDF
 		{
 			get
 			{
-				bool ret = Module1.jdu(m_pPage);
+				bool ret = Module1.CPdfPage_IsTextLoaded(m_pPage);
 				GC.KeepAlive(this);
 				return ret;
 			}

@@ -38,7 +38,7 @@ namespace PDF
 		unsafe public void SaveChanges()
 		{
 			// Edits to the layout stay unsaved until this call returns success.
-			Error.ThrowIfError(Module1.izs(PdfPageLayout));
+			Error.ThrowIfError(Module1.CPdfPageLayout_SaveChanges(PdfPageLayout));
 			GC.KeepAlive(this);
 		}
 		#endregion

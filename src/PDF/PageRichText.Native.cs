@@ -7,7 +7,7 @@ namespace PDF
       m_text = text;
     }
 
-    private void jxp()
+    private void ReleaseNative()
     {
       if (m_text != null)
       {

@@ -13,7 +13,7 @@ namespace PDF
 
     private void Cleanup_()
     {
-      jxp();
+      ReleaseNative();
     }
 
     /// <summary>
@@ -24,7 +24,7 @@ namespace PDF
       get
       {
         // The native length is narrowed to int.
-        int result = (int)Module1.jbb(m_text);
+        int result = (int)Module1.CPdfPageRichText_GetContentLength(m_text);
         System.GC.KeepAlive(this);
         return result;
       }

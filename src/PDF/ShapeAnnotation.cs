@@ -28,7 +28,7 @@ namespace PDF
     public unsafe void SetInteriorColor(byte r, byte g, byte b)
     {
       // Neither colour call checks a native result, so a failure shows up as no exception.
-      Module1.iqj(Annotation(), r, g, b);
+      Module1.CPdfShapeAnnotation_SetInteriorColor(Annotation(), r, g, b);
       System.GC.KeepAlive(this);
     }
 
@@ -38,7 +38,7 @@ namespace PDF
     public unsafe void ClearInteriorColor()
     {
       // Removes the interior colour entirely rather than setting it to black.
-      Module1.fvb(Annotation());
+      Module1.CPdfShapeAnnotation_ClearInteriorColor(Annotation());
       System.GC.KeepAlive(this);
     }
   }

@@ -94,7 +94,7 @@ namespace PDF
                 UInt64 permissions = 0;
                 // The native call returns a 64-bit mask that is cast straight to Permissions, so
                 // its bits must match that enum's values.
-                permissions = Module1.ivx(m_pSignature);
+                permissions = Module1.CPdfSignature_GetPermissions(m_pSignature);
                 // Stops the finalizer from releasing m_pSignature while the native call above is
                 // still using it.
                 GC.KeepAlive(this);

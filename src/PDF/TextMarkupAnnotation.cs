@@ -27,7 +27,7 @@ namespace PDF
       get
       {
         // Reports whether quadrilateral regions are present, with no error path.
-        bool result = Module1.iox(Annotation());
+        bool result = Module1.CPdfTextMarkupAnnotation_ContainsQuadrilaterals(Annotation());
         System.GC.KeepAlive(this);
         return result;
       }

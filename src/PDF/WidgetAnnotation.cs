@@ -34,7 +34,7 @@ namespace PDF
       {
         // A null field is passed as a null native pointer; failure codes from native code surface
         // as exceptions via Error.ThrowIfError.
-        Error.ThrowIfError(Module1.irz(Widget(), value == null ? null : value.PdfFormField()));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetField(Widget(), value == null ? null : value.PdfFormField()));
         // KeepAlive holds this wrapper reachable until the native call returns, so a finalizer
         // cannot release the native annotation mid-call.
         System.GC.KeepAlive(this);
@@ -49,7 +49,7 @@ namespace PDF
       get
       {
         // Boolean queries return the native result directly and raise no error on failure.
-        bool result = Module1.fve(Widget());
+        bool result = Module1.CPdfWidgetAnnotation_IsRadioButtonWidget(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -62,7 +62,7 @@ namespace PDF
     {
       get
       {
-        bool result = Module1.fvd(Widget());
+        bool result = Module1.CPdfWidgetAnnotation_IsCheckBoxWidget(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -75,7 +75,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.irx(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetRequired(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -87,7 +87,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.irv(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetFieldReadOnly(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -99,13 +99,13 @@ namespace PDF
     {
       get
       {
-        int result = Module1.irs(Widget());
+        int result = Module1.CPdfWidgetAnnotation_GetTextAlignment(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
       set
       {
-        Error.ThrowIfError(Module1.irr(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetTextAlignment(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -115,7 +115,7 @@ namespace PDF
     /// </summary>
     public unsafe void Click()
     {
-      Error.ThrowIfError(Module1.irq(Widget()));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_Click(Widget()));
       System.GC.KeepAlive(this);
     }
 
@@ -127,7 +127,7 @@ namespace PDF
       get
       {
         // The native length is narrowed to int; a value above int.MaxValue would wrap.
-        int result = (int)Module1.ins(Widget());
+        int result = (int)Module1.CPdfWidgetAnnotation_GetContentLength(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -142,7 +142,7 @@ namespace PDF
     {
       // A negative offset becomes a very large ulong after the cast rather than being rejected
       // here.
-      Error.ThrowIfError(Module1.imw(Widget(), (ulong)offset, keepAtCurrentLine));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_ScrollToMakeCaretVisible(Widget(), (ulong)offset, keepAtCurrentLine));
       System.GC.KeepAlive(this);
     }
 
@@ -153,7 +153,7 @@ namespace PDF
     {
       get
       {
-        double result = Module1.irp(Widget());
+        double result = Module1.CPdfWidgetAnnotation_GetTextBoxContentWidth(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -166,7 +166,7 @@ namespace PDF
     {
       get
       {
-        double result = Module1.iro(Widget());
+        double result = Module1.CPdfWidgetAnnotation_GetTextBoxContentHeight(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -180,7 +180,7 @@ namespace PDF
       get
       {
         // Narrowed from the native count type, as with ContentLength.
-        int result = (int)Module1.irn(Widget());
+        int result = (int)Module1.CPdfWidgetAnnotation_GetOptionsCount(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -193,7 +193,7 @@ namespace PDF
     {
       get
       {
-        bool result = Module1.imv(Widget());
+        bool result = Module1.CPdfWidgetAnnotation_IsExpanded(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -207,7 +207,7 @@ namespace PDF
     {
       // Option indexes are cast to ulong, so -1 turns into ulong.MaxValue; callers should pass
       // indexes from 0 to OptionsCount - 1.
-      Error.ThrowIfError(Module1.inh(Widget(), (ulong)option));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SelectOption(Widget(), (ulong)option));
       System.GC.KeepAlive(this);
     }
 
@@ -217,7 +217,7 @@ namespace PDF
     /// <param name="option">ULong</param>
     public unsafe void DeselectOption(int option)
     {
-      Error.ThrowIfError(Module1.ing(Widget(), (ulong)option));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_DeselectOption(Widget(), (ulong)option));
       System.GC.KeepAlive(this);
     }
 
@@ -230,7 +230,7 @@ namespace PDF
       set
       {
         // Same cast rule as SelectOption: a negative index is not caught on the managed side.
-        Error.ThrowIfError(Module1.inf(Widget(), (ulong)value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetHighlightedOption(Widget(), (ulong)value));
         System.GC.KeepAlive(this);
       }
     }
@@ -244,7 +244,7 @@ namespace PDF
     {
       // Unlike the selection calls, this result carries no error code, so an out-of-range index
       // cannot raise here.
-      bool val = Module1.ind(Widget(), (ulong)option);
+      bool val = Module1.CPdfWidgetAnnotation_IsOptionSelected(Widget(), (ulong)option);
       System.GC.KeepAlive(this);
       return val;
     }
@@ -255,7 +255,7 @@ namespace PDF
     /// <param name="option">ULong</param>
     public unsafe void ScrollToMakeOptionVisible(int option)
     {
-      Error.ThrowIfError(Module1.inc(Widget(), (ulong)option));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_ScrollToMakeOptionVisible(Widget(), (ulong)option));
       System.GC.KeepAlive(this);
     }
 
@@ -266,7 +266,7 @@ namespace PDF
     {
       get
       {
-        int result = (int)Module1.inb(Widget());
+        int result = (int)Module1.CPdfWidgetAnnotation_GetTopOption(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -283,11 +283,11 @@ namespace PDF
         // that argument.
         if (value == null)
         {
-          Error.ThrowIfError(Module1.inu(Widget(), null));
+          Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetAction(Widget(), null));
         }
         else
         {
-          Error.ThrowIfError(Module1.inu(Widget(), value.PdfAction));
+          Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetAction(Widget(), value.PdfAction));
         }
         System.GC.KeepAlive(this);
       }
@@ -300,7 +300,7 @@ namespace PDF
     {
       get
       {
-        int result = (int)Module1.ina(Widget());
+        int result = (int)Module1.CPdfWidgetAnnotation_GetBottomOption(Widget());
         System.GC.KeepAlive(this);
         return result;
       }
@@ -315,7 +315,7 @@ namespace PDF
       // The native call fills a freshly created style, so the returned object is independent of
       // later changes to the widget.
       RichTextStyle val = new RichTextStyle();
-      Error.ThrowIfError(Module1.imu(Widget(), val.PdfStyle()));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_GetDefaultStyle(Widget(), val.PdfStyle()));
       System.GC.KeepAlive(this);
       return val;
     }
@@ -327,7 +327,7 @@ namespace PDF
     public unsafe void SetDefaultStyle(RichTextStyle value)
     {
       // A null style throws NullReferenceException before native code is reached.
-      Error.ThrowIfError(Module1.imt(Widget(), value.PdfStyle()));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetDefaultStyle(Widget(), value.PdfStyle()));
       System.GC.KeepAlive(this);
     }
 
@@ -338,7 +338,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.irl(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetPassword(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -350,7 +350,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.irj(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetMultiline(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -362,7 +362,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.irh(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetDoNotScroll(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -374,7 +374,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.irf(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetRichText(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -386,7 +386,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.ird(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetComb(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -398,7 +398,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.irb(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetMaxLength(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -410,7 +410,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.ima(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetChecked(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -422,7 +422,7 @@ namespace PDF
     {
       set
       {
-        Error.ThrowIfError(Module1.iqz(Widget(), value));
+        Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetRadiosInUnison(Widget(), value));
         System.GC.KeepAlive(this);
       }
     }
@@ -435,7 +435,7 @@ namespace PDF
     {
       // Rgb is passed by value to native code, and ClearBorderColor is the separate way to remove
       // the colour.
-      Error.ThrowIfError(Module1.iqx(Widget(), rgb));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetBorderColor(Widget(), rgb));
       System.GC.KeepAlive(this);
     }
 
@@ -444,7 +444,7 @@ namespace PDF
     /// </summary>
     public unsafe void ClearBorderColor()
     {
-      Error.ThrowIfError(Module1.iqw(Widget()));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_ClearBorderColor(Widget()));
       System.GC.KeepAlive(this);
     }
 
@@ -454,7 +454,7 @@ namespace PDF
     /// <param name="rgb">RGB</param>
     public unsafe void SetBackgroundColor(Rgb rgb)
     {
-      Error.ThrowIfError(Module1.iqu(Widget(), rgb));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_SetBackgroundColor(Widget(), rgb));
       System.GC.KeepAlive(this);
     }
 
@@ -463,7 +463,7 @@ namespace PDF
     /// </summary>
     public unsafe void ClearBackgroundColor()
     {
-      Error.ThrowIfError(Module1.iqt(Widget()));
+      Error.ThrowIfError(Module1.CPdfWidgetAnnotation_ClearBackgroundColor(Widget()));
       System.GC.KeepAlive(this);
     }
 
