@@ -1,5 +1,5 @@
 // Stand-in for the SDK's native core: the runtime support types that the module start-up code of
-// Module1.4.cs names, as plain .NET types.
+// Module1.Startup.cs names, as plain .NET types.
 using System;
 
 public enum Progress { NotStarted, Started, Finished }
