@@ -262,41 +262,41 @@ internal partial class Module1
         return memory;
     }
 
-    internal static unsafe int CPdfActionSequence_AddAction(CPdfActionSequence* a0, CPdfAction* a1, bool a2)
+    internal static unsafe int CPdfActionSequence_AddAction(CPdfActionSequence* sequence, CPdfAction* action, bool reserved)
     {
-        return CPdfActionSequence_InsertAction(a0, (ulong)StateOf<List<PdfDictionary>>(a0).Count, a1);
+        return CPdfActionSequence_InsertAction(sequence, (ulong)StateOf<List<PdfDictionary>>(sequence).Count, action);
     }
 
-    internal static unsafe int CPdfActionSequence_InsertAction(CPdfActionSequence* a0, ulong a1, CPdfAction* a2)
+    internal static unsafe int CPdfActionSequence_InsertAction(CPdfActionSequence* sequence, ulong index, CPdfAction* actionPointer)
     {
-        List<PdfDictionary> actions = StateOf<List<PdfDictionary>>(a0);
-        PdfDictionary action = StateOf<PdfDictionary>(a2);
-        if (action == null || a1 > (ulong)actions.Count)
+        List<PdfDictionary> actions = StateOf<List<PdfDictionary>>(sequence);
+        PdfDictionary action = StateOf<PdfDictionary>(actionPointer);
+        if (action == null || index > (ulong)actions.Count)
             return -996;
-        actions.Insert((int)a1, action);
+        actions.Insert((int)index, action);
         return 0;
     }
 
-    internal static unsafe void CPdfActionSequence_RemoveAction(CPdfActionSequence* a0, ulong a1)
+    internal static unsafe void CPdfActionSequence_RemoveAction(CPdfActionSequence* sequence, ulong index)
     {
-        List<PdfDictionary> actions = StateOf<List<PdfDictionary>>(a0);
-        if (a1 < (ulong)actions.Count)
-            actions.RemoveAt((int)a1);
+        List<PdfDictionary> actions = StateOf<List<PdfDictionary>>(sequence);
+        if (index < (ulong)actions.Count)
+            actions.RemoveAt((int)index);
     }
 
-    internal static unsafe void CPdfActionSequence_Reset(CPdfActionSequence* a0)
+    internal static unsafe void CPdfActionSequence_Reset(CPdfActionSequence* sequence)
     {
-        StateOf<List<PdfDictionary>>(a0).Clear();
+        StateOf<List<PdfDictionary>>(sequence).Clear();
     }
 
     /// <summary>
     /// One action that runs the sequence: a copy of the first action whose /Next runs its own /Next,
     /// then the other actions; null for an empty sequence.
     /// </summary>
-    internal static unsafe CPdfAction* CPdfActionSequence_CreateCompositeAction(CPdfActionSequence* a0, CPdfDocument* a1)
+    internal static unsafe CPdfAction* CPdfActionSequence_CreateCompositeAction(CPdfActionSequence* sequence, CPdfDocument* document)
     {
-        List<PdfDictionary> actions = StateOf<List<PdfDictionary>>(a0);
-        PdfDocument pdf = NativeDocument.Of(a1).Pdf;
+        List<PdfDictionary> actions = StateOf<List<PdfDictionary>>(sequence);
+        PdfDocument pdf = NativeDocument.Of(document).Pdf;
         if (actions.Count == 0)
             return null;
         var first = new PdfDictionary(pdf);

@@ -308,7 +308,7 @@ internal partial class Module1
 
     internal static unsafe bool CPdfAnnotation_IsVisible(CPdfAnnotation* annotation) => IsAnnotationVisible(annotation, false);
 
-    internal static unsafe bool CPdfAnnotation_IsLocked(CPdfAnnotation* annotation) => (GetAnnotationFlags(annotation) & 128U) != 0;
+    internal static unsafe bool CPdfAnnotation_IsLocked(CPdfAnnotation* annotation) => (GetAnnotationFlags(annotation) & (uint)PDF.AnnotationFlags.Locked) != 0;
 
     internal static unsafe void CPdfAnnotation_Lock(CPdfAnnotation* annotation, bool locked) => CPdfAnnotation_SetFlags(annotation, locked ? GetAnnotationFlags(annotation) | 128U : GetAnnotationFlags(annotation) & ~128U);
 

@@ -152,16 +152,16 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int CPdfRichTextStyle_SetFontSize(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "FontSize", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetFontStretch(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "FontStretch", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetFontHorizontalScaleXfa(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "FontHorizontalScaleXfa", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetLetterSpacing(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "LetterSpacing", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetBaselineOffset(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "BaselineOffset", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetLineHeight_(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "LineHeight", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetMarginTop(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginTop", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetMarginBottom(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginBottom", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetMarginLeft(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginLeft", a1, a2);
-    internal static unsafe int CPdfRichTextStyle_SetMarginRight(CPdfRichTextStyle* a0, double a1, CPdfRichTextStyle.Unit a2) => SetStyleValue(a0, "MarginRight", a1, a2);
+    internal static unsafe int CPdfRichTextStyle_SetFontSize(CPdfRichTextStyle* style, double size, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "FontSize", size, unit);
+    internal static unsafe int CPdfRichTextStyle_SetFontStretch(CPdfRichTextStyle* style, double stretch, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "FontStretch", stretch, unit);
+    internal static unsafe int CPdfRichTextStyle_SetFontHorizontalScaleXfa(CPdfRichTextStyle* style, double scale, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "FontHorizontalScaleXfa", scale, unit);
+    internal static unsafe int CPdfRichTextStyle_SetLetterSpacing(CPdfRichTextStyle* style, double spacing, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "LetterSpacing", spacing, unit);
+    internal static unsafe int CPdfRichTextStyle_SetBaselineOffset(CPdfRichTextStyle* style, double offset, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "BaselineOffset", offset, unit);
+    internal static unsafe int CPdfRichTextStyle_SetLineHeight_(CPdfRichTextStyle* style, double height, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "LineHeight", height, unit);
+    internal static unsafe int CPdfRichTextStyle_SetMarginTop(CPdfRichTextStyle* style, double margin, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "MarginTop", margin, unit);
+    internal static unsafe int CPdfRichTextStyle_SetMarginBottom(CPdfRichTextStyle* style, double margin, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "MarginBottom", margin, unit);
+    internal static unsafe int CPdfRichTextStyle_SetMarginLeft(CPdfRichTextStyle* style, double margin, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "MarginLeft", margin, unit);
+    internal static unsafe int CPdfRichTextStyle_SetMarginRight(CPdfRichTextStyle* style, double margin, CPdfRichTextStyle.Unit unit) => SetStyleValue(style, "MarginRight", margin, unit);
 
     internal static unsafe int CPdfRichTextStyle_SetTextAlign(CPdfRichTextStyle* style, CPdfRichTextStyle.TAlign align)
     {

@@ -154,9 +154,9 @@ internal partial class Module1
     /// <summary>
     /// RevertChanges: the outline goes back to the state it was made in, and is reloaded.
     /// </summary>
-    internal static unsafe int CPdfOutline_RevertChanges(CPdfOutline* a0)
+    internal static unsafe int CPdfOutline_RevertChanges(CPdfOutline* outlinePointer)
     {
-        NativeOutline outline = OutlineOf(a0);
+        NativeOutline outline = OutlineOf(outlinePointer);
         int code = outline.Document.Change();
         if (code != 0)
             return code;
@@ -176,14 +176,14 @@ internal partial class Module1
     /// the container (null: the top level); Moved gives its path before and after. The selection
     /// ends, as after a delete.
     /// </summary>
-    internal static unsafe int CPdfOutline_MoveSelectedItems(CPdfOutline* a0, CPdfOutlineContainer* a1, ulong a2)
+    internal static unsafe int CPdfOutline_MoveSelectedItems(CPdfOutline* outlinePointer, CPdfOutlineContainer* container, ulong childIndex)
     {
-        NativeOutline outline = OutlineOf(a0);
+        NativeOutline outline = OutlineOf(outlinePointer);
         if (outline.Selected.Count == 0)
             return -998;
         PdfDictionary root = OutlineRoot(outline.Document.Pdf);
-        PdfDictionary parent = a1 == null ? root : StateOf<PdfDictionary>(a1);
-        if (a2 > (ulong)OutlineChildren(parent).Count)
+        PdfDictionary parent = container == null ? root : StateOf<PdfDictionary>(container);
+        if (childIndex > (ulong)OutlineChildren(parent).Count)
             return -996;
         foreach (PdfDictionary item in outline.Selected)
         {
@@ -193,7 +193,7 @@ internal partial class Module1
         int code = outline.Document.Change();
         if (code != 0)
             return code;
-        int index = (int)a2;
+        int index = (int)childIndex;
         foreach (PdfDictionary item in outline.Selected)
         {
             List<int> source = OutlinePath(root, item);
@@ -217,9 +217,9 @@ internal partial class Module1
     /// DeleteSelectedItems: each selected item still in the outline is removed with its children;
     /// Deleted gives the path it had.
     /// </summary>
-    internal static unsafe int CPdfOutline_DeleteSelectedItems(CPdfOutline* a0)
+    internal static unsafe int CPdfOutline_DeleteSelectedItems(CPdfOutline* outlinePointer)
     {
-        NativeOutline outline = OutlineOf(a0);
+        NativeOutline outline = OutlineOf(outlinePointer);
         if (outline.Selected.Count == 0)
             return -998;
         int code = outline.Document.Change();
@@ -245,10 +245,10 @@ internal partial class Module1
     /// <summary>
     /// SelectItem: adds the item to the selection, which a delete or move acts on and ends.
     /// </summary>
-    internal static unsafe int CPdfOutline_SelectItem(CPdfOutline* a0, CPdfOutlineItem* a1)
+    internal static unsafe int CPdfOutline_SelectItem(CPdfOutline* outlinePointer, CPdfOutlineItem* itemPointer)
     {
-        NativeOutline outline = OutlineOf(a0);
-        PdfDictionary item = StateOf<PdfDictionary>(a1);
+        NativeOutline outline = OutlineOf(outlinePointer);
+        PdfDictionary item = StateOf<PdfDictionary>(itemPointer);
         if (item == null)
             return -996;
         if (!outline.Selected.Contains(item))
@@ -259,9 +259,9 @@ internal partial class Module1
     /// <summary>
     /// Click: runs the item's action, or goes to its destination.
     /// </summary>
-    internal static unsafe int CPdfOutlineItem_Click(CPdfOutlineItem* a0)
+    internal static unsafe int CPdfOutlineItem_Click(CPdfOutlineItem* itemPointer)
     {
-        PdfDictionary item = StateOf<PdfDictionary>(a0);
+        PdfDictionary item = StateOf<PdfDictionary>(itemPointer);
         NativeDocument document = NativeDocument.Of(item.Owner);
         PdfDictionary action = item.Elements.GetDictionary("/A");
         if (action != null)
@@ -273,33 +273,33 @@ internal partial class Module1
     /// <summary>
     /// Color: /C from 0xRRGGBB.
     /// </summary>
-    internal static unsafe int CPdfOutlineItem_SetColor(CPdfOutlineItem* a0, uint a1)
+    internal static unsafe int CPdfOutlineItem_SetColor(CPdfOutlineItem* itemPointer, uint color)
     {
-        PdfDictionary item = StateOf<PdfDictionary>(a0);
+        PdfDictionary item = StateOf<PdfDictionary>(itemPointer);
         int code = NativeDocument.Of(item.Owner).Change();
         if (code != 0)
             return code;
-        item.Elements["/C"] = new PdfArray(item.Owner, new PdfReal((a1 >> 16 & 0xFF) / 255.0), new PdfReal((a1 >> 8 & 0xFF) / 255.0), new PdfReal((a1 & 0xFF) / 255.0));
+        item.Elements["/C"] = new PdfArray(item.Owner, new PdfReal((color >> 16 & 0xFF) / 255.0), new PdfReal((color >> 8 & 0xFF) / 255.0), new PdfReal((color & 0xFF) / 255.0));
         return OutlineItemChanged(item);
     }
 
     /// <summary>
     /// Italic: bit 1 of /F.
     /// </summary>
-    internal static unsafe int CPdfOutlineItem_SetItalic(CPdfOutlineItem* a0, bool a1) => SetOutlineStyle(StateOf<PdfDictionary>(a0), 1, a1);
+    internal static unsafe int CPdfOutlineItem_SetItalic(CPdfOutlineItem* item, bool italic) => SetOutlineStyle(StateOf<PdfDictionary>(item), 1, italic);
 
     /// <summary>
     /// Bold: bit 2 of /F.
     /// </summary>
-    internal static unsafe int CPdfOutlineItem_SetBold(CPdfOutlineItem* a0, bool a1) => SetOutlineStyle(StateOf<PdfDictionary>(a0), 2, a1);
+    internal static unsafe int CPdfOutlineItem_SetBold(CPdfOutlineItem* item, bool bold) => SetOutlineStyle(StateOf<PdfDictionary>(item), 2, bold);
 
     /// <summary>
     /// Action: /A (replacing a /Dest); null removes /A.
     /// </summary>
-    internal static unsafe int CPdfOutlineItem_SetAction(CPdfOutlineItem* a0, CPdfAction* a1)
+    internal static unsafe int CPdfOutlineItem_SetAction(CPdfOutlineItem* itemPointer, CPdfAction* actionPointer)
     {
-        PdfDictionary item = StateOf<PdfDictionary>(a0);
-        PdfDictionary action = StateOf<PdfDictionary>(a1);
+        PdfDictionary item = StateOf<PdfDictionary>(itemPointer);
+        PdfDictionary action = StateOf<PdfDictionary>(actionPointer);
         int code = NativeDocument.Of(item.Owner).Change();
         if (code != 0)
             return code;

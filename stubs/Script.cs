@@ -230,36 +230,36 @@ internal static partial class NativeMethods
         return ScriptEngine.Run(native, environment == null ? native.Host : EnvironmentOf(environment), script, ref value);
     }
 
-    internal static unsafe int _Post(CPdfDocument* a0, CPdfEvent* a1)
+    internal static unsafe int _Post(CPdfDocument* documentPointer, CPdfEvent* @event)
     {
-        NativeDocument document = NativeDocument.Of(a0);
-        if (document == null || a1 == null)
+        NativeDocument document = NativeDocument.Of(documentPointer);
+        if (document == null || @event == null)
             return -996;
-        document.Events.Enqueue(Module1.GetEventTarget((QueueJob*)a1));
+        document.Events.Enqueue(Module1.GetEventTarget((QueueJob*)@event));
         ScriptEngine.RunEvents(document);
         return 0;
     }
 
-    internal static unsafe bool _IsEventQueueEmpty(CPdfDocument* a0) => NativeDocument.Of(a0).Events.Count == 0;
+    internal static unsafe bool _IsEventQueueEmpty(CPdfDocument* document) => NativeDocument.Of(document).Events.Count == 0;
 
-    internal static unsafe bool _IsProcessingScript(CPdfDocument* a0) => NativeDocument.Of(a0).ScriptDepth > 0;
+    internal static unsafe bool _IsProcessingScript(CPdfDocument* document) => NativeDocument.Of(document).ScriptDepth > 0;
 
-    internal static unsafe void _PauseScripts(CPdfDocument* a0) => NativeDocument.Of(a0).ScriptsPaused = true;
+    internal static unsafe void _PauseScripts(CPdfDocument* document) => NativeDocument.Of(document).ScriptsPaused = true;
 
-    internal static unsafe void _ResumeScripts(CPdfDocument* a0)
+    internal static unsafe void _ResumeScripts(CPdfDocument* documentPointer)
     {
-        NativeDocument document = NativeDocument.Of(a0);
+        NativeDocument document = NativeDocument.Of(documentPointer);
         document.ScriptsPaused = false;
         ScriptEngine.RunEvents(document);
     }
 
-    internal static unsafe bool _InteractiveFeaturesEnabled(CPdfDocument* a0) => !NativeDocument.Of(a0).InteractiveFeaturesOff;
+    internal static unsafe bool _InteractiveFeaturesEnabled(CPdfDocument* document) => !NativeDocument.Of(document).InteractiveFeaturesOff;
 
-    internal static unsafe void _DisableInteractiveFeatures(CPdfDocument* a0) => NativeDocument.Of(a0).InteractiveFeaturesOff = true;
+    internal static unsafe void _DisableInteractiveFeatures(CPdfDocument* document) => NativeDocument.Of(document).InteractiveFeaturesOff = true;
 
-    internal static unsafe void _EnableInteractiveFeatures(CPdfDocument* a0)
+    internal static unsafe void _EnableInteractiveFeatures(CPdfDocument* documentPointer)
     {
-        NativeDocument document = NativeDocument.Of(a0);
+        NativeDocument document = NativeDocument.Of(documentPointer);
         document.InteractiveFeaturesOff = false;
         ScriptEngine.RunEvents(document);
     }
@@ -268,9 +268,9 @@ internal static partial class NativeMethods
     /// A filled form can be saved when the document lets its form fields be filled in (permission bit 6 or
     /// 9; always when it is not encrypted).
     /// </summary>
-    internal static unsafe bool _CanSaveWritableForm(CPdfDocument* a0)
+    internal static unsafe bool _CanSaveWritableForm(CPdfDocument* document)
     {
-        PdfSharp.Pdf.PdfDocument pdf = NativeDocument.Of(a0).Pdf;
+        PdfSharp.Pdf.PdfDocument pdf = NativeDocument.Of(document).Pdf;
         return pdf != null && (pdf.SecuritySettings.PermitFormsFill || pdf.SecuritySettings.PermitAnnotations);
     }
 }

@@ -25,7 +25,7 @@ internal sealed partial class NativeDocument
 
 internal partial class Module1
 {
-    private const int RequiredFlag = 2, MultilineFlag = 4096, NoToggleToOffFlag = 16384, RadioFlag = 32768, PushFlag = 65536, ComboFlag = 131072, MultiSelectFlag = 2097152, DoNotScrollFlag = 8388608, UnisonFlag = 33554432;
+    private const int ReadOnlyFlag = 1, RequiredFlag = 2, MultilineFlag = 4096, PasswordFlag = 8192, NoToggleToOffFlag = 16384, RadioFlag = 32768, PushFlag = 65536, ComboFlag = 131072, MultiSelectFlag = 2097152, DoNotScrollFlag = 8388608, CombFlag = 16777216, RichTextFlag = 33554432, UnisonFlag = 33554432;
     private static readonly ConcurrentDictionary<string, XGlyphTypeface> Typefaces = new ConcurrentDictionary<string, XGlyphTypeface>();
     private static XGraphics measurer;
 
@@ -261,25 +261,25 @@ internal partial class Module1
 
     // Kind and binding
 
-    internal static unsafe bool CPdfWidgetAnnotation_IsCheckBoxWidget(CPdfWidgetAnnotation* a0)
+    internal static unsafe bool CPdfWidgetAnnotation_IsCheckBoxWidget(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         return w != null && FieldType(FieldOf(w)) == "/Btn" && (FieldFlags(FieldOf(w)) & (RadioFlag | PushFlag)) == 0;
     }
 
-    internal static unsafe bool CPdfWidgetAnnotation_IsRadioButtonWidget(CPdfWidgetAnnotation* a0)
+    internal static unsafe bool CPdfWidgetAnnotation_IsRadioButtonWidget(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         return w != null && FieldType(FieldOf(w)) == "/Btn" && (FieldFlags(FieldOf(w)) & (RadioFlag | PushFlag)) == RadioFlag;
     }
 
     /// <summary>
     /// Binds the widget to the field (a kid of it, out of its former parent's /Kids); null unbinds it.
     /// </summary>
-    internal static unsafe int CPdfWidgetAnnotation_SetField(CPdfWidgetAnnotation* a0, CPdfFormField* a1)
+    internal static unsafe int CPdfWidgetAnnotation_SetField(CPdfWidgetAnnotation* widget, CPdfFormField* fieldPointer)
     {
-        PdfDictionary field = StateOf<PdfDictionary>(a1);
-        return Edit(a0, w =>
+        PdfDictionary field = StateOf<PdfDictionary>(fieldPointer);
+        return Edit(widget, w =>
         {
             if (field == w)
                 return -996;
@@ -301,10 +301,10 @@ internal partial class Module1
         });
     }
 
-    internal static unsafe int CPdfWidgetAnnotation_SetAction(CPdfWidgetAnnotation* a0, CPdfAction* a1)
+    internal static unsafe int CPdfWidgetAnnotation_SetAction(CPdfWidgetAnnotation* widget, CPdfAction* actionPointer)
     {
-        PdfDictionary action = StateOf<PdfDictionary>(a1);
-        return Edit(a0, w =>
+        PdfDictionary action = StateOf<PdfDictionary>(actionPointer);
+        return Edit(widget, w =>
         {
             if (action == null)
                 w.Elements.Remove("/A");
@@ -319,9 +319,9 @@ internal partial class Module1
     /// button runs its action, a text field asks the host to edit it, a combo box opens its list; other widgets
     /// have nothing to do.
     /// </summary>
-    internal static unsafe int CPdfWidgetAnnotation_Click(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_Click(CPdfWidgetAnnotation* widgetPointer)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widgetPointer);
         if (w == null)
             return -999;
         PdfDictionary field = FieldOf(w);
@@ -334,7 +334,7 @@ internal partial class Module1
                 return action == null ? -984 : ActionExecutor.Run(document, action);
             case "/Btn":
                 ValueChanging(document);
-                return Edit(a0, widget => SetChecked(widget, (flags & (RadioFlag | NoToggleToOffFlag)) == (RadioFlag | NoToggleToOffFlag) || widget.Elements.GetName("/AS") is "" or "/Off"));
+                return Edit(widgetPointer, widget => SetChecked(widget, (flags & (RadioFlag | NoToggleToOffFlag)) == (RadioFlag | NoToggleToOffFlag) || widget.Elements.GetName("/AS") is "" or "/Off"));
             case "/Tx":
                 PdfPage page = PageOf(w);
                 if (page == null)
@@ -353,47 +353,47 @@ internal partial class Module1
 
     // Field attributes
 
-    internal static unsafe int CPdfWidgetAnnotation_SetRequired(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, RequiredFlag, a1);
-    internal static unsafe int CPdfWidgetAnnotation_SetFieldReadOnly(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 1, a1);
-    internal static unsafe int CPdfWidgetAnnotation_SetPassword(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 8192, a1);
-    internal static unsafe int CPdfWidgetAnnotation_SetMultiline(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, MultilineFlag, a1);
-    internal static unsafe int CPdfWidgetAnnotation_SetDoNotScroll(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, DoNotScrollFlag, a1);
-    internal static unsafe int CPdfWidgetAnnotation_SetRichText(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 33554432, a1);
-    internal static unsafe int CPdfWidgetAnnotation_SetComb(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, 16777216, a1);
-    internal static unsafe int CPdfWidgetAnnotation_SetRadiosInUnison(CPdfWidgetAnnotation* a0, bool a1) => SetFieldFlag(a0, UnisonFlag, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetRequired(CPdfWidgetAnnotation* widget, bool required) => SetFieldFlag(widget, RequiredFlag, required);
+    internal static unsafe int CPdfWidgetAnnotation_SetFieldReadOnly(CPdfWidgetAnnotation* widget, bool readOnly) => SetFieldFlag(widget, ReadOnlyFlag, readOnly);
+    internal static unsafe int CPdfWidgetAnnotation_SetPassword(CPdfWidgetAnnotation* widget, bool password) => SetFieldFlag(widget, PasswordFlag, password);
+    internal static unsafe int CPdfWidgetAnnotation_SetMultiline(CPdfWidgetAnnotation* widget, bool multiline) => SetFieldFlag(widget, MultilineFlag, multiline);
+    internal static unsafe int CPdfWidgetAnnotation_SetDoNotScroll(CPdfWidgetAnnotation* widget, bool doNotScroll) => SetFieldFlag(widget, DoNotScrollFlag, doNotScroll);
+    internal static unsafe int CPdfWidgetAnnotation_SetRichText(CPdfWidgetAnnotation* widget, bool richText) => SetFieldFlag(widget, RichTextFlag, richText);
+    internal static unsafe int CPdfWidgetAnnotation_SetComb(CPdfWidgetAnnotation* widget, bool comb) => SetFieldFlag(widget, CombFlag, comb);
+    internal static unsafe int CPdfWidgetAnnotation_SetRadiosInUnison(CPdfWidgetAnnotation* widget, bool radiosInUnison) => SetFieldFlag(widget, UnisonFlag, radiosInUnison);
 
-    internal static unsafe int CPdfWidgetAnnotation_SetMaxLength(CPdfWidgetAnnotation* a0, int a1) => EditField(a0, f =>
+    internal static unsafe int CPdfWidgetAnnotation_SetMaxLength(CPdfWidgetAnnotation* widget, int maxLength) => EditField(widget, f =>
     {
-        CPdfTextFormField_SetMaxLenght((CPdfTextFormField*)f, a1);
+        CPdfTextFormField_SetMaxLenght((CPdfTextFormField*)f, maxLength);
         return 0;
     });
 
-    internal static unsafe int CPdfWidgetAnnotation_SetChecked(CPdfWidgetAnnotation* a0, bool a1) => Edit(a0, w => SetChecked(w, a1));
+    internal static unsafe int CPdfWidgetAnnotation_SetChecked(CPdfWidgetAnnotation* widget, bool isChecked) => Edit(widget, w => SetChecked(w, isChecked));
 
-    internal static unsafe int CPdfWidgetAnnotation_GetTextAlignment(CPdfWidgetAnnotation* a0) => OnField(a0, f => CPdfFormField_GetTextAlignment((CPdfFormField*)f));
+    internal static unsafe int CPdfWidgetAnnotation_GetTextAlignment(CPdfWidgetAnnotation* widget) => OnField(widget, f => CPdfFormField_GetTextAlignment((CPdfFormField*)f));
 
-    internal static unsafe int CPdfWidgetAnnotation_SetTextAlignment(CPdfWidgetAnnotation* a0, int a1) => EditField(a0, f => CPdfFormField_SetTextAlignment((CPdfFormField*)f, a1));
+    internal static unsafe int CPdfWidgetAnnotation_SetTextAlignment(CPdfWidgetAnnotation* widget, int alignment) => EditField(widget, f => CPdfFormField_SetTextAlignment((CPdfFormField*)f, alignment));
 
     /// <summary>
     /// Reads the default style: the font size of the /DA that the widget has or inherits, its field's alignment,
     /// the other values of the /DS of its field.
     /// </summary>
-    internal static unsafe int CPdfWidgetAnnotation_GetDefaultStyle(CPdfWidgetAnnotation* a0, CPdfRichTextStyle* a1)
+    internal static unsafe int CPdfWidgetAnnotation_GetDefaultStyle(CPdfWidgetAnnotation* widget, CPdfRichTextStyle* style)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         if (w == null)
             return -999;
         string[] da = Tokens(Holder(w, "/DA") ?? AcroFormOf(w));
         int i = Array.IndexOf(da, "Tf");
-        int code = i < 1 ? 0 : CPdfRichTextStyle_SetFontSize(a1, double.Parse(da[i - 1], System.Globalization.CultureInfo.InvariantCulture), CPdfRichTextStyle.Unit.Points);
-        StateOf<NativeRichTextStyle>(a1)?.ReadCss(Holder(w, "/DS")?.Elements.GetString("/DS"));
-        return code != 0 ? code : CPdfRichTextStyle_SetTextAlign(a1, (CPdfRichTextStyle.TAlign)CPdfWidgetAnnotation_GetTextAlignment(a0));
+        int code = i < 1 ? 0 : CPdfRichTextStyle_SetFontSize(style, double.Parse(da[i - 1], System.Globalization.CultureInfo.InvariantCulture), CPdfRichTextStyle.Unit.Points);
+        StateOf<NativeRichTextStyle>(style)?.ReadCss(Holder(w, "/DS")?.Elements.GetString("/DS"));
+        return code != 0 ? code : CPdfRichTextStyle_SetTextAlign(style, (CPdfRichTextStyle.TAlign)CPdfWidgetAnnotation_GetTextAlignment(widget));
     }
 
-    internal static unsafe int CPdfWidgetAnnotation_SetDefaultStyle(CPdfWidgetAnnotation* a0, CPdfRichTextStyle* a1)
+    internal static unsafe int CPdfWidgetAnnotation_SetDefaultStyle(CPdfWidgetAnnotation* widget, CPdfRichTextStyle* defaultStyle)
     {
-        nint style = (nint)a1;
-        return EditField(a0, f =>
+        nint style = (nint)defaultStyle;
+        return EditField(widget, f =>
         {
             CPdfFormField_SetStyle((CPdfFormField*)f, (CPdfRichTextStyle*)style);
             return 0;
@@ -412,29 +412,29 @@ internal partial class Module1
         return 0;
     });
 
-    internal static unsafe int CPdfWidgetAnnotation_SetBorderColor(CPdfWidgetAnnotation* a0, PDF.Rgb a1) => SetAppearanceColor(a0, "/BC", a1);
-    internal static unsafe int CPdfWidgetAnnotation_ClearBorderColor(CPdfWidgetAnnotation* a0) => SetAppearanceColor(a0, "/BC", null);
-    internal static unsafe int CPdfWidgetAnnotation_SetBackgroundColor(CPdfWidgetAnnotation* a0, PDF.Rgb a1) => SetAppearanceColor(a0, "/BG", a1);
-    internal static unsafe int CPdfWidgetAnnotation_ClearBackgroundColor(CPdfWidgetAnnotation* a0) => SetAppearanceColor(a0, "/BG", null);
+    internal static unsafe int CPdfWidgetAnnotation_SetBorderColor(CPdfWidgetAnnotation* widget, PDF.Rgb color) => SetAppearanceColor(widget, "/BC", color);
+    internal static unsafe int CPdfWidgetAnnotation_ClearBorderColor(CPdfWidgetAnnotation* widget) => SetAppearanceColor(widget, "/BC", null);
+    internal static unsafe int CPdfWidgetAnnotation_SetBackgroundColor(CPdfWidgetAnnotation* widget, PDF.Rgb color) => SetAppearanceColor(widget, "/BG", color);
+    internal static unsafe int CPdfWidgetAnnotation_ClearBackgroundColor(CPdfWidgetAnnotation* widget) => SetAppearanceColor(widget, "/BG", null);
 
     // Text boxes
 
-    internal static unsafe int CPdfWidgetAnnotation_GetContentLength(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetContentLength(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         return w == null ? 0 : Value(w).Length;
     }
 
-    internal static unsafe double CPdfWidgetAnnotation_GetTextBoxContentWidth(CPdfWidgetAnnotation* a0)
+    internal static unsafe double CPdfWidgetAnnotation_GetTextBoxContentWidth(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         XFont font = w == null ? null : FontOf(w, out _);
         return font == null ? 0 : Lines(w, font, Value(w)).Max(line => Measure(font, line.Text));
     }
 
-    internal static unsafe double CPdfWidgetAnnotation_GetTextBoxContentHeight(CPdfWidgetAnnotation* a0)
+    internal static unsafe double CPdfWidgetAnnotation_GetTextBoxContentHeight(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         XFont font = w == null ? null : FontOf(w, out _);
         return font == null ? 0 : Lines(w, font, Value(w)).Count * font.GetHeight();
     }
@@ -443,19 +443,19 @@ internal partial class Module1
     /// Scrolls the text box as little as brings the caret before the character at the offset into view; a caret
     /// where a line wraps stays at the end of the earlier line when asked to keep at the current line.
     /// </summary>
-    internal static unsafe int CPdfWidgetAnnotation_ScrollToMakeCaretVisible(CPdfWidgetAnnotation* a0, ulong a1, bool a2)
+    internal static unsafe int CPdfWidgetAnnotation_ScrollToMakeCaretVisible(CPdfWidgetAnnotation* widget, ulong caretOffset, bool keepAtCurrentLine)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         if (w == null)
             return -999;
         string value = Value(w);
-        if (a1 > (ulong)value.Length)
+        if (caretOffset > (ulong)value.Length)
             return -996;
-        int offset = (int)a1;
+        int offset = (int)caretOffset;
         XFont font = FontOf(w, out double size);
         List<(int Start, string Text)> lines = Lines(w, font, value);
         int i = lines.FindLastIndex(line => line.Start <= offset);
-        if (a2 && i > 0 && offset == lines[i].Start && value[offset - 1] == ' ')
+        if (keepAtCurrentLine && i > 0 && offset == lines[i].Start && value[offset - 1] == ' ')
             i--;
         double x = Measure(font, value.Substring(lines[i].Start, offset - lines[i].Start)), lineHeight = font?.GetHeight() ?? size;
         (double width, double height) = Box(w);
@@ -465,43 +465,43 @@ internal partial class Module1
 
     // List and combo boxes
 
-    internal static unsafe int CPdfWidgetAnnotation_GetOptionsCount(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetOptionsCount(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         return w == null ? 0 : Options(FieldOf(w)).Count;
     }
 
-    internal static unsafe int CPdfWidgetAnnotation_SelectOption(CPdfWidgetAnnotation* a0, ulong a1) => Select(a0, a1, true);
+    internal static unsafe int CPdfWidgetAnnotation_SelectOption(CPdfWidgetAnnotation* widget, ulong option) => Select(widget, option, true);
 
-    internal static unsafe int CPdfWidgetAnnotation_DeselectOption(CPdfWidgetAnnotation* a0, ulong a1) => Select(a0, a1, false);
+    internal static unsafe int CPdfWidgetAnnotation_DeselectOption(CPdfWidgetAnnotation* widget, ulong option) => Select(widget, option, false);
 
-    internal static unsafe bool CPdfWidgetAnnotation_IsOptionSelected(CPdfWidgetAnnotation* a0, ulong a1)
+    internal static unsafe bool CPdfWidgetAnnotation_IsOptionSelected(CPdfWidgetAnnotation* widget, ulong option)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         List<string> options = w == null ? new List<string>() : Options(FieldOf(w));
-        return a1 < (ulong)options.Count && Selected(FieldOf(w), options[(int)a1]);
+        return option < (ulong)options.Count && Selected(FieldOf(w), options[(int)option]);
     }
 
-    internal static unsafe int CPdfWidgetAnnotation_GetTopOption(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetTopOption(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         return w == null ? 0 : TopIndex(w);
     }
 
-    internal static unsafe int CPdfWidgetAnnotation_GetBottomOption(CPdfWidgetAnnotation* a0)
+    internal static unsafe int CPdfWidgetAnnotation_GetBottomOption(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         return w == null ? 0 : Math.Min(Options(FieldOf(w)).Count, TopIndex(w) + VisibleOptions(w)) - 1;
     }
 
     /// <summary>
     /// Scrolls the list as little as shows the option; scrolling is viewing, allowed on any document.
     /// </summary>
-    internal static unsafe int CPdfWidgetAnnotation_ScrollToMakeOptionVisible(CPdfWidgetAnnotation* a0, ulong a1) => Edit(a0, w =>
+    internal static unsafe int CPdfWidgetAnnotation_ScrollToMakeOptionVisible(CPdfWidgetAnnotation* widget, ulong optionIndex) => Edit(widget, w =>
     {
-        if (a1 >= (ulong)Options(FieldOf(w)).Count)
+        if (optionIndex >= (ulong)Options(FieldOf(w)).Count)
             return -996;
-        int option = (int)a1, top = TopIndex(w);
+        int option = (int)optionIndex, top = TopIndex(w);
         ScrollList(w, option < top ? option : Math.Max(top, option - VisibleOptions(w) + 1));
         return 0;
     }, change: false);
@@ -509,11 +509,11 @@ internal partial class Module1
     /// <summary>
     /// Highlights the option, which brings it into view (the highlight itself is the viewer's drawing).
     /// </summary>
-    internal static unsafe int CPdfWidgetAnnotation_SetHighlightedOption(CPdfWidgetAnnotation* a0, ulong a1) => CPdfWidgetAnnotation_ScrollToMakeOptionVisible(a0, a1);
+    internal static unsafe int CPdfWidgetAnnotation_SetHighlightedOption(CPdfWidgetAnnotation* widget, ulong option) => CPdfWidgetAnnotation_ScrollToMakeOptionVisible(widget, option);
 
-    internal static unsafe bool CPdfWidgetAnnotation_IsExpanded(CPdfWidgetAnnotation* a0)
+    internal static unsafe bool CPdfWidgetAnnotation_IsExpanded(CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a0);
+        PdfDictionary w = AnnotationOf(widget);
         return w != null && DocumentOf(w)?.ExpandedCombos.Contains(w) == true;
     }
 }
@@ -522,41 +522,41 @@ internal partial class Module1
 {
     // Page side
 
-    internal static unsafe double CPdfPage_GetTextBoxBorderWidth(CPdfPage* a0, CPdfWidgetAnnotation* a1)
+    internal static unsafe double CPdfPage_GetTextBoxBorderWidth(CPdfPage* page, CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a1);
+        PdfDictionary w = AnnotationOf(widget);
         return w == null ? 0 : BorderWidth(w);
     }
 
-    internal static unsafe int CPdfPage_GetWidgetContentRotation(CPdfPage* a0, CPdfWidgetAnnotation* a1)
+    internal static unsafe int CPdfPage_GetWidgetContentRotation(CPdfPage* page, CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a1);
+        PdfDictionary w = AnnotationOf(widget);
         return w == null ? 0 : Rotation(w);
     }
 
-    internal static unsafe void CPdfPage_TextBoxScrollTo(CPdfPage* a0, CPdfWidgetAnnotation* a1, double a2, double a3)
+    internal static unsafe void CPdfPage_TextBoxScrollTo(CPdfPage* page, CPdfWidgetAnnotation* widget, double x, double y)
     {
-        PdfDictionary w = AnnotationOf(a1);
+        PdfDictionary w = AnnotationOf(widget);
         if (w != null)
-            ScrollText(w, a2, a3);
+            ScrollText(w, x, y);
     }
 
     /// <summary>
     /// Scrolls the list to the vertical position: the option at it (in lines of the font's height) comes first.
     /// </summary>
-    internal static unsafe void CPdfPage_ListBoxScrollTo(CPdfPage* a0, CPdfWidgetAnnotation* a1, double a2, double a3)
+    internal static unsafe void CPdfPage_ListBoxScrollTo(CPdfPage* page, CPdfWidgetAnnotation* widgetPointer, double x, double y)
     {
-        PdfDictionary w = AnnotationOf(a1);
+        PdfDictionary w = AnnotationOf(widgetPointer);
         if (w != null)
         {
             XFont font = FontOf(w, out double size);
-            Edit(a1, widget => { ScrollList(widget, (int)Math.Floor(a3 / (font?.GetHeight() ?? size))); return 0; }, change: false);
+            Edit(widgetPointer, widget => { ScrollList(widget, (int)Math.Floor(y / (font?.GetHeight() ?? size))); return 0; }, change: false);
         }
     }
 
-    internal static unsafe int CPdfPage_ComboBoxCollapse(CPdfPage* a0, CPdfWidgetAnnotation* a1)
+    internal static unsafe int CPdfPage_ComboBoxCollapse(CPdfPage* page, CPdfWidgetAnnotation* widget)
     {
-        PdfDictionary w = AnnotationOf(a1);
+        PdfDictionary w = AnnotationOf(widget);
         if (w == null)
             return -999;
         if (FieldType(FieldOf(w)) != "/Ch" || (FieldFlags(FieldOf(w)) & ComboFlag) == 0)
