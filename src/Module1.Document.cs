@@ -43,12 +43,12 @@ internal partial class Module1
             }
         }
     }
-    internal unsafe static HandleWrapper.ua* CopyHandleValue(HandleWrapper.tz* a, HandleWrapper.ua* b)
+    internal unsafe static HandleWrapper.ObjectIdentifierCursor* CopyHandleValue(HandleWrapper.ObjectIdentifierIterator* a, HandleWrapper.ObjectIdentifierCursor* b)
     {
         *(long*)b = *(long*)a;
         return b;
     }
-    internal unsafe static CPdfObjectIdentifier* DerefNodePointer(HandleWrapper.ua* a)
+    internal unsafe static CPdfObjectIdentifier* DerefNodePointer(HandleWrapper.ObjectIdentifierCursor* a)
     {
         return *(CPdfObjectIdentifier**)a;
     }
@@ -56,7 +56,7 @@ internal partial class Module1
     /// Iterators are compared only by the 8-byte node pointer they hold. Two iterators are equal
     /// exactly when they point at the same node.
     /// </summary>
-    internal unsafe static bool IteratorsDiffer(HandleWrapper.ua* a, HandleWrapper.ua* it)
+    internal unsafe static bool IteratorsDiffer(HandleWrapper.ObjectIdentifierCursor* a, HandleWrapper.ObjectIdentifierCursor* it)
     {
         return *(long*)a != *(long*)it;
     }
@@ -64,16 +64,16 @@ internal partial class Module1
     /// Advances by replacing the stored node pointer with the successor returned by the native step
     /// function. The int argument does not affect the result.
     /// </summary>
-    internal unsafe static HandleWrapper.ua* IncrementNodeIterator(HandleWrapper.ua* a, int A_0)
+    internal unsafe static HandleWrapper.ObjectIdentifierCursor* IncrementNodeIterator(HandleWrapper.ObjectIdentifierCursor* a, int A_0)
     {
-        *(long*)a = gnt(*(long*)a);
+        *(long*)a = GetNextHandleWrapperNode(*(long*)a);
         return a;
     }
-    internal unsafe static CPdfOptionalContentGroup* ReadGroupPointer(ub* a)
+    internal unsafe static CPdfOptionalContentGroup* ReadGroupPointer(OptionalContentGroupHandle* a)
     {
         return *(CPdfOptionalContentGroup**)a;
     }
-    internal unsafe static ub* ClearGroupPointer(ub* a)
+    internal unsafe static OptionalContentGroupHandle* ClearGroupPointer(OptionalContentGroupHandle* a)
     {
         *(long*)a = 0L;
         return a;
@@ -131,16 +131,16 @@ internal partial class Module1
     /// <summary>
     /// Zeroing the handle gives the empty or end value that comparisons test against.
     /// </summary>
-    internal unsafe static HandleWrapper.tz* ClearTreeHandle(CoreHandle* a, HandleWrapper.tz* b)
+    internal unsafe static HandleWrapper.ObjectIdentifierIterator* ClearTreeHandle(CoreHandle* a, HandleWrapper.ObjectIdentifierIterator* b)
     {
         *(long*)b = 0L;
         return b;
     }
-    internal unsafe static CPdfOCGTree* ReadOcgTreePointer(ku* a)
+    internal unsafe static CPdfOCGTree* ReadOcgTreePointer(OcgTreeHandle* a)
     {
         return *(CPdfOCGTree**)a;
     }
-    internal unsafe static ku* ClearOcgTreePointer(ku* a)
+    internal unsafe static OcgTreeHandle* ClearOcgTreePointer(OcgTreeHandle* a)
     {
         *(long*)a = 0L;
         return a;
@@ -150,28 +150,28 @@ internal partial class Module1
     /// pointer is stored at the start of the slot. For example, a base of 0x1000 and position 3
     /// give 0x1018. No bounds are checked, so position must be below the element count.
     /// </summary>
-    internal unsafe static ku* OffsetOcgTreeSlot(kv* a, ulong position)
+    internal unsafe static OcgTreeHandle* OffsetOcgTreeSlot(OcgTreeArray* a, ulong position)
     {
-        return (ku*)((long)(position * 8) + *(long*)a);
+        return (OcgTreeHandle*)((long)(position * 8) + *(long*)a);
     }
     /// <summary>
     /// Points the iterator at the given node. The tree argument is not read.
     /// </summary>
-    internal unsafe static HandleWrapper.ua* SetNodeIteratorTarget(HandleWrapper.ua* a, HandleWrapper* tree, HandleWrapper.TNode* node)
+    internal unsafe static HandleWrapper.ObjectIdentifierCursor* SetNodeIteratorTarget(HandleWrapper.ObjectIdentifierCursor* a, HandleWrapper* tree, HandleWrapper.TNode* node)
     {
         *(long*)a = (long)node;
         return a;
     }
-    internal unsafe static HandleWrapper.tz* ClearNodeHandle(HandleWrapper* a, HandleWrapper.tz* b)
+    internal unsafe static HandleWrapper.ObjectIdentifierIterator* ClearNodeHandle(HandleWrapper* a, HandleWrapper.ObjectIdentifierIterator* b)
     {
         *(long*)b = 0L;
         return b;
     }
-    internal unsafe static ku* OffsetOcgTreeSlotAlt(kv* a, ulong position)
+    internal unsafe static OcgTreeHandle* OffsetOcgTreeSlotAlt(OcgTreeArray* a, ulong position)
     {
-        return (ku*)((long)(position * 8) + *(long*)a);
+        return (OcgTreeHandle*)((long)(position * 8) + *(long*)a);
     }
-    internal unsafe static HandleWrapper.tz* SetNodeHandleTarget(HandleWrapper.tz* a, HandleWrapper* tree, HandleWrapper.TNode* node)
+    internal unsafe static HandleWrapper.ObjectIdentifierIterator* SetNodeHandleTarget(HandleWrapper.ObjectIdentifierIterator* a, HandleWrapper* tree, HandleWrapper.TNode* node)
     {
         *(long*)a = (long)node;
         return a;
@@ -191,11 +191,11 @@ internal partial class Module1
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static CPdfOutlineItem* ReadOutlineItemPointer(uf* a)
+    internal unsafe static CPdfOutlineItem* ReadOutlineItemPointer(OutlineItemHandle* a)
     {
         return *(CPdfOutlineItem**)a;
     }
-    internal unsafe static uf* ClearOutlineItemPointer(uf* a)
+    internal unsafe static OutlineItemHandle* ClearOutlineItemPointer(OutlineItemHandle* a)
     {
         *(long*)a = 0L;
         return a;
@@ -204,11 +204,11 @@ internal partial class Module1
     /// Same 8-byte stride addressing as the other slot helpers: position 2 lands 16 bytes past the
     /// stored base. No bounds are checked.
     /// </summary>
-    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlot(rt* a, ulong position)
+    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlot(OutlineItemSlotArray* a, ulong position)
     {
         return (CPdfOutlineItem**)((long)(position * 8) + *(long*)a);
     }
-    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlotAlt(rt* a, ulong position)
+    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlotAlt(OutlineItemSlotArray* a, ulong position)
     {
         return (CPdfOutlineItem**)((long)(position * 8) + *(long*)a);
     }
@@ -225,7 +225,7 @@ internal partial class Module1
     }
     internal unsafe static CPdfLayoutRoot* ToLayoutRoot(CPdfLayoutElement* a)
     {
-        return lhb(a);
+        return CPdfLayoutElement_AsLayoutRoot(a);
     }
     /// <summary>
     /// Passes a null style, so the block is requested without a rich text style. The styled
@@ -233,11 +233,11 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int GetTextBlock(CPdfLayoutRoot* a, CPdfVariableTextBlock** result)
     {
-        return lhc(a, null, result);
+        return CPdfLayoutRoot_GetTextBlock(a, null, result);
     }
     internal unsafe static int GetStyledTextBlock(CPdfLayoutRoot* a, CPdfRichTextStyle* style, CPdfVariableTextBlock** result)
     {
-        return lhc(a, style, result);
+        return CPdfLayoutRoot_GetTextBlock(a, style, result);
     }
     internal unsafe static CPdfRichTextStyle* ReadRichTextStyle(CPdfRichTextElementExtension* a)
     {
@@ -245,14 +245,14 @@ internal partial class Module1
     }
     internal unsafe static int BindImageXObject(CPdfImageLayout* a, CPdfObjectIdentifier* id)
     {
-        return jan((CPdfXObjectLayout*)a, id);
+        return CPdfXObjectLayout_BindXObject((CPdfXObjectLayout*)a, id);
     }
     /// <summary>
     /// Binds using a default-initialized pixel format value.
     /// </summary>
     internal unsafe static int BindBitmapImage(CPdfImageLayout* a, TPdfBitmap* bmp)
     {
-        return goy(a, default(TPdfPixelFormat), bmp);
+        return CPdfImageLayout_BindBitmap(a, default(TPdfPixelFormat), bmp);
     }
     /// <summary>
     /// Writes over the whole current range, from 0 up to the length reported by the native call, so
@@ -260,31 +260,31 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int WriteTextBlock(CPdfVariableTextBlock* a, ScriptHandle* text, bool useSoftBreaks)
     {
-        return jam(a, 0uL, jal(a), text, 0L, useSoftBreaks);
+        return CPdfVariableTextBlock_ReplaceText(a, 0uL, CPdfVariableTextBlock_GetLength(a), text, 0L, useSoftBreaks);
     }
-    internal unsafe static CPdfImageLayout* ReadImageLayout(ug* a)
+    internal unsafe static CPdfImageLayout* ReadImageLayout(ImageLayoutHandle* a)
     {
         return *(CPdfImageLayout**)a;
     }
-    internal unsafe static ug* ClearImageLayout(ug* a)
+    internal unsafe static ImageLayoutHandle* ClearImageLayout(ImageLayoutHandle* a)
     {
         *(long*)a = 0L;
         return a;
     }
-    internal unsafe static CPdfVariableTextBlock* ReadTextBlock(lt* a)
+    internal unsafe static CPdfVariableTextBlock* ReadTextBlock(VariableTextBlockHandle* a)
     {
         return *(CPdfVariableTextBlock**)a;
     }
-    internal unsafe static lt* ClearTextBlock(lt* a)
+    internal unsafe static VariableTextBlockHandle* ClearTextBlock(VariableTextBlockHandle* a)
     {
         *(long*)a = 0L;
         return a;
     }
-    internal unsafe static CPdfFormContentLayout* ReadFormContentLayout(mn* a)
+    internal unsafe static CPdfFormContentLayout* ReadFormContentLayout(FormContentLayoutHandle* a)
     {
         return *(CPdfFormContentLayout**)a;
     }
-    internal unsafe static mn* ClearFormContentLayout(mn* a)
+    internal unsafe static FormContentLayoutHandle* ClearFormContentLayout(FormContentLayoutHandle* a)
     {
         *(long*)a = 0L;
         return a;
@@ -317,21 +317,21 @@ internal partial class Module1
     }
     internal unsafe static void ReleaseGraphicsHandle(jg* a)
     {
-        grb((uk*)a);
+        uk_Release((uk*)a);
     }
     internal unsafe static void ReleaseBufferHandle(ui* a)
     {
-        grb((uk*)a);
+        uk_Release((uk*)a);
     }
     internal static uint PackBigEndianUInt32Alt3(byte b0, byte b1, byte b2, byte b3)
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static CPdfCancellationSignalImpl* ReadCancellationSignal(uj* a)
+    internal unsafe static CPdfCancellationSignalImpl* ReadCancellationSignal(CancellationSignalImplHandle* a)
     {
         return *(CPdfCancellationSignalImpl**)a;
     }
-    internal unsafe static uj* WriteCancellationSignal(uj* a, CPdfCancellationSignalImpl* obj)
+    internal unsafe static CancellationSignalImplHandle* WriteCancellationSignal(CancellationSignalImplHandle* a, CPdfCancellationSignalImpl* obj)
     {
         *(long*)a = (long)obj;
         return a;
@@ -382,7 +382,7 @@ internal partial class Module1
     }
     internal unsafe static void ReleaseNativeBuffer(uk* a)
     {
-        grb(a);
+        uk_Release(a);
     }
     internal static unsafe void delete(void* A_0, void* A_1, ac.__clr_placement_new_t A_2)
     {
@@ -395,15 +395,15 @@ internal partial class Module1
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static CPdfLogicalStructureFragment.Range* ReadFragmentRange(um.ConstIterator* a)
+    internal unsafe static CPdfLogicalStructureFragment.Range* ReadFragmentRange(FragmentRangeCollection.ConstIterator* a)
     {
         return *(CPdfLogicalStructureFragment.Range**)a;
     }
-    internal unsafe static bool ConstIteratorsDiffer(um.ConstIterator* a, um.ConstIterator* it)
+    internal unsafe static bool ConstIteratorsDiffer(FragmentRangeCollection.ConstIterator* a, FragmentRangeCollection.ConstIterator* it)
     {
         return *(long*)a != *(long*)it;
     }
-    internal unsafe static um.ConstIterator* AssignConstIteratorFromIterator(um.ConstIterator* a, um.Iterator* it)
+    internal unsafe static FragmentRangeCollection.ConstIterator* AssignConstIteratorFromIterator(FragmentRangeCollection.ConstIterator* a, FragmentRangeCollection.Iterator* it)
     {
         *(long*)a = *(long*)it;
         return a;
@@ -411,35 +411,35 @@ internal partial class Module1
     /// <summary>
     /// Resets to the zero value, which is the value compared against when iteration ends.
     /// </summary>
-    internal unsafe static um.Iterator* ResetIterator(um* a, um.Iterator* b)
+    internal unsafe static FragmentRangeCollection.Iterator* ResetIterator(FragmentRangeCollection* a, FragmentRangeCollection.Iterator* b)
     {
         *(long*)b = 0L;
         return b;
     }
-    internal unsafe static CPdfQuadrilateral* ReadQuadrilateral(un.ConstIterator* a)
+    internal unsafe static CPdfQuadrilateral* ReadQuadrilateral(QuadrilateralCollection.ConstIterator* a)
     {
         return *(CPdfQuadrilateral**)a;
     }
-    internal unsafe static bool UnConstIteratorsDiffer(un.ConstIterator* a, un.ConstIterator* it)
+    internal unsafe static bool QuadrilateralConstIteratorsDiffer(QuadrilateralCollection.ConstIterator* a, QuadrilateralCollection.ConstIterator* it)
     {
         return *(long*)a != *(long*)it;
     }
-    internal unsafe static un.ConstIterator* AssignUnConstIterator(un.ConstIterator* a, un.Iterator* it)
+    internal unsafe static QuadrilateralCollection.ConstIterator* AssignQuadrilateralConstIterator(QuadrilateralCollection.ConstIterator* a, QuadrilateralCollection.Iterator* it)
     {
         *(long*)a = *(long*)it;
         return a;
     }
-    internal unsafe static un.Iterator* ResetUnIterator(un* a, un.Iterator* b)
+    internal unsafe static QuadrilateralCollection.Iterator* ResetQuadrilateralIterator(QuadrilateralCollection* a, QuadrilateralCollection.Iterator* b)
     {
         *(long*)b = 0L;
         return b;
     }
-    internal unsafe static um.Iterator* SetIteratorNode(um.Iterator* a, um.Node* pn)
+    internal unsafe static FragmentRangeCollection.Iterator* SetIteratorNode(FragmentRangeCollection.Iterator* a, FragmentRangeCollection.Node* pn)
     {
         *(long*)a = (long)pn;
         return a;
     }
-    internal unsafe static un.Iterator* SetUnIteratorNode(un.Iterator* a, un.Node* pn)
+    internal unsafe static QuadrilateralCollection.Iterator* SetQuadrilateralIteratorNode(QuadrilateralCollection.Iterator* a, QuadrilateralCollection.Node* pn)
     {
         *(long*)a = (long)pn;
         return a;
@@ -462,7 +462,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void* ReleaseLock(CPdfLock* a, uint A_0)
     {
-        gsh(a);
+        CPdfLock_Destruct(a);
         if ((A_0 & 1u) != 0)
         {
             delete(a, 48uL);
@@ -486,7 +486,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void* ReleaseDestination(CPdfDestination* a, uint A_0)
     {
-        ils(a);
+        CPdfDestination_Destruct(a);
         if ((A_0 & 1u) != 0)
         {
             delete(a, 96uL);
@@ -502,7 +502,7 @@ internal partial class Module1
     }
     internal unsafe static void ReleaseAsyncTaskObserver(CPdfAsyncTaskObserver* a)
     {
-        ivc((CPdfRefObjectBase*)a);
+        CPdfRefObjectBase_Destruct((CPdfRefObjectBase*)a);
     }
     /// <summary>
     /// Always reports ready; the data is never loaded lazily here.
@@ -524,7 +524,7 @@ internal partial class Module1
     }
     internal unsafe static void ReleaseStreamObject(CPdfStream* a)
     {
-        jdm((CPdfIndirectObjectWithData*)a);
+        CPdfIndirectObjectWithData_Destruct((CPdfIndirectObjectWithData*)a);
     }
     internal static uint PackBigEndianUInt32Alt7(byte b0, byte b1, byte b2, byte b3)
     {
@@ -545,14 +545,14 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int OpenDocumentAsync(CPdfDocumentEnvironment* environment, ScriptHandle* path, CPdfDocument** result, CPdfCancellationSignal* cancellationSignal, CPdfAsyncTaskObserver* observer, IPdfRefObject** taskHanle)
     {
-        return gty(environment, path, 0uL, result, cancellationSignal, observer, taskHanle);
+        return CPdfDocumentEnvironment_OpenDocumentAsync(environment, path, 0uL, result, cancellationSignal, observer, taskHanle);
     }
     /// <summary>
     /// Passes 0 and true as the fixed native arguments between file and result.
     /// </summary>
     internal unsafe static int OpenFileDocument(CPdfDocumentEnvironment* environment, CPdfFile* file, CPdfDocument** result)
     {
-        return gtz(environment, file, 0uL, true, result);
+        return CPdfDocumentEnvironment_OpenFileDocument(environment, file, 0uL, true, result);
     }
     /// <summary>
     /// Maps a few specific system file error values to engine error codes, and passes every other
@@ -584,7 +584,7 @@ internal partial class Module1
         {
             if (listener != null)
             {
-                result = gvd(listener, progress, 1);
+                result = CPdfProgressListenerImpl_Construct(listener, progress, 1);
             }
             else
             {
@@ -616,22 +616,22 @@ internal partial class Module1
     }
     internal unsafe static void ReleaseGraphicsOperatorExecutor(CPdfGraphicsOperatorExecutor* a)
     {
-        jdj((CPdfOperatorExecutor*)a);
+        CPdfOperatorExecutor_Destruct((CPdfOperatorExecutor*)a);
     }
-    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointer(uz* a)
+    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointer(OptionalContentHandle* a)
     {
         return *(CPdfOptionalContent**)a;
     }
-    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointerAlt(uz* a)
+    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointerAlt(OptionalContentHandle* a)
     {
         return *(CPdfOptionalContent**)a;
     }
-    internal unsafe static uz* ClearOptionalContentPointer(uz* a)
+    internal unsafe static OptionalContentHandle* ClearOptionalContentPointer(OptionalContentHandle* a)
     {
         *(long*)a = 0L;
         return a;
     }
-    internal unsafe static CPdfDocument.PageRange* ReadPageRangePointer(va* a)
+    internal unsafe static CPdfDocument.PageRange* ReadPageRangePointer(PageRangeArray* a)
     {
         return *(CPdfDocument.PageRange**)a;
     }
@@ -639,7 +639,7 @@ internal partial class Module1
     /// Frees the stored block only when its address is nonzero, so an empty slot is a no-op. The
     /// slot is not zeroed afterward.
     /// </summary>
-    internal unsafe static void FreeNativeBuffer(va* a)
+    internal unsafe static void FreeNativeBuffer(PageRangeArray* a)
     {
         ulong num = (ulong)*(long*)a;
         if (num != 0)
@@ -647,24 +647,24 @@ internal partial class Module1
             free(num);
         }
     }
-    internal unsafe static CPdfProgressListenerImpl* ReadProgressListener(vb* a)
+    internal unsafe static CPdfProgressListenerImpl* ReadProgressListener(ProgressListenerHandle* a)
     {
         return *(CPdfProgressListenerImpl**)a;
     }
-    internal unsafe static CPdfProgressListenerImpl* ReadProgressListenerAlt(vb* a)
+    internal unsafe static CPdfProgressListenerImpl* ReadProgressListenerAlt(ProgressListenerHandle* a)
     {
         return *(CPdfProgressListenerImpl**)a;
     }
-    internal unsafe static vb* WriteProgressListener(vb* a, CPdfProgressListenerImpl* obj)
+    internal unsafe static ProgressListenerHandle* WriteProgressListener(ProgressListenerHandle* a, CPdfProgressListenerImpl* obj)
     {
         *(long*)a = (long)obj;
         return a;
     }
-    internal unsafe static CPdfCancellationSignal* ReadCancellationSignalPointer(vd* a)
+    internal unsafe static CPdfCancellationSignal* ReadCancellationSignalPointer(CancellationSignalHandle* a)
     {
         return *(CPdfCancellationSignal**)a;
     }
-    internal unsafe static vd* WriteCancellationSignalPointer(vd* a, CPdfCancellationSignal* obj)
+    internal unsafe static CancellationSignalHandle* WriteCancellationSignalPointer(CancellationSignalHandle* a, CPdfCancellationSignal* obj)
     {
         *(long*)a = (long)obj;
         return a;
@@ -801,58 +801,58 @@ internal partial class Module1
         *(long*)a = (long)intPtr.ToPointer();
         return a;
     }
-    internal unsafe static CPdfDocument* ReadDocumentPointer(mm* a)
+    internal unsafe static CPdfDocument* ReadDocumentPointer(PdfDocumentHandle* a)
     {
         return *(CPdfDocument**)a;
     }
-    internal unsafe static CPdfDocument* ReadDocumentPointerAlt(mm* a)
+    internal unsafe static CPdfDocument* ReadDocumentPointerAlt(PdfDocumentHandle* a)
     {
         return *(CPdfDocument**)a;
     }
-    internal unsafe static mm* ClearDocumentPointer(mm* a)
+    internal unsafe static PdfDocumentHandle* ClearDocumentPointer(PdfDocumentHandle* a)
     {
         *(long*)a = 0L;
         return a;
     }
-    internal unsafe static CPdfDictionary* ReadDictionaryPointer(ng* a)
+    internal unsafe static CPdfDictionary* ReadDictionaryPointer(DictionaryHandle* a)
     {
         return *(CPdfDictionary**)a;
     }
-    internal unsafe static CPdfDictionary* ReadDictionaryPointerAlt(ng* a)
+    internal unsafe static CPdfDictionary* ReadDictionaryPointerAlt(DictionaryHandle* a)
     {
         return *(CPdfDictionary**)a;
     }
-    internal unsafe static ng* ClearDictionaryPointer(ng* a)
+    internal unsafe static DictionaryHandle* ClearDictionaryPointer(DictionaryHandle* a)
     {
         *(long*)a = 0L;
         return a;
     }
-    internal unsafe static CPdfOptionalContentConfiguration* ReadOptionalContentConfiguration(ks* a)
+    internal unsafe static CPdfOptionalContentConfiguration* ReadOptionalContentConfiguration(OptionalContentConfigurationHandle* a)
     {
         return *(CPdfOptionalContentConfiguration**)a;
     }
-    internal unsafe static CPdfFile* ReadFilePointer(ek* a)
+    internal unsafe static CPdfFile* ReadFilePointer(FileHandle* a)
     {
         return *(CPdfFile**)a;
     }
-    internal unsafe static CPdfFile* ReadFilePointerAlt(ek* a)
+    internal unsafe static CPdfFile* ReadFilePointerAlt(FileHandle* a)
     {
         return *(CPdfFile**)a;
     }
-    internal unsafe static ek* ClearFilePointer(ek* a)
+    internal unsafe static FileHandle* ClearFilePointer(FileHandle* a)
     {
         *(long*)a = 0L;
         return a;
     }
-    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEvent(ev* a)
+    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEvent(ConsoleExecEventHandle* a)
     {
         return *(CPdfConsoleExecEvent**)a;
     }
-    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEventAlt(ev* a)
+    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEventAlt(ConsoleExecEventHandle* a)
     {
         return *(CPdfConsoleExecEvent**)a;
     }
-    internal unsafe static ev* WriteConsoleExecEvent(ev* a, CPdfConsoleExecEvent* obj)
+    internal unsafe static ConsoleExecEventHandle* WriteConsoleExecEvent(ConsoleExecEventHandle* a, CPdfConsoleExecEvent* obj)
     {
         *(long*)a = (long)obj;
         return a;
@@ -864,7 +864,7 @@ internal partial class Module1
     {
         return (CPdfObjectIdentifier*)((long)(position * 8) + *(long*)a);
     }
-    internal unsafe static SignatureHandle* OffsetFunctionSlot(fo* a, ulong position)
+    internal unsafe static SignatureHandle* OffsetFunctionSlot(SignatureArray* a, ulong position)
     {
         return (SignatureHandle*)((long)(position * 8) + *(long*)a);
     }
@@ -873,7 +873,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void* ReleaseFunction(SignatureHandle* a, uint A_0)
     {
-        gff(a);
+        SignatureHandle_Release(a);
         if ((A_0 & 1u) != 0)
         {
             delete(a, 8uL);
@@ -884,7 +884,7 @@ internal partial class Module1
     /// Handles compare equal when their stored 8-byte values match. A zeroed handle equals only
     /// another zeroed handle.
     /// </summary>
-    internal unsafe static bool TreeHandlesEqual(HandleWrapper.tz* a, HandleWrapper.tz* it)
+    internal unsafe static bool TreeHandlesEqual(HandleWrapper.ObjectIdentifierIterator* a, HandleWrapper.ObjectIdentifierIterator* it)
     {
         return *(long*)a == *(long*)it;
     }
@@ -892,23 +892,23 @@ internal partial class Module1
     {
         return (CPdfObjectIdentifier*)((long)(position * 8) + *(long*)a);
     }
-    internal unsafe static SignatureHandle* OffsetFunctionSlotAlt(fo* a, ulong position)
+    internal unsafe static SignatureHandle* OffsetFunctionSlotAlt(SignatureArray* a, ulong position)
     {
         return (SignatureHandle*)((long)(position * 8) + *(long*)a);
     }
     /// <summary>
     /// Same flag rule: teardown always runs, and the 8-byte block is freed only when bit 0 is set.
     /// </summary>
-    internal unsafe static void* ReleaseFilterHandle(gd* a, uint A_0)
+    internal unsafe static void* ReleaseFilterHandle(FilterHandle* a, uint A_0)
     {
-        gys(a);
+        FilterHandle_Release(a);
         if ((A_0 & 1u) != 0)
         {
             delete(a, 8uL);
         }
         return (void*)a;
     }
-    internal unsafe static CPdfFilter* ReadFilterPointer(gd* a)
+    internal unsafe static CPdfFilter* ReadFilterPointer(FilterHandle* a)
     {
         return *(CPdfFilter**)a;
     }
@@ -928,7 +928,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static bool IsMatrixValid(CPdfMatrix* a)
     {
-        return gza(a, a);
+        return CPdfMatrix_IsEqual(a, a);
     }
     internal static uint PackBigEndianUInt32Alt8(byte b0, byte b1, byte b2, byte b3)
     {
@@ -940,17 +940,17 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int RenderInkAnnotation(CPdfInkAnnotation* a, CPdfGraphics* graphics, msdraw.IncrementalIterationHandle* pIncrementalHandle, uint* pColor)
     {
-        return jek(a, false, graphics, pIncrementalHandle, pColor);
+        return CPdfInkAnnotation_Render(a, false, graphics, pIncrementalHandle, pColor);
     }
-    internal unsafe static CPdfPageRichText* ReadPageRichText(vj* a)
+    internal unsafe static CPdfPageRichText* ReadPageRichText(PageRichTextHandle* a)
     {
         return *(CPdfPageRichText**)a;
     }
-    internal unsafe static CPdfPageRichText* ReadPageRichTextAlt(vj* a)
+    internal unsafe static CPdfPageRichText* ReadPageRichTextAlt(PageRichTextHandle* a)
     {
         return *(CPdfPageRichText**)a;
     }
-    internal unsafe static vj* ClearPageRichText(vj* a)
+    internal unsafe static PageRichTextHandle* ClearPageRichText(PageRichTextHandle* a)
     {
         *(long*)a = 0L;
         return a;
@@ -999,20 +999,20 @@ internal partial class Module1
         *(long*)a = (long)intPtr.ToPointer();
         return a;
     }
-    internal unsafe static CPdfBitmapImpl* ReadBitmapImpl(ky* a)
+    internal unsafe static CPdfBitmapImpl* ReadBitmapImpl(BitmapImplHandle* a)
     {
         return *(CPdfBitmapImpl**)a;
     }
-    internal unsafe static CPdfBitmapImpl* ReadBitmapImplAlt(ky* a)
+    internal unsafe static CPdfBitmapImpl* ReadBitmapImplAlt(BitmapImplHandle* a)
     {
         return *(CPdfBitmapImpl**)a;
     }
-    internal unsafe static ky* SetBitmapImpl(ky* a, CPdfBitmapImpl* obj)
+    internal unsafe static BitmapImplHandle* SetBitmapImpl(BitmapImplHandle* a, CPdfBitmapImpl* obj)
     {
         *(long*)a = (long)obj;
         return a;
     }
-    internal unsafe static ky* ClearBitmapImpl(ky* a)
+    internal unsafe static BitmapImplHandle* ClearBitmapImpl(BitmapImplHandle* a)
     {
         *(long*)a = 0L;
         return a;
@@ -1064,28 +1064,28 @@ internal partial class Module1
     /// <summary>
     /// Element address is base plus position times 8, with no bounds check.
     /// </summary>
-    internal unsafe static AnnotationHandle* OffsetPageSlot(vl* a, ulong position)
+    internal unsafe static AnnotationHandle* OffsetPageSlot(AnnotationArray* a, ulong position)
     {
         return (AnnotationHandle*)((long)(position * 8) + *(long*)a);
     }
-    internal unsafe static CPdfPage* ReadPagePointer(vm* a)
+    internal unsafe static CPdfPage* ReadPagePointer(PageHandle* a)
     {
         return *(CPdfPage**)a;
     }
-    internal unsafe static CPdfPage* ReadPagePointerAlt(vm* a)
+    internal unsafe static CPdfPage* ReadPagePointerAlt(PageHandle* a)
     {
         return *(CPdfPage**)a;
     }
-    internal unsafe static vm* ClearPagePointer(vm* a)
+    internal unsafe static PageHandle* ClearPagePointer(PageHandle* a)
     {
         *(long*)a = 0L;
         return a;
     }
-    internal unsafe static CPdfPageLayout* ReadPageLayout(lq* a)
+    internal unsafe static CPdfPageLayout* ReadPageLayout(PageLayoutHandle* a)
     {
         return *(CPdfPageLayout**)a;
     }
-    internal unsafe static lq* ClearPageLayout(lq* a)
+    internal unsafe static PageLayoutHandle* ClearPageLayout(PageLayoutHandle* a)
     {
         *(long*)a = 0L;
         return a;
@@ -1101,16 +1101,16 @@ internal partial class Module1
     /// <summary>
     /// Same flag rule with an 8-byte block: teardown always runs, and freeing depends on bit 0.
     /// </summary>
-    internal unsafe static void* ReleaseKrHandle(AnnotationHandle* a, uint A_0)
+    internal unsafe static void* DisposeAnnotationHandle(AnnotationHandle* a, uint A_0)
     {
-        fvs(a);
+        AnnotationHandle_Release(a);
         if ((A_0 & 1u) != 0)
         {
             delete(a, 8uL);
         }
         return (void*)a;
     }
-    internal unsafe static AnnotationHandle* OffsetPageSlotAlt(vl* a, ulong position)
+    internal unsafe static AnnotationHandle* OffsetPageSlotAlt(AnnotationArray* a, ulong position)
     {
         return (AnnotationHandle*)((long)(position * 8) + *(long*)a);
     }
@@ -1134,15 +1134,15 @@ internal partial class Module1
     }
     internal unsafe static void ReleaseDkObject(dk* a)
     {
-        hhx((fi*)a);
+        fi_Release((fi*)a);
     }
     internal unsafe static void ReleaseDlObject(dl* a)
     {
-        hhx((fi*)a);
+        fi_Release((fi*)a);
     }
     internal unsafe static void ReleaseFontFace(CPdfFTFace* a)
     {
-        ivc((CPdfRefObjectBase*)a);
+        CPdfRefObjectBase_Destruct((CPdfRefObjectBase*)a);
     }
     internal static uint PackBigEndianUInt32Alt9(byte b0, byte b1, byte b2, byte b3)
     {

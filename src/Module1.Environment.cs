@@ -22,25 +22,25 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ReleaseEwState(ew* a) {
-        hhu((fz*)a);
+        TreeBase_Release((TreeBase*)a);
     }
 
     internal static unsafe void ReleaseWuState(wu* a) {
-        hhu((fz*)a);
+        TreeBase_Release((TreeBase*)a);
     }
 
     internal static unsafe void* DestroySystemIcons(CPdfSystemIcons* a, uint A_0) {
         // Runs the teardown first. Memory is released only when bit 0 of A_0 is set, so a call
         // with the bit clear only destroys the object in place and leaves its storage to the
         // caller.
-        gxm((mm*)a);
+        PdfDocumentHandle_Release((PdfDocumentHandle*)a);
         if ((A_0 & 1U) != 0)
             delete(a, 8);
         return a;
     }
 
     internal static unsafe void FinalizeSystemIcons(CPdfSystemIcons* a) {
-        gxm((mm*)a);
+        PdfDocumentHandle_Release((PdfDocumentHandle*)a);
     }
 
     internal static string GetResourcesPath() {
@@ -64,7 +64,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int OpenFileForEnvironment(CPdfEnvironment* a, ScriptHandle* path, int mode, CPdfFile** result) {
-        return gug(path, mode, result);
+        return CPdfFile_Open(path, mode, result);
     }
 
     internal static unsafe void SleepMilliseconds(CPdfEnvironment* a, int ms) {
@@ -77,7 +77,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int CreateSyncLock(CPdfEnvironment* a, IPdfSyncLock** result) {
-        CPdfLock* syncLock = gse();
+        CPdfLock* syncLock = CPdfLock_Create();
         // -1000 reports an allocation failure. The output is written only on success, so *result
         // is left untouched when the call fails.
         if (syncLock == null)
@@ -86,41 +86,41 @@ internal partial class Module1 {
         return 0;
     }
 
-    internal static unsafe CPdfDocumentEnvironmentImpl* GetDocumentEnvironmentImpl(wv* a) {
+    internal static unsafe CPdfDocumentEnvironmentImpl* GetDocumentEnvironmentImpl(DocumentEnvironmentImplHandle* a) {
         return *(CPdfDocumentEnvironmentImpl**)a;
     }
 
-    internal static unsafe CPdfDocumentEnvironmentImpl* ReadDocumentEnvironmentImpl(wv* a) {
+    internal static unsafe CPdfDocumentEnvironmentImpl* ReadDocumentEnvironmentImpl(DocumentEnvironmentImplHandle* a) {
         return *(CPdfDocumentEnvironmentImpl**)a;
     }
 
-    internal static unsafe wv* SetDocumentEnvironmentImpl(wv* a, CPdfDocumentEnvironmentImpl* obj) {
+    internal static unsafe DocumentEnvironmentImplHandle* SetDocumentEnvironmentImpl(DocumentEnvironmentImplHandle* a, CPdfDocumentEnvironmentImpl* obj) {
         *(CPdfDocumentEnvironmentImpl**)a = obj;
         return a;
     }
 
-    internal static unsafe CPdfTaskHandle* GetTaskHandle(ww* a) {
+    internal static unsafe CPdfTaskHandle* GetTaskHandle(TaskHandlePointer* a) {
         return *(CPdfTaskHandle**)a;
     }
 
-    internal static unsafe CPdfTaskHandle* ReadTaskHandle(ww* a) {
+    internal static unsafe CPdfTaskHandle* ReadTaskHandle(TaskHandlePointer* a) {
         return *(CPdfTaskHandle**)a;
     }
 
-    internal static unsafe ww* SetTaskHandle(ww* a, CPdfTaskHandle* obj) {
+    internal static unsafe TaskHandlePointer* SetTaskHandle(TaskHandlePointer* a, CPdfTaskHandle* obj) {
         *(CPdfTaskHandle**)a = obj;
         return a;
     }
 
-    internal static unsafe CPdfTextRecognizerImpl* GetTextRecognizer(wx* a) {
+    internal static unsafe CPdfTextRecognizerImpl* GetTextRecognizer(TextRecognizerHandle* a) {
         return *(CPdfTextRecognizerImpl**)a;
     }
 
-    internal static unsafe CPdfTextRecognizerImpl* ReadTextRecognizer(wx* a) {
+    internal static unsafe CPdfTextRecognizerImpl* ReadTextRecognizer(TextRecognizerHandle* a) {
         return *(CPdfTextRecognizerImpl**)a;
     }
 
-    internal static unsafe wx* ClearTextRecognizer(wx* a) {
+    internal static unsafe TextRecognizerHandle* ClearTextRecognizer(TextRecognizerHandle* a) {
         *(void**)a = null;
         return a;
     }
@@ -167,15 +167,15 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe CXfaEventHandler* GetEventHandler(xb* a) {
+    internal static unsafe CXfaEventHandler* GetEventHandler(XfaEventHandlerHandle* a) {
         return *(CXfaEventHandler**)a;
     }
 
-    internal static unsafe CXfaEventHandler* ReadEventHandler(xb* a) {
+    internal static unsafe CXfaEventHandler* ReadEventHandler(XfaEventHandlerHandle* a) {
         return *(CXfaEventHandler**)a;
     }
 
-    internal static unsafe xb* ClearEventHandler(xb* a) {
+    internal static unsafe XfaEventHandlerHandle* ClearEventHandler(XfaEventHandlerHandle* a) {
         *(void**)a = null;
         return a;
     }
@@ -220,16 +220,16 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe CPdfFile* GetFile(ek* a) {
+    internal static unsafe CPdfFile* GetFile(FileHandle* a) {
         return *(CPdfFile**)a;
     }
 
-    internal static unsafe void ReleaseTree(fz* a) {
-        hhu(a);
+    internal static unsafe void ReleaseTree(TreeBase* a) {
+        TreeBase_Release(a);
     }
 
     internal static unsafe void ReleaseFi(fi* a) {
-        hhx(a);
+        fi_Release(a);
     }
 
     internal static unsafe void FreeFj(fj* a) {
@@ -247,23 +247,23 @@ internal partial class Module1 {
             free(buffer);
     }
 
-    internal static unsafe gc* GetTreeNode(fz.ga* a) {
+    internal static unsafe gc* GetTreeNode(TreeBase.TreeBaseIterator* a) {
         return *(gc**)a;
     }
 
-    internal static unsafe bool IsSameTreeIterator(fz.ga* a, fz.ga* it) {
+    internal static unsafe bool IsSameTreeIterator(TreeBase.TreeBaseIterator* a, TreeBase.TreeBaseIterator* it) {
         // Returns true when the two iterators point at different nodes, despite the method name,
         // so callers can use it as a loop "not at end" test.
         return *(void**)a != *(void**)it;
     }
 
-    internal static unsafe fz.ga* ResetTreeIterator(fz* a, fz.ga* b) {
+    internal static unsafe TreeBase.TreeBaseIterator* ResetTreeIterator(TreeBase* a, TreeBase.TreeBaseIterator* b) {
         *(void**)b = null;
         return b;
     }
 
-    internal static unsafe fz.ga* SetTreeIteratorNode(fz.ga* a, fz* tree, fz.TNode* node) {
-        *(fz.TNode**)a = node;
+    internal static unsafe TreeBase.TreeBaseIterator* SetTreeIteratorNode(TreeBase.TreeBaseIterator* a, TreeBase* tree, TreeBase.TNode* node) {
+        *(TreeBase.TNode**)a = node;
         return a;
     }
 
@@ -302,8 +302,8 @@ internal partial class Module1 {
 
     internal static unsafe int InitTesseract(tesseract.TessBaseAPI* a, sbyte* datapath, sbyte* language) {
         // Uses the default engine mode and passes no config files or variables. The return value
-        // from hiq is passed back to the caller unchanged.
-        return hiq(a, datapath, language, tesseract.OcrEngineMode.OEM_DEFAULT, null, 0, null, null, false);
+        // from TessBaseAPI_Init is passed back to the caller unchanged.
+        return TessBaseAPI_Init(a, datapath, language, tesseract.OcrEngineMode.OEM_DEFAULT, null, 0, null, null, false);
     }
 
     internal static unsafe void DoubleBitmapSize(CPdfTextRecognizerImpl* a, double pageWidth, double pageHeight, ulong* bitmapWidth, ulong* bitmapHeight, TPdfPixelFormat* format) {
@@ -312,7 +312,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ReleaseResultIterator(tesseract.ResultIterator* a) {
-        jfb((tesseract.LTRResultIterator*)a);
+        LTRResultIterator_Destruct((tesseract.LTRResultIterator*)a);
     }
 
     internal static unsafe CPdfRect* GetRectAt(RectPointer* a, ulong position) {
@@ -327,7 +327,7 @@ internal partial class Module1 {
             free(buffer);
     }
 
-    internal static unsafe wx* SetTextRecognizer(wx* a, CPdfTextRecognizerImpl* obj) {
+    internal static unsafe TextRecognizerHandle* SetTextRecognizer(TextRecognizerHandle* a, CPdfTextRecognizerImpl* obj) {
         *(CPdfTextRecognizerImpl**)a = obj;
         return a;
     }
@@ -382,50 +382,50 @@ internal partial class Module1 {
         return 268435456;
     }
 
-    internal static unsafe CPdfDocumentEnvironmentImpl* ReadDocumentEnvironmentImplAlt(wv* a) {
+    internal static unsafe CPdfDocumentEnvironmentImpl* ReadDocumentEnvironmentImplAlt(DocumentEnvironmentImplHandle* a) {
         return *(CPdfDocumentEnvironmentImpl**)a;
     }
 
-    internal static unsafe wv* ClearDocumentEnvironmentImpl(wv* a) {
+    internal static unsafe DocumentEnvironmentImplHandle* ClearDocumentEnvironmentImpl(DocumentEnvironmentImplHandle* a) {
         *(void**)a = null;
         return a;
     }
 
-    internal static unsafe CPdfEventHandler* GetEventHandlerRef(aap* a) {
+    internal static unsafe CPdfEventHandler* GetEventHandlerRef(EventHandlerHandle* a) {
         return *(CPdfEventHandler**)a;
     }
 
-    internal static unsafe CPdfEventHandler* ReadEventHandlerRef(aap* a) {
+    internal static unsafe CPdfEventHandler* ReadEventHandlerRef(EventHandlerHandle* a) {
         return *(CPdfEventHandler**)a;
     }
 
-    internal static unsafe aap* ClearEventHandlerRef(aap* a) {
+    internal static unsafe EventHandlerHandle* ClearEventHandlerRef(EventHandlerHandle* a) {
         *(void**)a = null;
         return a;
     }
 
-    internal static unsafe CPdfTempEnvironment* GetTempEnvironment(eq* a) {
+    internal static unsafe CPdfTempEnvironment* GetTempEnvironment(TempEnvironmentHandle* a) {
         return *(CPdfTempEnvironment**)a;
     }
 
-    internal static unsafe CPdfTempEnvironment* ReadTempEnvironment(eq* a) {
+    internal static unsafe CPdfTempEnvironment* ReadTempEnvironment(TempEnvironmentHandle* a) {
         return *(CPdfTempEnvironment**)a;
     }
 
-    internal static unsafe eq* SetTempEnvironment(eq* a, CPdfTempEnvironment* obj) {
+    internal static unsafe TempEnvironmentHandle* SetTempEnvironment(TempEnvironmentHandle* a, CPdfTempEnvironment* obj) {
         *(CPdfTempEnvironment**)a = obj;
         return a;
     }
 
-    internal static unsafe CPdfDocumentEnvironment* GetDocumentEnvironment(es* a) {
+    internal static unsafe CPdfDocumentEnvironment* GetDocumentEnvironment(DocumentEnvironmentHandle* a) {
         return *(CPdfDocumentEnvironment**)a;
     }
 
-    internal static unsafe CPdfDocumentEnvironment* ReadDocumentEnvironment(es* a) {
+    internal static unsafe CPdfDocumentEnvironment* ReadDocumentEnvironment(DocumentEnvironmentHandle* a) {
         return *(CPdfDocumentEnvironment**)a;
     }
 
-    internal static unsafe es* ClearDocumentEnvironment(es* a) {
+    internal static unsafe DocumentEnvironmentHandle* ClearDocumentEnvironment(DocumentEnvironmentHandle* a) {
         *(void**)a = null;
         return a;
     }
@@ -442,9 +442,9 @@ internal partial class Module1 {
     }
 
     internal static unsafe void* DestroyRichTextStyle(CPdfRichTextStyle* a, uint A_0) {
-        // Same flag protocol: fuq always runs, and the 208-byte block is freed only when bit 0 is
+        // Same flag protocol: CPdfRichTextStyle_Destruct always runs, and the 208-byte block is freed only when bit 0 is
         // set.
-        fuq(a);
+        CPdfRichTextStyle_Destruct(a);
         if ((A_0 & 1U) != 0)
             delete(a, 208);
         return a;
@@ -461,24 +461,24 @@ internal partial class Module1 {
         return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
     }
 
-    internal static unsafe CPdfStandardSecurityHandler* GetStandardSecurityHandler(aax* a) {
+    internal static unsafe CPdfStandardSecurityHandler* GetStandardSecurityHandler(StandardSecurityHandlerHandle* a) {
         return *(CPdfStandardSecurityHandler**)a;
     }
 
-    internal static unsafe aax* ClearStandardSecurityHandler(aax* a) {
+    internal static unsafe StandardSecurityHandlerHandle* ClearStandardSecurityHandler(StandardSecurityHandlerHandle* a) {
         *(void**)a = null;
         return a;
     }
 
-    internal static unsafe CPdfSecurityHandler* GetSecurityHandler(aay* a) {
+    internal static unsafe CPdfSecurityHandler* GetSecurityHandler(SecurityHandlerHandle* a) {
         return *(CPdfSecurityHandler**)a;
     }
 
-    internal static unsafe CPdfSecurityHandler* ReadSecurityHandler(aay* a) {
+    internal static unsafe CPdfSecurityHandler* ReadSecurityHandler(SecurityHandlerHandle* a) {
         return *(CPdfSecurityHandler**)a;
     }
 
-    internal static unsafe aay* ClearSecurityHandler(aay* a) {
+    internal static unsafe SecurityHandlerHandle* ClearSecurityHandler(SecurityHandlerHandle* a) {
         *(void**)a = null;
         return a;
     }
@@ -494,13 +494,13 @@ internal partial class Module1 {
         return (((((uint)b0 << 8) | b1) << 8) | b2) << 8 | b3;
     }
 
-    internal static unsafe ScriptHandle** GetSignatureSlot(aaz* a, ulong position) {
+    internal static unsafe ScriptHandle** GetSignatureSlot(ScriptSlotArray* a, ulong position) {
         // This is pointer arithmetic on ScriptHandle*, so the step is one pointer size rather than
         // one byte.
         return *(ScriptHandle***)a + position;
     }
 
-    internal static unsafe CPdfSignatureValue* GetSignatureValue(fp* a) {
+    internal static unsafe CPdfSignatureValue* GetSignatureValue(SignatureValueHandle* a) {
         return *(CPdfSignatureValue**)a;
     }
 
@@ -514,7 +514,7 @@ internal partial class Module1 {
             free(buffer);
     }
 
-    internal static unsafe ScriptHandle** GetSignatureSlotAlt(aaz* a, ulong position) {
+    internal static unsafe ScriptHandle** GetSignatureSlotAlt(ScriptSlotArray* a, ulong position) {
         return *(ScriptHandle***)a + position;
     }
 
@@ -559,45 +559,45 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ReleaseKgBuffer(kg* a) {
-        hov((lj*)a);
+        lj_Release((lj*)a);
     }
 
     internal static unsafe void ReleaseKiBuffer(ki* a) {
-        hou((li*)a);
+        li_Release((li*)a);
     }
 
     internal static unsafe void ReleaseKhBuffer(kh* a) {
-        hov((lj*)a);
+        lj_Release((lj*)a);
     }
 
     internal static unsafe void ReleaseKjBuffer(kj* a) {
-        hou((li*)a);
+        li_Release((li*)a);
     }
 
-    internal static unsafe CPdfLoadPageLayoutTask* GetLoadPageLayoutTask(la* a) {
+    internal static unsafe CPdfLoadPageLayoutTask* GetLoadPageLayoutTask(LoadPageLayoutTaskHandle* a) {
         return *(CPdfLoadPageLayoutTask**)a;
     }
 
-    internal static unsafe la* ClearLoadPageLayoutTask(la* a) {
+    internal static unsafe LoadPageLayoutTaskHandle* ClearLoadPageLayoutTask(LoadPageLayoutTaskHandle* a) {
         *(void**)a = null;
         return a;
     }
 
-    internal static unsafe CPdfLogicalStructureFragment* GetLogicalStructureFragment(le* a) {
+    internal static unsafe CPdfLogicalStructureFragment* GetLogicalStructureFragment(LogicalStructureFragmentHandle* a) {
         return *(CPdfLogicalStructureFragment**)a;
     }
 
-    internal static unsafe le* ClearLogicalStructureFragment(le* a) {
+    internal static unsafe LogicalStructureFragmentHandle* ClearLogicalStructureFragment(LogicalStructureFragmentHandle* a) {
         *(void**)a = null;
         return a;
     }
 
     internal static unsafe void ReleaseLiBuffer(li* a) {
-        hou(a);
+        li_Release(a);
     }
 
     internal static unsafe void ReleaseLjBuffer(lj* a) {
-        hov(a);
+        lj_Release(a);
     }
 
     internal static unsafe void FreeLoBuffer(lo* a) {
@@ -606,36 +606,36 @@ internal partial class Module1 {
             free(buffer);
     }
 
-    internal static unsafe CPdfPage* GetPage(vm* a) {
+    internal static unsafe CPdfPage* GetPage(PageHandle* a) {
         return *(CPdfPage**)a;
     }
 
-    internal static unsafe CPdfPageLayout* GetPageLayout(lq* a) {
+    internal static unsafe CPdfPageLayout* GetPageLayout(PageLayoutHandle* a) {
         return *(CPdfPageLayout**)a;
     }
 
-    internal static unsafe PendingNodeHandle* GetJrHandle(ObjectHandle* a) {
+    internal static unsafe PendingNodeHandle* GetPendingNodeHandle(ObjectHandle* a) {
         return *(PendingNodeHandle**)a;
     }
 
-    internal static unsafe CPdfDocument* GetDocument(mm* a) {
+    internal static unsafe CPdfDocument* GetDocument(PdfDocumentHandle* a) {
         return *(CPdfDocument**)a;
     }
 
-    internal static unsafe CPdfContentStreamElement* GetContentStreamElement(my* a) {
+    internal static unsafe CPdfContentStreamElement* GetContentStreamElement(ContentStreamElementHandle* a) {
         return *(CPdfContentStreamElement**)a;
     }
 
-    internal static unsafe my* ClearContentStreamElement(my* a) {
+    internal static unsafe ContentStreamElementHandle* ClearContentStreamElement(ContentStreamElementHandle* a) {
         *(void**)a = null;
         return a;
     }
 
-    internal static unsafe CPdfDictionary* GetDictionary(ng* a) {
+    internal static unsafe CPdfDictionary* GetDictionary(DictionaryHandle* a) {
         return *(CPdfDictionary**)a;
     }
 
-    internal static unsafe ng* SetDictionary(ng* a, CPdfDictionary* obj) {
+    internal static unsafe DictionaryHandle* SetDictionary(DictionaryHandle* a, CPdfDictionary* obj) {
         *(CPdfDictionary**)a = obj;
         return a;
     }
@@ -645,27 +645,27 @@ internal partial class Module1 {
     }
 
     internal static unsafe void* DestroyLhNode(lh.Node* a, uint A_0) {
-        // Bit 0 of A_0 decides whether the 24-byte node is freed after hog has released its
+        // Bit 0 of A_0 decides whether the 24-byte node is freed after lp_Release has released its
         // contents.
-        hog((lp*)a);
+        lp_Release((lp*)a);
         if ((A_0 & 1U) != 0)
             delete(a, 24);
         return a;
     }
 
     internal static unsafe void* DestroyLkNode(lk.Node* a, uint A_0) {
-        hpf((nq*)a);
+        nq_Release((nq*)a);
         if ((A_0 & 1U) != 0)
             delete(a, 24);
         return a;
     }
 
     internal static unsafe void ReleaseLhNode(lh.Node* a) {
-        hog((lp*)a);
+        lp_Release((lp*)a);
     }
 
     internal static unsafe void ReleaseLkNode(lk.Node* a) {
-        hpf((nq*)a);
+        nq_Release((nq*)a);
     }
 
     internal static unsafe void delete(void* A_0, void* A_1, j.__clr_placement_new_t A_2) {
@@ -686,24 +686,24 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ReleaseAbqBuffer(abq* a) {
-        hvv((acb*)a);
+        acb_Release((acb*)a);
     }
 
     internal static unsafe void ReleaseAbsBuffer(abs* a) {
-        hvs((aca*)a);
+        aca_Release((aca*)a);
     }
 
     internal static unsafe void ReleaseAbrBuffer(abr* a) {
-        hvv((acb*)a);
+        acb_Release((acb*)a);
     }
 
     internal static unsafe void ReleaseAbtBuffer(abt* a) {
-        hvs((aca*)a);
+        aca_Release((aca*)a);
     }
 
     internal static unsafe void* DestroyObjectMap(xfa.ObjectMap* a, uint A_0) {
-        // Bit 0 of A_0 decides whether the 40-byte map is freed after hpp has run.
-        hpp(a);
+        // Bit 0 of A_0 decides whether the 40-byte map is freed after XfaObjectMap_Destruct has run.
+        XfaObjectMap_Destruct(a);
         if ((A_0 & 1U) != 0)
             delete(a, 40);
         return a;
@@ -712,46 +712,46 @@ internal partial class Module1 {
     internal static unsafe void NoOpXfaEventHandler(CXfaEventHandler* a) {
     }
 
-    internal static unsafe bx.__l2.CConsoleTask* GetConsoleTask(abu* a) {
-        return *(bx.__l2.CConsoleTask**)a;
+    internal static unsafe ConsoleTaskScope.__l2.CConsoleTask* GetConsoleTask(ConsoleTaskHandle* a) {
+        return *(ConsoleTaskScope.__l2.CConsoleTask**)a;
     }
 
-    internal static unsafe bx.__l2.CConsoleTask* ReadConsoleTask(abu* a) {
-        return *(bx.__l2.CConsoleTask**)a;
+    internal static unsafe ConsoleTaskScope.__l2.CConsoleTask* ReadConsoleTask(ConsoleTaskHandle* a) {
+        return *(ConsoleTaskScope.__l2.CConsoleTask**)a;
     }
 
-    internal static unsafe abu* SetConsoleTask(abu* a, bx.__l2.CConsoleTask* obj) {
-        *(bx.__l2.CConsoleTask**)a = obj;
+    internal static unsafe ConsoleTaskHandle* SetConsoleTask(ConsoleTaskHandle* a, ConsoleTaskScope.__l2.CConsoleTask* obj) {
+        *(ConsoleTaskScope.__l2.CConsoleTask**)a = obj;
         return a;
     }
 
-    internal static unsafe cj.__l2.CFieldsChangedTask* GetFieldsChangedTask(abv* a) {
-        return *(cj.__l2.CFieldsChangedTask**)a;
+    internal static unsafe FieldsChangedTaskScope.__l2.CFieldsChangedTask* GetFieldsChangedTask(FieldsChangedTaskHandle* a) {
+        return *(FieldsChangedTaskScope.__l2.CFieldsChangedTask**)a;
     }
 
-    internal static unsafe cj.__l2.CFieldsChangedTask* ReadFieldsChangedTask(abv* a) {
-        return *(cj.__l2.CFieldsChangedTask**)a;
+    internal static unsafe FieldsChangedTaskScope.__l2.CFieldsChangedTask* ReadFieldsChangedTask(FieldsChangedTaskHandle* a) {
+        return *(FieldsChangedTaskScope.__l2.CFieldsChangedTask**)a;
     }
 
-    internal static unsafe abv* SetFieldsChangedTask(abv* a, cj.__l2.CFieldsChangedTask* obj) {
-        *(cj.__l2.CFieldsChangedTask**)a = obj;
+    internal static unsafe FieldsChangedTaskHandle* SetFieldsChangedTask(FieldsChangedTaskHandle* a, FieldsChangedTaskScope.__l2.CFieldsChangedTask* obj) {
+        *(FieldsChangedTaskScope.__l2.CFieldsChangedTask**)a = obj;
         return a;
     }
 
-    internal static unsafe CPdfOutlineItem* GetOutlineItem(uf* a) {
+    internal static unsafe CPdfOutlineItem* GetOutlineItem(OutlineItemHandle* a) {
         return *(CPdfOutlineItem**)a;
     }
 
-    internal static unsafe uf* SetOutlineItem(uf* a, CPdfOutlineItem* obj) {
+    internal static unsafe OutlineItemHandle* SetOutlineItem(OutlineItemHandle* a, CPdfOutlineItem* obj) {
         *(CPdfOutlineItem**)a = obj;
         return a;
     }
 
-    internal static unsafe CPdfLinkAnnotation* GetLinkAnnotation(abw* a) {
+    internal static unsafe CPdfLinkAnnotation* GetLinkAnnotation(LinkAnnotationHandle* a) {
         return *(CPdfLinkAnnotation**)a;
     }
 
-    internal static unsafe abw* SetLinkAnnotation(abw* a, CPdfLinkAnnotation* obj) {
+    internal static unsafe LinkAnnotationHandle* SetLinkAnnotation(LinkAnnotationHandle* a, CPdfLinkAnnotation* obj) {
         *(CPdfLinkAnnotation**)a = obj;
         return a;
     }
@@ -761,51 +761,51 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe CXfaEventHandler.CTask* GetXfaTask(abx* a) {
+    internal static unsafe CXfaEventHandler.CTask* GetXfaTask(XfaTaskHandle* a) {
         return *(CXfaEventHandler.CTask**)a;
     }
 
-    internal static unsafe abx* SetXfaTask(abx* a, CXfaEventHandler.CTask* obj) {
+    internal static unsafe XfaTaskHandle* SetXfaTask(XfaTaskHandle* a, CXfaEventHandler.CTask* obj) {
         *(CXfaEventHandler.CTask**)a = obj;
         return a;
     }
 
-    internal static unsafe abx* ClearXfaTask(abx* a) {
+    internal static unsafe XfaTaskHandle* ClearXfaTask(XfaTaskHandle* a) {
         *(void**)a = null;
         return a;
     }
 
-    internal static unsafe IPdfEventResultHandler* GetEventResultHandler(rk* a) {
+    internal static unsafe IPdfEventResultHandler* GetEventResultHandler(EventResultHandlerHandle* a) {
         return *(IPdfEventResultHandler**)a;
     }
 
-    internal static unsafe IPdfEventResultHandler* ReadEventResultHandler(rk* a) {
+    internal static unsafe IPdfEventResultHandler* ReadEventResultHandler(EventResultHandlerHandle* a) {
         return *(IPdfEventResultHandler**)a;
     }
 
-    internal static unsafe rk* ClearEventResultHandler(rk* a) {
+    internal static unsafe EventResultHandlerHandle* ClearEventResultHandler(EventResultHandlerHandle* a) {
         *(void**)a = null;
         return a;
     }
 
-    internal static unsafe CXfaEventHandler* GetXfaEventHandler(xb* a) {
+    internal static unsafe CXfaEventHandler* GetXfaEventHandler(XfaEventHandlerHandle* a) {
         return *(CXfaEventHandler**)a;
     }
 
-    internal static unsafe xb* SetXfaEventHandler(xb* a, CXfaEventHandler* obj) {
+    internal static unsafe XfaEventHandlerHandle* SetXfaEventHandler(XfaEventHandlerHandle* a, CXfaEventHandler* obj) {
         *(CXfaEventHandler**)a = obj;
         return a;
     }
 
-    internal static unsafe CPdfAsyncTask* GetAsyncTask(rm* a) {
+    internal static unsafe CPdfAsyncTask* GetAsyncTask(AsyncTaskHandle* a) {
         return *(CPdfAsyncTask**)a;
     }
 
-    internal static unsafe CPdfAsyncTask* ReadAsyncTask(rm* a) {
+    internal static unsafe CPdfAsyncTask* ReadAsyncTask(AsyncTaskHandle* a) {
         return *(CPdfAsyncTask**)a;
     }
 
-    internal static unsafe rm* ClearAsyncTask(rm* a) {
+    internal static unsafe AsyncTaskHandle* ClearAsyncTask(AsyncTaskHandle* a) {
         *(void**)a = null;
         return a;
     }
@@ -841,39 +841,39 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe xfa.Xfa* GetXfaDocument(abz* a) {
+    internal static unsafe xfa.Xfa* GetXfaDocument(XfaDocumentHandle* a) {
         return *(xfa.Xfa**)a;
     }
 
-    internal static unsafe xfa.Xfa* ReadXfaDocument(abz* a) {
+    internal static unsafe xfa.Xfa* ReadXfaDocument(XfaDocumentHandle* a) {
         return *(xfa.Xfa**)a;
     }
 
-    internal static unsafe abz* ClearXfaDocument(abz* a) {
+    internal static unsafe XfaDocumentHandle* ClearXfaDocument(XfaDocumentHandle* a) {
         *(void**)a = null;
         return a;
     }
 
     internal static unsafe void ReleaseAcaBuffer(aca* a) {
-        hvs(a);
+        aca_Release(a);
     }
 
     internal static unsafe void ReleaseAcbBuffer(acb* a) {
-        hvv(a);
+        acb_Release(a);
     }
 
-    internal static unsafe mm* SetDocument(mm* a, CPdfDocument* obj) {
+    internal static unsafe PdfDocumentHandle* SetDocument(PdfDocumentHandle* a, CPdfDocument* obj) {
         *(CPdfDocument**)a = obj;
         return a;
     }
 
-    internal static unsafe FormFieldHandle* GetLrAt(FormFieldArray* a, ulong position) {
+    internal static unsafe FormFieldHandle* GetFormFieldHandleAt(FormFieldArray* a, ulong position) {
         // The stride is 8 bytes, the size of one pointer-sized entry, so position 5 is at byte
         // offset 40. There is no bounds check.
         return (FormFieldHandle*)(*(byte**)a + position * 8);
     }
 
-    internal static unsafe FormFieldHandle* GetLrAtAlt(FormFieldArray* a, ulong position) {
+    internal static unsafe FormFieldHandle* GetFormFieldHandleAtAlt(FormFieldArray* a, ulong position) {
         return (FormFieldHandle*)(*(byte**)a + position * 8);
     }
 
@@ -916,7 +916,7 @@ internal partial class Module1 {
 
     internal static unsafe bool IsRectValid(RectPointer* a, ulong position) {
         // Checks the half-open range from position to position + 1, which covers exactly one rect.
-        return hzm(a, position, position + 1);
+        return RectPointer_IsRangeValid(a, position, position + 1);
     }
 
     [SecuritySafeCritical]
@@ -957,17 +957,17 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAt(ade* a, ulong position) {
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAt(GraphicsStateArray* a, ulong position) {
         // Each graphics state takes 496 bytes, so position 2 starts at byte 992. The index is not
         // checked against the stack depth.
         return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
     }
 
-    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtAlt(ade* a, ulong position) {
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtAlt(GraphicsStateArray* a, ulong position) {
         return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
     }
 
-    internal static unsafe void FreeGraphicsStateBuffer(ade* a) {
+    internal static unsafe void FreeGraphicsStateBuffer(GraphicsStateArray* a) {
         void* buffer = *(void**)a;
         if (buffer != null)
             free(buffer);
@@ -985,11 +985,11 @@ internal partial class Module1 {
             free(buffer);
     }
 
-    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtB(ade* a, ulong position) {
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtB(GraphicsStateArray* a, ulong position) {
         return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
     }
 
-    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtC(ade* a, ulong position) {
+    internal static unsafe CXpsGraphics.TGraphicsState* GetGraphicsStateAtC(GraphicsStateArray* a, ulong position) {
         return (CXpsGraphics.TGraphicsState*)(*(byte**)a + position * 496);
     }
 
@@ -1014,11 +1014,11 @@ internal partial class Module1 {
 
     internal static unsafe void AbortParserA(CPdfOperatorExecutor* a, CPdfParser* parser) {
         // Stops the parser with code -999.
-        itw(parser, -999);
+        CPdfParser_StopWithError(parser, -999);
     }
 
     internal static unsafe void AbortParserB(CPdfOperatorExecutor* a, CPdfParser* parser) {
-        itw(parser, -999);
+        CPdfParser_StopWithError(parser, -999);
     }
 
     internal static unsafe void NoOpOperatorParser(CPdfOperatorExecutor* a, CPdfParser* parser) {
@@ -1033,7 +1033,7 @@ internal partial class Module1 {
 
     internal static unsafe void ResetXpsGraphics(CXpsGraphics* a) {
         // Resets the path-element buffer at the start of the graphics object to zero.
-        hzz((PathElementPointer*)a, 0);
+        PathElementPointer_Resize((PathElementPointer*)a, 0);
     }
 
     internal static unsafe int ReturnZeroXps(CXpsOperatorExecutor* a, ObjectSlotPointer* operands) {

@@ -160,7 +160,7 @@ internal partial class Module1
 
 	internal unsafe static void ReleaseGlyphEncoder(CXpsGlyphOutlineEncoder* encoder)
 	{
-		fxf((AsciiStringBufferHandle*)encoder);
+		AsciiStringBufferHandle_Release((AsciiStringBufferHandle*)encoder);
 	}
 
 	internal unsafe static CPdfAnnotationAppearance* GetAppearance(AppearanceHandle* handle)
@@ -372,15 +372,15 @@ internal partial class Module1
 	internal static bool ShouldRunStartup()
 	{
 		bool result;
-		// Startup runs when iiv holds and fla is clear. Otherwise it needs iiw, a clear flg, and
+		// Startup runs when HasPerProcessInitializers holds and PerProcessInitialized is clear. Otherwise it needs HasNativeInitializers, a clear NativeInitialized, and
 		// native startup still uninitialized.
-		if (iiv() && !fla)
+		if (HasPerProcessInitializers() && !PerProcessInitialized)
 		{
 			result = true;
 		}
 		else
 		{
-			result = (iiw() && !flg && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
+			result = (HasNativeInitializers() && !NativeInitialized && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
 		}
 		return result;
 	}
@@ -388,7 +388,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsStartupFlagSet()
 	{
-		return fky;
+		return DefaultDomainEntered;
 	}
 
 	internal static void ResetLoadCount()
@@ -430,7 +430,7 @@ internal partial class Module1
 	internal unsafe static void InitializeDefaultAppDomainFailure(LanguageSupport* support)
 	{
 		SetErrorMessage((AudioDescriptor*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		iiz();
+		InitializeDefaultDomain();
 	}
 
 	[SecurityCritical]
@@ -448,7 +448,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Runs the exit callbacks first. The C runtime is torn down with _cexit only when fld is set,
+	/// Runs the exit callbacks first. The C runtime is torn down with _cexit only when NativeInitializedFromCctor is set,
 	/// and the native state then goes back to uninitialized so that a later load can start it
 	/// again.
 	/// </summary>
@@ -456,20 +456,20 @@ internal partial class Module1
 	internal unsafe static int CleanupNativeStartup(void* cookie)
 	{
 		_exit_callback();
-		fla = false;
-		if (fld)
+		PerProcessInitialized = false;
+		if (NativeInitializedFromCctor)
 		{
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-			fld = false;
+			NativeInitializedFromCctor = false;
 		}
-		flg = false;
+		NativeInitialized = false;
 		return 0;
 	}
 
 	/// <summary>
-	/// The guard keeps this body to one run. flb counts loads, and only the last unload, the one
-	/// that brings flb to 0, calls ijq after the app exit callback.
+	/// The guard keeps this body to one run. LoadedDomainCount counts loads, and only the last unload, the one
+	/// that brings LoadedDomainCount to 0, calls UninitializeDefaultDomain after the app exit callback.
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
@@ -478,11 +478,11 @@ internal partial class Module1
 	{
 		if (UnloadEventsRegistered != 0 && Interlocked.Exchange(ref ExitGuard, 1) == 0)
 		{
-			bool lastUnload = 0 == Interlocked.Decrement(ref flb);
+			bool lastUnload = 0 == Interlocked.Decrement(ref LoadedDomainCount);
 			RunAppExitCallback();
 			if (lastUnload)
 			{
-				ijq();
+				UninitializeDefaultDomain();
 			}
 		}
 	}
@@ -498,11 +498,11 @@ internal partial class Module1
 	{
 		try
 		{
-			bool lastUnload = 0 == Interlocked.Decrement(ref flb);
+			bool lastUnload = 0 == Interlocked.Decrement(ref LoadedDomainCount);
 			RunAppExitCallback();
 			if (lastUnload)
 			{
-				ijq();
+				UninitializeDefaultDomain();
 			}
 		}
 		catch (Exception nestedException)
@@ -550,10 +550,10 @@ internal partial class Module1
 			}
 			finally
 			{
-				Interlocked.Increment(ref flb);
+				Interlocked.Increment(ref LoadedDomainCount);
 				initialized = true;
 			}
-			ijn(support);
+			LanguageSupport_InitializeModule(support);
 		}
 		catch (Exception ex)
 		{
@@ -632,7 +632,7 @@ internal partial class Module1
 	internal unsafe static void SetManagedHandleValue(object value)
 	{
 		ManagedHandleValue = null;
-		ikc(value);
+		SetManagedHandleTarget(value);
 	}
 
 	[SecurityCritical]
@@ -640,7 +640,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool HasManagedHandle()
 	{
-		return ikd() != null;
+		return GetManagedHandleTarget() != null;
 	}
 
 	/// <summary>
@@ -663,10 +663,10 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static void ReleaseManagedHandleRef()
 	{
-		// When the last reference is dropped, ike is called.
+		// When the last reference is dropped, FreeManagedHandle is called.
 		if (--ManagedHandleRefCount == 0)
 		{
-			ike();
+			FreeManagedHandle();
 		}
 	}
 
@@ -674,14 +674,14 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static void EnterHandleLock()
 	{
-		Monitor.Enter(ikd());
+		Monitor.Enter(GetManagedHandleTarget());
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ExitHandleLock()
 	{
-		Monitor.Exit(ikd());
+		Monitor.Exit(GetManagedHandleTarget());
 	}
 
 	/// <summary>
@@ -746,9 +746,9 @@ internal partial class Module1
 		if (EnsureManagedHandle() == flag)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(256);
-			fnd = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
-			fnh = fnd;
-			fne = 32UL;
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32UL;
 			result = 1;
 		}
 		return result;

@@ -26,7 +26,7 @@ internal partial class Module1
 
     internal static unsafe void ReleaseStringBuffer(CPdfStringBuffer* buffer)
     {
-        fse((StringBufferHandle* )buffer);
+        StringBufferHandle_Release((StringBufferHandle* )buffer);
     }
 
     /// <summary>
@@ -229,12 +229,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs ily on the sequence first. Bit 0 of flags then also frees its 24-byte block. The
+    /// Runs CPdfActionSequence_Destruct on the sequence first. Bit 0 of flags then also frees its 24-byte block. The
     /// returned pointer is dangling when that bit was set.
     /// </summary>
     internal static unsafe void* ReleaseActionSequence(CPdfActionSequence* sequence, uint flags)
     {
-        ily(sequence);
+        CPdfActionSequence_Destruct(sequence);
         if (((uint )flags & 1U) != 0U)
         {
             delete((void* )sequence, (ulong )24L);
@@ -273,7 +273,7 @@ internal partial class Module1
 
     internal static unsafe void ReleaseAsciiStringBuffer(CPdfAsciiStringBuffer* buffer)
     {
-        fxf((AsciiStringBufferHandle* )buffer);
+        AsciiStringBufferHandle_Release((AsciiStringBufferHandle* )buffer);
     }
 
     /// <summary>
@@ -326,7 +326,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HasFormFieldFlag(CPdfFormField* field, int mask)
     {
-        return itt(field, mask) == mask;
+        return CPdfFormField_GetMaskedFlags(field, mask) == mask;
     }
 
     /// <summary>
@@ -335,12 +335,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FailIndirectObjectParse(CPdfIndirectObject* indirectObject, CPdfParser* parser)
     {
-        itw(parser, -999);
+        CPdfParser_StopWithError(parser, -999);
     }
 
     internal static unsafe void FailIndirectObjectParseCopy(CPdfIndirectObject* indirectObject, CPdfParser* parser)
     {
-        itw(parser, -999);
+        CPdfParser_StopWithError(parser, -999);
     }
 
     internal static uint ComposeFourCC3(byte b0, byte b1, byte b2, byte b3)
@@ -350,17 +350,17 @@ internal partial class Module1
 
     internal static unsafe void ReleaseTextSegment(TextSegmentHandle* segment)
     {
-        fxu((HandleWrapper* )segment);
+        HandleWrapper_Release((HandleWrapper* )segment);
     }
 
     internal static unsafe void ReleaseCoreHandle(CoreHandle* handle)
     {
-        fxu((HandleWrapper* )handle);
+        HandleWrapper_Release((HandleWrapper* )handle);
     }
 
     internal static unsafe void ReleaseDvHandle(DvHandle* handle)
     {
-        fxu((HandleWrapper* )handle);
+        HandleWrapper_Release((HandleWrapper* )handle);
     }
 
     internal static unsafe CPdfAnnotation* GetAnnotationPointer(AnnotationHandle* handle)
@@ -481,7 +481,7 @@ internal partial class Module1
 
     internal static unsafe void ReleaseHandleWrapper(HandleWrapper* wrapper)
     {
-        fxu(wrapper);
+        HandleWrapper_Release(wrapper);
     }
 
     internal static unsafe void FreeObjectIdentifierArray(ObjectIdentifierArray* array)
@@ -926,12 +926,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs fvx first. Bit 0 of flags also frees the 8-byte handle block, which leaves the returned
+    /// Runs FormFieldHandle_Release first. Bit 0 of flags also frees the 8-byte handle block, which leaves the returned
     /// pointer dangling.
     /// </summary>
     internal static unsafe void* DisposeFormFieldHandle(FormFieldHandle* handle, uint flags)
     {
-        fvx(handle);
+        FormFieldHandle_Release(handle);
         if (((uint )flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
@@ -970,11 +970,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Passes false for ggl's fourth argument and forwards everything else unchanged.
+    /// Passes false for CPdfEventHandler_Create's fourth argument and forwards everything else unchanged.
     /// </summary>
     internal static unsafe int CreateEventHandlerDefault(PDF.Environment environment, CPdfDocument* document, [MarshalAs(UnmanagedType.U1)] bool postponeInitScripts, CPdfEventHandler** result)
     {
-        return ggl(environment, document, postponeInitScripts, false, result);
+        return CPdfEventHandler_Create(environment, document, postponeInitScripts, false, result);
     }
 
     /// <summary>
@@ -1087,11 +1087,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs gbv, then frees the 8-byte block only when bit 0 of flags is set.
+    /// Runs EventHandle_Release, then frees the 8-byte block only when bit 0 of flags is set.
     /// </summary>
     internal static unsafe void* DisposeEventHandle(EventHandle* handle, uint flags)
     {
-        gbv(handle);
+        EventHandle_Release(handle);
         if (((uint )flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
@@ -1133,7 +1133,7 @@ internal partial class Module1
 
     internal static unsafe void ReleaseArgumentList(xfa.fc.ArgumentList* list)
     {
-        gke((ArgumentListHandle* )list);
+        ArgumentListHandle_Release((ArgumentListHandle* )list);
     }
 
     internal static unsafe CPdfJSValue* GetJsValueHandle(JsValueHandle* handle)
@@ -1158,11 +1158,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs ghp, then frees the 8-byte handle only when bit 0 of flags is set.
+    /// Runs JsValueHandle_Release, then frees the 8-byte handle only when bit 0 of flags is set.
     /// </summary>
     internal static unsafe void* DisposeJsValueHandle(JsValueHandle* handle, uint flags)
     {
-        ghp(handle);
+        JsValueHandle_Release(handle);
         if (((uint )flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
@@ -1172,11 +1172,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs gki, then frees the 8-byte handle only when bit 0 of flags is set.
+    /// Runs SxHandle_Release, then frees the 8-byte handle only when bit 0 of flags is set.
     /// </summary>
     internal static unsafe void* DisposeSxHandle(SxHandle* handle, uint flags)
     {
-        gki(handle);
+        SxHandle_Release(handle);
         if (((uint )flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
@@ -1192,12 +1192,12 @@ internal partial class Module1
 
     internal static unsafe void ReleaseTjTree(TjTreeHandle* tree)
     {
-        gmb((TreeHandle* )tree);
+        TreeHandle_Release((TreeHandle* )tree);
     }
 
     internal static unsafe void ReleaseTkTree(TkTreeHandle* tree)
     {
-        gmb((TreeHandle* )tree);
+        TreeHandle_Release((TreeHandle* )tree);
     }
 
     internal static unsafe CPdfSimpleObject* GetSimpleObjectPointer(SimpleObjectHandle* handle)
@@ -1256,11 +1256,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Moves one node forward through gmc whatever step says; step is never read.
+    /// Moves one node forward through GetNextTreeNode whatever step says; step is never read.
     /// </summary>
     internal static unsafe TreeHandle.TreeCursorHandle* AdvanceTreeIterator(TreeHandle.TreeCursorHandle* cursor, int step)
     {
-        *(long*) cursor = gmc(*(long*) cursor);
+        *(long*) cursor = GetNextTreeNode(*(long*) cursor);
         return cursor;
     }
 
@@ -1338,7 +1338,7 @@ internal partial class Module1
 
     internal static unsafe void ReleaseTreeNodes(TreeHandle* tree)
     {
-        gmb(tree);
+        TreeHandle_Release(tree);
     }
 
     /// <summary>

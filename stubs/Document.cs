@@ -105,7 +105,7 @@ internal partial class Module1
     /// Opens the document in a task of the stand-in; the result is written to *result and the
     /// observer is told the result code when the task ends.
     /// </summary>
-    internal static unsafe int gty(CPdfDocumentEnvironment* environment, ScriptHandle* path, ulong reserved, CPdfDocument** result, CPdfCancellationSignal* cancellationSignal, CPdfAsyncTaskObserver* observer, IPdfRefObject** taskHandle)
+    internal static unsafe int CPdfDocumentEnvironment_OpenDocumentAsync(CPdfDocumentEnvironment* environment, ScriptHandle* path, ulong reserved, CPdfDocument** result, CPdfCancellationSignal* cancellationSignal, CPdfAsyncTaskObserver* observer, IPdfRefObject** taskHandle)
     {
         if (path == null || result == null)
             return -996;

@@ -81,7 +81,7 @@ internal partial class Module1
     /// The event handler: its first eight bytes hold the GCHandle of the host it calls back, the next one
     /// whether a document's init scripts wait instead of running as it opens.
     /// </summary>
-    internal static unsafe int ggl(PDF.Environment environment, CPdfDocument* document, bool postponeInitScripts, bool reserved, CPdfEventHandler** result)
+    internal static unsafe int CPdfEventHandler_Create(PDF.Environment environment, CPdfDocument* document, bool postponeInitScripts, bool reserved, CPdfEventHandler** result)
     {
         CPdfEventHandler* handler = (CPdfEventHandler*)@new(16);
         SetHostTarget(AllocHostHandle((ByteRange*)handler), environment);

@@ -197,8 +197,8 @@ public unsafe struct FuArray { }
 public unsafe struct FwArray { }
 public unsafe struct HandleWrapper
 {
-    public struct ua { }
-    public struct tz { }
+    public struct ObjectIdentifierCursor { }
+    public struct ObjectIdentifierIterator { }
     public struct TNode { }
 }
 public unsafe struct IPdfAsyncTaskInternal { }
@@ -286,26 +286,26 @@ public unsafe struct aa
 {
     public struct __clr_placement_new_t { }
 }
-public unsafe struct aap { }
-public unsafe struct aax { }
-public unsafe struct aay { }
-public unsafe struct aaz { }
+public unsafe struct EventHandlerHandle { }
+public unsafe struct StandardSecurityHandlerHandle { }
+public unsafe struct SecurityHandlerHandle { }
+public unsafe struct ScriptSlotArray { }
 public unsafe struct abq { }
 public unsafe struct abr { }
 public unsafe struct abs { }
 public unsafe struct abt { }
-public unsafe struct abu { }
-public unsafe struct abv { }
-public unsafe struct abw { }
-public unsafe struct abx { }
-public unsafe struct abz { }
+public unsafe struct ConsoleTaskHandle { }
+public unsafe struct FieldsChangedTaskHandle { }
+public unsafe struct LinkAnnotationHandle { }
+public unsafe struct XfaTaskHandle { }
+public unsafe struct XfaDocumentHandle { }
 public unsafe struct ac
 {
     public struct __clr_placement_new_t { }
 }
 public unsafe struct aca { }
 public unsafe struct acb { }
-public unsafe struct ade { }
+public unsafe struct GraphicsStateArray { }
 public unsafe struct af
 {
     public struct __clr_placement_new_t { }
@@ -390,33 +390,33 @@ public unsafe struct br
 {
     public struct __clr_placement_new_t { }
 }
-public unsafe struct bx
+public unsafe struct ConsoleTaskScope
 {
     public struct __l2 { public struct CConsoleTask { } }
 }
-public unsafe struct cj
+public unsafe struct FieldsChangedTaskScope
 {
     public struct __l2 { public struct CFieldsChangedTask { } }
 }
 public unsafe struct dk { }
 public unsafe struct dl { }
-public unsafe struct ek { }
-public unsafe struct eq { }
-public unsafe struct es { }
-public unsafe struct ev { }
+public unsafe struct FileHandle { }
+public unsafe struct TempEnvironmentHandle { }
+public unsafe struct DocumentEnvironmentHandle { }
+public unsafe struct ConsoleExecEventHandle { }
 public unsafe struct ew { }
 public unsafe struct fi { }
 public unsafe struct fj { }
 public unsafe struct fk { }
-public unsafe struct fo { }
-public unsafe struct fp { }
-public unsafe struct fz
+public unsafe struct SignatureArray { }
+public unsafe struct SignatureValueHandle { }
+public unsafe struct TreeBase
 {
-    public struct ga { }
+    public struct TreeBaseIterator { }
     public struct TNode { }
 }
 public unsafe struct gc { }
-public unsafe struct gd { }
+public unsafe struct FilterHandle { }
 public unsafe struct j
 {
     public struct __clr_placement_new_t { }
@@ -426,12 +426,12 @@ public unsafe struct kg { }
 public unsafe struct kh { }
 public unsafe struct ki { }
 public unsafe struct kj { }
-public unsafe struct ks { }
-public unsafe struct ku { }
-public unsafe struct kv { }
-public unsafe struct ky { }
-public unsafe struct la { }
-public unsafe struct le { }
+public unsafe struct OptionalContentConfigurationHandle { }
+public unsafe struct OcgTreeHandle { }
+public unsafe struct OcgTreeArray { }
+public unsafe struct BitmapImplHandle { }
+public unsafe struct LoadPageLayoutTaskHandle { }
+public unsafe struct LogicalStructureFragmentHandle { }
 public unsafe struct lh
 {
     public struct Node { }
@@ -443,52 +443,52 @@ public unsafe struct lk
     public struct Node { }
 }
 public unsafe struct lo { }
-public unsafe struct lq { }
-public unsafe struct lt { }
+public unsafe struct PageLayoutHandle { }
+public unsafe struct VariableTextBlockHandle { }
 public unsafe struct mc { }
-public unsafe struct mm { }
-public unsafe struct mn { }
-public unsafe struct my { }
-public unsafe struct ng { }
+public unsafe struct PdfDocumentHandle { }
+public unsafe struct FormContentLayoutHandle { }
+public unsafe struct ContentStreamElementHandle { }
+public unsafe struct DictionaryHandle { }
 public unsafe struct nj { }
 public unsafe struct nn { }
-public unsafe struct rk { }
-public unsafe struct rm { }
-public unsafe struct rt { }
+public unsafe struct EventResultHandlerHandle { }
+public unsafe struct AsyncTaskHandle { }
+public unsafe struct OutlineItemSlotArray { }
 public unsafe struct u
 {
     public struct __clr_placement_new_t { }
 }
-public unsafe struct ub { }
-public unsafe struct uf { }
-public unsafe struct ug { }
+public unsafe struct OptionalContentGroupHandle { }
+public unsafe struct OutlineItemHandle { }
+public unsafe struct ImageLayoutHandle { }
 public unsafe struct ui { }
-public unsafe struct uj { }
+public unsafe struct CancellationSignalImplHandle { }
 public unsafe struct uk { }
-public unsafe struct um
+public unsafe struct FragmentRangeCollection
 {
     public struct Iterator { }
     public struct ConstIterator { }
     public struct Node { }
 }
-public unsafe struct un
+public unsafe struct QuadrilateralCollection
 {
     public struct Iterator { }
     public struct ConstIterator { }
     public struct Node { }
 }
-public unsafe struct uz { }
-public unsafe struct va { }
-public unsafe struct vb { }
-public unsafe struct vd { }
-public unsafe struct vj { }
-public unsafe struct vl { }
-public unsafe struct vm { }
+public unsafe struct OptionalContentHandle { }
+public unsafe struct PageRangeArray { }
+public unsafe struct ProgressListenerHandle { }
+public unsafe struct CancellationSignalHandle { }
+public unsafe struct PageRichTextHandle { }
+public unsafe struct AnnotationArray { }
+public unsafe struct PageHandle { }
 public unsafe struct wu { }
-public unsafe struct wv { }
-public unsafe struct ww { }
-public unsafe struct wx { }
-public unsafe struct xb { }
+public unsafe struct DocumentEnvironmentImplHandle { }
+public unsafe struct TaskHandlePointer { }
+public unsafe struct TextRecognizerHandle { }
+public unsafe struct XfaEventHandlerHandle { }
 
 namespace std
 {

@@ -390,7 +390,7 @@ internal partial class Module1
     /// <summary>
     /// Constructs a progress listener: the memory stands for the caller's progress sink.
     /// </summary>
-    internal static unsafe CPdfProgressListenerImpl* gvd(CPdfProgressListenerImpl* listener, IProgress<float> progress, int reserved)
+    internal static unsafe CPdfProgressListenerImpl* CPdfProgressListenerImpl_Construct(CPdfProgressListenerImpl* listener, IProgress<float> progress, int reserved)
     {
         if (progress != null)
             Attach(listener, progress);
