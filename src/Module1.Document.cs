@@ -10,9 +10,9 @@ internal partial class Module1
     /// Placement form: nothing is allocated, and the given address is returned unchanged so
     /// construction happens in caller-owned memory. The size argument is ignored.
     /// </summary>
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, aj.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, aj.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
     /// <summary>
     /// Combines four bytes with the first byte most significant. For example, 0x12, 0x34, 0x56,
@@ -27,7 +27,7 @@ internal partial class Module1
     /// on to the per-item overload. A null sequence does nothing, and an empty sequence does
     /// nothing after the first MoveNext.
     /// </summary>
-    internal unsafe static void NotifyConfigurationChanged(CPdfOptionalContentObserver* a, IEnumerable<PDF.OptionalContent.Item> items)
+    internal unsafe static void NotifyConfigurationChanged(CPdfOptionalContentObserver* observer, IEnumerable<PDF.OptionalContent.Item> items)
     {
         if (items != null)
         {
@@ -37,68 +37,68 @@ internal partial class Module1
                 do
                 {
                     enumerator.Current!.OnConfigurationChanged();
-                    NotifyConfigurationChanged(a, enumerator.Current!);
+                    NotifyConfigurationChanged(observer, enumerator.Current!);
                 }
                 while (enumerator.MoveNext());
             }
         }
     }
-    internal unsafe static HandleWrapper.ObjectIdentifierCursor* CopyHandleValue(HandleWrapper.ObjectIdentifierIterator* a, HandleWrapper.ObjectIdentifierCursor* b)
+    internal unsafe static HandleWrapper.ObjectIdentifierCursor* CopyHandleValue(HandleWrapper.ObjectIdentifierIterator* iterator, HandleWrapper.ObjectIdentifierCursor* cursor)
     {
-        *(long*)b = *(long*)a;
-        return b;
+        *(long*)cursor = *(long*)iterator;
+        return cursor;
     }
-    internal unsafe static CPdfObjectIdentifier* DerefNodePointer(HandleWrapper.ObjectIdentifierCursor* a)
+    internal unsafe static CPdfObjectIdentifier* DerefNodePointer(HandleWrapper.ObjectIdentifierCursor* cursor)
     {
-        return *(CPdfObjectIdentifier**)a;
+        return *(CPdfObjectIdentifier**)cursor;
     }
     /// <summary>
     /// Iterators are compared only by the 8-byte node pointer they hold. Two iterators are equal
     /// exactly when they point at the same node.
     /// </summary>
-    internal unsafe static bool IteratorsDiffer(HandleWrapper.ObjectIdentifierCursor* a, HandleWrapper.ObjectIdentifierCursor* it)
+    internal unsafe static bool IteratorsDiffer(HandleWrapper.ObjectIdentifierCursor* cursor, HandleWrapper.ObjectIdentifierCursor* it)
     {
-        return *(long*)a != *(long*)it;
+        return *(long*)cursor != *(long*)it;
     }
     /// <summary>
     /// Advances by replacing the stored node pointer with the successor returned by the native step
     /// function. The int argument does not affect the result.
     /// </summary>
-    internal unsafe static HandleWrapper.ObjectIdentifierCursor* IncrementNodeIterator(HandleWrapper.ObjectIdentifierCursor* a, int A_0)
+    internal unsafe static HandleWrapper.ObjectIdentifierCursor* IncrementNodeIterator(HandleWrapper.ObjectIdentifierCursor* cursor, int postfix)
     {
-        *(long*)a = GetNextHandleWrapperNode(*(long*)a);
-        return a;
+        *(long*)cursor = GetNextHandleWrapperNode(*(long*)cursor);
+        return cursor;
     }
-    internal unsafe static CPdfOptionalContentGroup* ReadGroupPointer(OptionalContentGroupHandle* a)
+    internal unsafe static CPdfOptionalContentGroup* ReadGroupPointer(OptionalContentGroupHandle* slot)
     {
-        return *(CPdfOptionalContentGroup**)a;
+        return *(CPdfOptionalContentGroup**)slot;
     }
-    internal unsafe static OptionalContentGroupHandle* ClearGroupPointer(OptionalContentGroupHandle* a)
+    internal unsafe static OptionalContentGroupHandle* ClearGroupPointer(OptionalContentGroupHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
     [SecuritySafeCritical]
 
 
-    internal unsafe static WeakReference<PDF.OptionalContent> ReadOptionalContentWeakRef(UnicodeCell* a)
+    internal unsafe static WeakReference<PDF.OptionalContent> ReadOptionalContentWeakRef(UnicodeCell* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        return (WeakReference<PDF.OptionalContent>)gCHandle.Target;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        return (WeakReference<PDF.OptionalContent>)gcHandle.Target;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static UnicodeCell* WriteOptionalContentWeakRef(UnicodeCell* a, WeakReference<PDF.OptionalContent> t)
+    internal unsafe static UnicodeCell* WriteOptionalContentWeakRef(UnicodeCell* slot, WeakReference<PDF.OptionalContent> reference)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Target = t;
-        return a;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Target = reference;
+        return slot;
     }
     /// <summary>
     /// Frees the GCHandle kept in the slot and then zeroes the slot. Zeroing leaves no stale handle
@@ -110,346 +110,346 @@ internal partial class Module1
     [DebuggerStepThrough]
 
 
-    internal unsafe static void FreeOptionalContentHandle(UnicodeCell* a)
+    internal unsafe static void FreeOptionalContentHandle(UnicodeCell* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Free();
-        *(long*)a = 0L;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Free();
+        *(long*)slot = 0L;
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
 
 
-    internal unsafe static UnicodeCell* AllocOptionalContentHandle(UnicodeCell* a)
+    internal unsafe static UnicodeCell* AllocOptionalContentHandle(UnicodeCell* slot)
     {
-        IntPtr intPtr = (nint)GCHandle.Alloc(null);
-        *(long*)a = (long)intPtr.ToPointer();
-        return a;
+        IntPtr handle = (nint)GCHandle.Alloc(null);
+        *(long*)slot = (long)handle.ToPointer();
+        return slot;
     }
     /// <summary>
     /// Zeroing the handle gives the empty or end value that comparisons test against.
     /// </summary>
-    internal unsafe static HandleWrapper.ObjectIdentifierIterator* ClearTreeHandle(CoreHandle* a, HandleWrapper.ObjectIdentifierIterator* b)
+    internal unsafe static HandleWrapper.ObjectIdentifierIterator* ClearTreeHandle(CoreHandle* tree, HandleWrapper.ObjectIdentifierIterator* iterator)
     {
-        *(long*)b = 0L;
-        return b;
+        *(long*)iterator = 0L;
+        return iterator;
     }
-    internal unsafe static CPdfOCGTree* ReadOcgTreePointer(OcgTreeHandle* a)
+    internal unsafe static CPdfOCGTree* ReadOcgTreePointer(OcgTreeHandle* slot)
     {
-        return *(CPdfOCGTree**)a;
+        return *(CPdfOCGTree**)slot;
     }
-    internal unsafe static OcgTreeHandle* ClearOcgTreePointer(OcgTreeHandle* a)
+    internal unsafe static OcgTreeHandle* ClearOcgTreePointer(OcgTreeHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
     /// <summary>
     /// Computes the address of element number position in an array of 8-byte entries whose base
     /// pointer is stored at the start of the slot. For example, a base of 0x1000 and position 3
     /// give 0x1018. No bounds are checked, so position must be below the element count.
     /// </summary>
-    internal unsafe static OcgTreeHandle* OffsetOcgTreeSlot(OcgTreeArray* a, ulong position)
+    internal unsafe static OcgTreeHandle* OffsetOcgTreeSlot(OcgTreeArray* array, ulong position)
     {
-        return (OcgTreeHandle*)((long)(position * 8) + *(long*)a);
+        return (OcgTreeHandle*)((long)(position * 8) + *(long*)array);
     }
     /// <summary>
     /// Points the iterator at the given node. The tree argument is not read.
     /// </summary>
-    internal unsafe static HandleWrapper.ObjectIdentifierCursor* SetNodeIteratorTarget(HandleWrapper.ObjectIdentifierCursor* a, HandleWrapper* tree, HandleWrapper.TNode* node)
+    internal unsafe static HandleWrapper.ObjectIdentifierCursor* SetNodeIteratorTarget(HandleWrapper.ObjectIdentifierCursor* cursor, HandleWrapper* tree, HandleWrapper.TNode* node)
     {
-        *(long*)a = (long)node;
-        return a;
+        *(long*)cursor = (long)node;
+        return cursor;
     }
-    internal unsafe static HandleWrapper.ObjectIdentifierIterator* ClearNodeHandle(HandleWrapper* a, HandleWrapper.ObjectIdentifierIterator* b)
+    internal unsafe static HandleWrapper.ObjectIdentifierIterator* ClearNodeHandle(HandleWrapper* tree, HandleWrapper.ObjectIdentifierIterator* iterator)
     {
-        *(long*)b = 0L;
-        return b;
+        *(long*)iterator = 0L;
+        return iterator;
     }
-    internal unsafe static OcgTreeHandle* OffsetOcgTreeSlotAlt(OcgTreeArray* a, ulong position)
+    internal unsafe static OcgTreeHandle* OffsetOcgTreeSlotAlt(OcgTreeArray* array, ulong position)
     {
-        return (OcgTreeHandle*)((long)(position * 8) + *(long*)a);
+        return (OcgTreeHandle*)((long)(position * 8) + *(long*)array);
     }
-    internal unsafe static HandleWrapper.ObjectIdentifierIterator* SetNodeHandleTarget(HandleWrapper.ObjectIdentifierIterator* a, HandleWrapper* tree, HandleWrapper.TNode* node)
+    internal unsafe static HandleWrapper.ObjectIdentifierIterator* SetNodeHandleTarget(HandleWrapper.ObjectIdentifierIterator* iterator, HandleWrapper* tree, HandleWrapper.TNode* node)
     {
-        *(long*)a = (long)node;
-        return a;
+        *(long*)iterator = (long)node;
+        return iterator;
     }
     /// <summary>
     /// Matching placement delete: it must not free anything, because the placement form never
     /// allocated.
     /// </summary>
-    internal static unsafe void delete(void* A_0, void* A_1, bd.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, bd.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bd.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, bd.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
     internal static uint PackBigEndianUInt32Alt(byte b0, byte b1, byte b2, byte b3)
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static CPdfOutlineItem* ReadOutlineItemPointer(OutlineItemHandle* a)
+    internal unsafe static CPdfOutlineItem* ReadOutlineItemPointer(OutlineItemHandle* slot)
     {
-        return *(CPdfOutlineItem**)a;
+        return *(CPdfOutlineItem**)slot;
     }
-    internal unsafe static OutlineItemHandle* ClearOutlineItemPointer(OutlineItemHandle* a)
+    internal unsafe static OutlineItemHandle* ClearOutlineItemPointer(OutlineItemHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
     /// <summary>
     /// Same 8-byte stride addressing as the other slot helpers: position 2 lands 16 bytes past the
     /// stored base. No bounds are checked.
     /// </summary>
-    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlot(OutlineItemSlotArray* a, ulong position)
+    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlot(OutlineItemSlotArray* array, ulong position)
     {
-        return (CPdfOutlineItem**)((long)(position * 8) + *(long*)a);
+        return (CPdfOutlineItem**)((long)(position * 8) + *(long*)array);
     }
-    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlotAlt(OutlineItemSlotArray* a, ulong position)
+    internal unsafe static CPdfOutlineItem** OffsetOutlineItemSlotAlt(OutlineItemSlotArray* array, ulong position)
     {
-        return (CPdfOutlineItem**)((long)(position * 8) + *(long*)a);
+        return (CPdfOutlineItem**)((long)(position * 8) + *(long*)array);
     }
-    internal static unsafe void delete(void* A_0, void* A_1, bo.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, bo.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bo.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, bo.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
     internal static uint PackBigEndianUInt32Alt2(byte b0, byte b1, byte b2, byte b3)
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static CPdfLayoutRoot* ToLayoutRoot(CPdfLayoutElement* a)
+    internal unsafe static CPdfLayoutRoot* ToLayoutRoot(CPdfLayoutElement* element)
     {
-        return CPdfLayoutElement_AsLayoutRoot(a);
+        return CPdfLayoutElement_AsLayoutRoot(element);
     }
     /// <summary>
     /// Passes a null style, so the block is requested without a rich text style. The styled
     /// overload below passes its own style.
     /// </summary>
-    internal unsafe static int GetTextBlock(CPdfLayoutRoot* a, CPdfVariableTextBlock** result)
+    internal unsafe static int GetTextBlock(CPdfLayoutRoot* root, CPdfVariableTextBlock** result)
     {
-        return CPdfLayoutRoot_GetTextBlock(a, null, result);
+        return CPdfLayoutRoot_GetTextBlock(root, null, result);
     }
-    internal unsafe static int GetStyledTextBlock(CPdfLayoutRoot* a, CPdfRichTextStyle* style, CPdfVariableTextBlock** result)
+    internal unsafe static int GetStyledTextBlock(CPdfLayoutRoot* root, CPdfRichTextStyle* style, CPdfVariableTextBlock** result)
     {
-        return CPdfLayoutRoot_GetTextBlock(a, style, result);
+        return CPdfLayoutRoot_GetTextBlock(root, style, result);
     }
-    internal unsafe static CPdfRichTextStyle* ReadRichTextStyle(CPdfRichTextElementExtension* a)
+    internal unsafe static CPdfRichTextStyle* ReadRichTextStyle(CPdfRichTextElementExtension* extension)
     {
-        return *(CPdfRichTextStyle**)a;
+        return *(CPdfRichTextStyle**)extension;
     }
-    internal unsafe static int BindImageXObject(CPdfImageLayout* a, CPdfObjectIdentifier* id)
+    internal unsafe static int BindImageXObject(CPdfImageLayout* layout, CPdfObjectIdentifier* id)
     {
-        return CPdfXObjectLayout_BindXObject((CPdfXObjectLayout*)a, id);
+        return CPdfXObjectLayout_BindXObject((CPdfXObjectLayout*)layout, id);
     }
     /// <summary>
     /// Binds using a default-initialized pixel format value.
     /// </summary>
-    internal unsafe static int BindBitmapImage(CPdfImageLayout* a, TPdfBitmap* bmp)
+    internal unsafe static int BindBitmapImage(CPdfImageLayout* layout, TPdfBitmap* bmp)
     {
-        return CPdfImageLayout_BindBitmap(a, default(TPdfPixelFormat), bmp);
+        return CPdfImageLayout_BindBitmap(layout, default(TPdfPixelFormat), bmp);
     }
     /// <summary>
     /// Writes over the whole current range, from 0 up to the length reported by the native call, so
     /// the existing contents are replaced by the text.
     /// </summary>
-    internal unsafe static int WriteTextBlock(CPdfVariableTextBlock* a, ScriptHandle* text, bool useSoftBreaks)
+    internal unsafe static int WriteTextBlock(CPdfVariableTextBlock* block, ScriptHandle* text, bool useSoftBreaks)
     {
-        return CPdfVariableTextBlock_ReplaceText(a, 0uL, CPdfVariableTextBlock_GetLength(a), text, 0L, useSoftBreaks);
+        return CPdfVariableTextBlock_ReplaceText(block, 0uL, CPdfVariableTextBlock_GetLength(block), text, 0L, useSoftBreaks);
     }
-    internal unsafe static CPdfImageLayout* ReadImageLayout(ImageLayoutHandle* a)
+    internal unsafe static CPdfImageLayout* ReadImageLayout(ImageLayoutHandle* slot)
     {
-        return *(CPdfImageLayout**)a;
+        return *(CPdfImageLayout**)slot;
     }
-    internal unsafe static ImageLayoutHandle* ClearImageLayout(ImageLayoutHandle* a)
+    internal unsafe static ImageLayoutHandle* ClearImageLayout(ImageLayoutHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static CPdfVariableTextBlock* ReadTextBlock(VariableTextBlockHandle* a)
+    internal unsafe static CPdfVariableTextBlock* ReadTextBlock(VariableTextBlockHandle* slot)
     {
-        return *(CPdfVariableTextBlock**)a;
+        return *(CPdfVariableTextBlock**)slot;
     }
-    internal unsafe static VariableTextBlockHandle* ClearTextBlock(VariableTextBlockHandle* a)
+    internal unsafe static VariableTextBlockHandle* ClearTextBlock(VariableTextBlockHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static CPdfFormContentLayout* ReadFormContentLayout(FormContentLayoutHandle* a)
+    internal unsafe static CPdfFormContentLayout* ReadFormContentLayout(FormContentLayoutHandle* slot)
     {
-        return *(CPdfFormContentLayout**)a;
+        return *(CPdfFormContentLayout**)slot;
     }
-    internal unsafe static FormContentLayoutHandle* ClearFormContentLayout(FormContentLayoutHandle* a)
+    internal unsafe static FormContentLayoutHandle* ClearFormContentLayout(FormContentLayoutHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static mc* ResolveContentLayout(mc* a)
+    internal unsafe static mc* ResolveContentLayout(mc* layout)
     {
-        return lhd(a);
+        return lhd(layout);
     }
-    internal unsafe static mc* ReadContentHandle(nj* a)
+    internal unsafe static mc* ReadContentHandle(nj* slot)
     {
-        return *(mc**)a;
+        return *(mc**)slot;
     }
     /// <summary>
     /// Element address is base plus position times 8. The position must be within the native array.
     /// </summary>
-    internal unsafe static nj* OffsetIterationSlot(nn* a, ulong position)
+    internal unsafe static nj* OffsetIterationSlot(nn* array, ulong position)
     {
-        return (nj*)((long)(position * 8) + *(long*)a);
+        return (nj*)((long)(position * 8) + *(long*)array);
     }
-    internal unsafe static nj* OffsetIterationSlotAlt(nn* a, ulong position)
+    internal unsafe static nj* OffsetIterationSlotAlt(nn* array, ulong position)
     {
-        return (nj*)((long)(position * 8) + *(long*)a);
+        return (nj*)((long)(position * 8) + *(long*)array);
     }
-    internal static unsafe void delete(void* A_0, void* A_1, bk.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, bk.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bk.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, bk.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
-    internal unsafe static void ReleaseGraphicsHandle(jg* a)
+    internal unsafe static void ReleaseGraphicsHandle(jg* graphics)
     {
-        uk_Release((uk*)a);
+        uk_Release((uk*)graphics);
     }
-    internal unsafe static void ReleaseBufferHandle(ui* a)
+    internal unsafe static void ReleaseBufferHandle(ui* buffer)
     {
-        uk_Release((uk*)a);
+        uk_Release((uk*)buffer);
     }
     internal static uint PackBigEndianUInt32Alt3(byte b0, byte b1, byte b2, byte b3)
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static CPdfCancellationSignalImpl* ReadCancellationSignal(CancellationSignalImplHandle* a)
+    internal unsafe static CPdfCancellationSignalImpl* ReadCancellationSignal(CancellationSignalImplHandle* slot)
     {
-        return *(CPdfCancellationSignalImpl**)a;
+        return *(CPdfCancellationSignalImpl**)slot;
     }
-    internal unsafe static CancellationSignalImplHandle* WriteCancellationSignal(CancellationSignalImplHandle* a, CPdfCancellationSignalImpl* obj)
+    internal unsafe static CancellationSignalImplHandle* WriteCancellationSignal(CancellationSignalImplHandle* slot, CPdfCancellationSignalImpl* obj)
     {
-        *(long*)a = (long)obj;
-        return a;
+        *(long*)slot = (long)obj;
+        return slot;
     }
     [SecuritySafeCritical]
 
 
-    internal unsafe static ValueType ReadValueTypeRef(PageUnit* a)
+    internal unsafe static ValueType ReadValueTypeRef(PageUnit* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        return (ValueType)gCHandle.Target;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        return (ValueType)gcHandle.Target;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static PageUnit* WriteValueTypeRef(PageUnit* a, ValueType t)
+    internal unsafe static PageUnit* WriteValueTypeRef(PageUnit* slot, ValueType value)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Target = t;
-        return a;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Target = value;
+        return slot;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static void FreeValueTypeRef(PageUnit* a)
+    internal unsafe static void FreeValueTypeRef(PageUnit* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Free();
-        *(long*)a = 0L;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Free();
+        *(long*)slot = 0L;
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
 
 
-    internal unsafe static PageUnit* AllocValueTypeRef(PageUnit* a)
+    internal unsafe static PageUnit* AllocValueTypeRef(PageUnit* slot)
     {
-        IntPtr intPtr = (nint)GCHandle.Alloc(null);
-        *(long*)a = (long)intPtr.ToPointer();
-        return a;
+        IntPtr handle = (nint)GCHandle.Alloc(null);
+        *(long*)slot = (long)handle.ToPointer();
+        return slot;
     }
-    internal unsafe static void ReleaseNativeBuffer(uk* a)
+    internal unsafe static void ReleaseNativeBuffer(uk* buffer)
     {
-        uk_Release(a);
+        uk_Release(buffer);
     }
-    internal static unsafe void delete(void* A_0, void* A_1, ac.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, ac.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, ac.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, ac.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
     internal static uint PackBigEndianUInt32Alt4(byte b0, byte b1, byte b2, byte b3)
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static CPdfLogicalStructureFragment.Range* ReadFragmentRange(FragmentRangeCollection.ConstIterator* a)
+    internal unsafe static CPdfLogicalStructureFragment.Range* ReadFragmentRange(FragmentRangeCollection.ConstIterator* iterator)
     {
-        return *(CPdfLogicalStructureFragment.Range**)a;
+        return *(CPdfLogicalStructureFragment.Range**)iterator;
     }
-    internal unsafe static bool ConstIteratorsDiffer(FragmentRangeCollection.ConstIterator* a, FragmentRangeCollection.ConstIterator* it)
+    internal unsafe static bool ConstIteratorsDiffer(FragmentRangeCollection.ConstIterator* iterator, FragmentRangeCollection.ConstIterator* it)
     {
-        return *(long*)a != *(long*)it;
+        return *(long*)iterator != *(long*)it;
     }
-    internal unsafe static FragmentRangeCollection.ConstIterator* AssignConstIteratorFromIterator(FragmentRangeCollection.ConstIterator* a, FragmentRangeCollection.Iterator* it)
+    internal unsafe static FragmentRangeCollection.ConstIterator* AssignConstIteratorFromIterator(FragmentRangeCollection.ConstIterator* constIterator, FragmentRangeCollection.Iterator* it)
     {
-        *(long*)a = *(long*)it;
-        return a;
+        *(long*)constIterator = *(long*)it;
+        return constIterator;
     }
     /// <summary>
     /// Resets to the zero value, which is the value compared against when iteration ends.
     /// </summary>
-    internal unsafe static FragmentRangeCollection.Iterator* ResetIterator(FragmentRangeCollection* a, FragmentRangeCollection.Iterator* b)
+    internal unsafe static FragmentRangeCollection.Iterator* ResetIterator(FragmentRangeCollection* collection, FragmentRangeCollection.Iterator* iterator)
     {
-        *(long*)b = 0L;
-        return b;
+        *(long*)iterator = 0L;
+        return iterator;
     }
-    internal unsafe static CPdfQuadrilateral* ReadQuadrilateral(QuadrilateralCollection.ConstIterator* a)
+    internal unsafe static CPdfQuadrilateral* ReadQuadrilateral(QuadrilateralCollection.ConstIterator* iterator)
     {
-        return *(CPdfQuadrilateral**)a;
+        return *(CPdfQuadrilateral**)iterator;
     }
-    internal unsafe static bool QuadrilateralConstIteratorsDiffer(QuadrilateralCollection.ConstIterator* a, QuadrilateralCollection.ConstIterator* it)
+    internal unsafe static bool QuadrilateralConstIteratorsDiffer(QuadrilateralCollection.ConstIterator* iterator, QuadrilateralCollection.ConstIterator* it)
     {
-        return *(long*)a != *(long*)it;
+        return *(long*)iterator != *(long*)it;
     }
-    internal unsafe static QuadrilateralCollection.ConstIterator* AssignQuadrilateralConstIterator(QuadrilateralCollection.ConstIterator* a, QuadrilateralCollection.Iterator* it)
+    internal unsafe static QuadrilateralCollection.ConstIterator* AssignQuadrilateralConstIterator(QuadrilateralCollection.ConstIterator* constIterator, QuadrilateralCollection.Iterator* it)
     {
-        *(long*)a = *(long*)it;
-        return a;
+        *(long*)constIterator = *(long*)it;
+        return constIterator;
     }
-    internal unsafe static QuadrilateralCollection.Iterator* ResetQuadrilateralIterator(QuadrilateralCollection* a, QuadrilateralCollection.Iterator* b)
+    internal unsafe static QuadrilateralCollection.Iterator* ResetQuadrilateralIterator(QuadrilateralCollection* collection, QuadrilateralCollection.Iterator* iterator)
     {
-        *(long*)b = 0L;
-        return b;
+        *(long*)iterator = 0L;
+        return iterator;
     }
-    internal unsafe static FragmentRangeCollection.Iterator* SetIteratorNode(FragmentRangeCollection.Iterator* a, FragmentRangeCollection.Node* pn)
+    internal unsafe static FragmentRangeCollection.Iterator* SetIteratorNode(FragmentRangeCollection.Iterator* iterator, FragmentRangeCollection.Node* pn)
     {
-        *(long*)a = (long)pn;
-        return a;
+        *(long*)iterator = (long)pn;
+        return iterator;
     }
-    internal unsafe static QuadrilateralCollection.Iterator* SetQuadrilateralIteratorNode(QuadrilateralCollection.Iterator* a, QuadrilateralCollection.Node* pn)
+    internal unsafe static QuadrilateralCollection.Iterator* SetQuadrilateralIteratorNode(QuadrilateralCollection.Iterator* iterator, QuadrilateralCollection.Node* pn)
     {
-        *(long*)a = (long)pn;
-        return a;
+        *(long*)iterator = (long)pn;
+        return iterator;
     }
-    internal static unsafe void delete(void* A_0, void* A_1, az.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, az.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, az.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, az.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
     internal static uint PackBigEndianUInt32Alt5(byte b0, byte b1, byte b2, byte b3)
     {
@@ -460,21 +460,21 @@ internal partial class Module1
     /// With the bit clear, the memory stays with the caller, which allows teardown of an object
     /// whose storage is owned elsewhere. The same pointer is returned either way.
     /// </summary>
-    internal unsafe static void* ReleaseLock(CPdfLock* a, uint A_0)
+    internal unsafe static void* ReleaseLock(CPdfLock* syncLock, uint flags)
     {
-        CPdfLock_Destruct(a);
-        if ((A_0 & 1u) != 0)
+        CPdfLock_Destruct(syncLock);
+        if ((flags & 1u) != 0)
         {
-            delete(a, 48uL);
+            delete(syncLock, 48uL);
         }
-        return (void*)a;
+        return (void*)syncLock;
     }
-    internal static unsafe void delete(void* A_0, void* A_1, ag.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, ag.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, ag.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, ag.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
     internal static uint PackBigEndianUInt32Alt6(byte b0, byte b1, byte b2, byte b3)
     {
@@ -484,61 +484,61 @@ internal partial class Module1
     /// Same flag rule as the other release helpers, with a 96-byte block. For example, a flag of 1
     /// tears down and frees, while a flag of 0 only tears down.
     /// </summary>
-    internal unsafe static void* ReleaseDestination(CPdfDestination* a, uint A_0)
+    internal unsafe static void* ReleaseDestination(CPdfDestination* destination, uint flags)
     {
-        CPdfDestination_Destruct(a);
-        if ((A_0 & 1u) != 0)
+        CPdfDestination_Destruct(destination);
+        if ((flags & 1u) != 0)
         {
-            delete(a, 96uL);
+            delete(destination, 96uL);
         }
-        return (void*)a;
+        return (void*)destination;
     }
-    internal static unsafe void delete(void* A_0, void* A_1, bl.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, bl.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bl.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, bl.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
-    internal unsafe static void ReleaseAsyncTaskObserver(CPdfAsyncTaskObserver* a)
+    internal unsafe static void ReleaseAsyncTaskObserver(CPdfAsyncTaskObserver* observer)
     {
-        CPdfRefObjectBase_Destruct((CPdfRefObjectBase*)a);
+        CPdfRefObjectBase_Destruct((CPdfRefObjectBase*)observer);
     }
     /// <summary>
     /// Always reports ready; the data is never loaded lazily here.
     /// </summary>
-    internal unsafe static bool IsIndirectDataReady(CPdfIndirectObjectWithData* a)
+    internal unsafe static bool IsIndirectDataReady(CPdfIndirectObjectWithData* indirectObject)
     {
         return true;
     }
     /// <summary>
     /// Always returns -999 without touching the data argument.
     /// </summary>
-    internal unsafe static int ReturnUnsupportedImageData(CPdfIndirectObjectWithData* a, IPdfImageData* data)
+    internal unsafe static int ReturnUnsupportedImageData(CPdfIndirectObjectWithData* indirectObject, IPdfImageData* data)
     {
         return -999;
     }
-    internal unsafe static bool IsIndirectObjectLoaded(CPdfIndirectObjectWithData* a)
+    internal unsafe static bool IsIndirectObjectLoaded(CPdfIndirectObjectWithData* indirectObject)
     {
         return true;
     }
-    internal unsafe static void ReleaseStreamObject(CPdfStream* a)
+    internal unsafe static void ReleaseStreamObject(CPdfStream* stream)
     {
-        CPdfIndirectObjectWithData_Destruct((CPdfIndirectObjectWithData*)a);
+        CPdfIndirectObjectWithData_Destruct((CPdfIndirectObjectWithData*)stream);
     }
     internal static uint PackBigEndianUInt32Alt7(byte b0, byte b1, byte b2, byte b3)
     {
         return (((uint)b0 << 8 | b1) << 8 | b2) << 8 | b3;
     }
-    internal unsafe static void DispatchEvent(CPdfEvent* a, int A_0)
+    internal unsafe static void DispatchEvent(CPdfEvent* pdfEvent, int code)
     {
     }
     /// <summary>
     /// Returns its argument unchanged.
     /// </summary>
-    internal unsafe static CPdfDocument.PageRange* IdentityPageRange(CPdfDocument.PageRange* a)
+    internal unsafe static CPdfDocument.PageRange* IdentityPageRange(CPdfDocument.PageRange* range)
     {
-        return a;
+        return range;
     }
     /// <summary>
     /// Passes 0 for the native argument between path and result.
@@ -559,7 +559,7 @@ internal partial class Module1
     /// value through unchanged. For example, 13 and 30 both become -993, while 5 is returned as 5.
     /// The first parameter is not used.
     /// </summary>
-    internal unsafe static int MapWin32FileError(CPdfFileWin* a, int defaultError)
+    internal unsafe static int MapWin32FileError(CPdfFileWin* file, int defaultError)
     {
         return defaultError switch
         {
@@ -604,331 +604,331 @@ internal partial class Module1
     /// <summary>
     /// Always returns 0, whatever the task.
     /// </summary>
-    internal unsafe static int GetProgressTaskResult(CPdfProgressListenerImpl* a, CPdfAsyncTask* task)
+    internal unsafe static int GetProgressTaskResult(CPdfProgressListenerImpl* listener, CPdfAsyncTask* task)
     {
         return 0;
     }
-    internal unsafe static void OnProgressTaskFailed(CPdfProgressListenerImpl* a, CPdfAsyncTask* task, int error)
+    internal unsafe static void OnProgressTaskFailed(CPdfProgressListenerImpl* listener, CPdfAsyncTask* task, int error)
     {
     }
-    internal unsafe static void ResetDocumentObserver(CPdfDocumentObserverImpl* a)
+    internal unsafe static void ResetDocumentObserver(CPdfDocumentObserverImpl* observer)
     {
     }
-    internal unsafe static void ReleaseGraphicsOperatorExecutor(CPdfGraphicsOperatorExecutor* a)
+    internal unsafe static void ReleaseGraphicsOperatorExecutor(CPdfGraphicsOperatorExecutor* executor)
     {
-        CPdfOperatorExecutor_Destruct((CPdfOperatorExecutor*)a);
+        CPdfOperatorExecutor_Destruct((CPdfOperatorExecutor*)executor);
     }
-    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointer(OptionalContentHandle* a)
+    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointer(OptionalContentHandle* slot)
     {
-        return *(CPdfOptionalContent**)a;
+        return *(CPdfOptionalContent**)slot;
     }
-    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointerAlt(OptionalContentHandle* a)
+    internal unsafe static CPdfOptionalContent* ReadOptionalContentPointerAlt(OptionalContentHandle* slot)
     {
-        return *(CPdfOptionalContent**)a;
+        return *(CPdfOptionalContent**)slot;
     }
-    internal unsafe static OptionalContentHandle* ClearOptionalContentPointer(OptionalContentHandle* a)
+    internal unsafe static OptionalContentHandle* ClearOptionalContentPointer(OptionalContentHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static CPdfDocument.PageRange* ReadPageRangePointer(PageRangeArray* a)
+    internal unsafe static CPdfDocument.PageRange* ReadPageRangePointer(PageRangeArray* array)
     {
-        return *(CPdfDocument.PageRange**)a;
+        return *(CPdfDocument.PageRange**)array;
     }
     /// <summary>
     /// Frees the stored block only when its address is nonzero, so an empty slot is a no-op. The
     /// slot is not zeroed afterward.
     /// </summary>
-    internal unsafe static void FreeNativeBuffer(PageRangeArray* a)
+    internal unsafe static void FreeNativeBuffer(PageRangeArray* array)
     {
-        ulong num = (ulong)*(long*)a;
-        if (num != 0)
+        ulong address = (ulong)*(long*)array;
+        if (address != 0)
         {
-            free(num);
+            free(address);
         }
     }
-    internal unsafe static CPdfProgressListenerImpl* ReadProgressListener(ProgressListenerHandle* a)
+    internal unsafe static CPdfProgressListenerImpl* ReadProgressListener(ProgressListenerHandle* slot)
     {
-        return *(CPdfProgressListenerImpl**)a;
+        return *(CPdfProgressListenerImpl**)slot;
     }
-    internal unsafe static CPdfProgressListenerImpl* ReadProgressListenerAlt(ProgressListenerHandle* a)
+    internal unsafe static CPdfProgressListenerImpl* ReadProgressListenerAlt(ProgressListenerHandle* slot)
     {
-        return *(CPdfProgressListenerImpl**)a;
+        return *(CPdfProgressListenerImpl**)slot;
     }
-    internal unsafe static ProgressListenerHandle* WriteProgressListener(ProgressListenerHandle* a, CPdfProgressListenerImpl* obj)
+    internal unsafe static ProgressListenerHandle* WriteProgressListener(ProgressListenerHandle* slot, CPdfProgressListenerImpl* obj)
     {
-        *(long*)a = (long)obj;
-        return a;
+        *(long*)slot = (long)obj;
+        return slot;
     }
-    internal unsafe static CPdfCancellationSignal* ReadCancellationSignalPointer(CancellationSignalHandle* a)
+    internal unsafe static CPdfCancellationSignal* ReadCancellationSignalPointer(CancellationSignalHandle* slot)
     {
-        return *(CPdfCancellationSignal**)a;
+        return *(CPdfCancellationSignal**)slot;
     }
-    internal unsafe static CancellationSignalHandle* WriteCancellationSignalPointer(CancellationSignalHandle* a, CPdfCancellationSignal* obj)
+    internal unsafe static CancellationSignalHandle* WriteCancellationSignalPointer(CancellationSignalHandle* slot, CPdfCancellationSignal* obj)
     {
-        *(long*)a = (long)obj;
-        return a;
+        *(long*)slot = (long)obj;
+        return slot;
     }
     [SecuritySafeCritical]
 
 
-    internal unsafe static PDF.Document.Observer ReadDocumentObserverRef(VertexRef* a)
+    internal unsafe static PDF.Document.Observer ReadDocumentObserverRef(VertexRef* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        return (PDF.Document.Observer)gCHandle.Target;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        return (PDF.Document.Observer)gcHandle.Target;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static VertexRef* WriteDocumentObserverRef(VertexRef* a, PDF.Document.Observer t)
+    internal unsafe static VertexRef* WriteDocumentObserverRef(VertexRef* slot, PDF.Document.Observer observer)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Target = t;
-        return a;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Target = observer;
+        return slot;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static void FreeDocumentObserverRef(VertexRef* a)
+    internal unsafe static void FreeDocumentObserverRef(VertexRef* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Free();
-        *(long*)a = 0L;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Free();
+        *(long*)slot = 0L;
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
 
 
-    internal unsafe static VertexRef* AllocDocumentObserverRef(VertexRef* a)
+    internal unsafe static VertexRef* AllocDocumentObserverRef(VertexRef* slot)
     {
-        IntPtr intPtr = (nint)GCHandle.Alloc(null);
-        *(long*)a = (long)intPtr.ToPointer();
-        return a;
+        IntPtr handle = (nint)GCHandle.Alloc(null);
+        *(long*)slot = (long)handle.ToPointer();
+        return slot;
     }
     [SecuritySafeCritical]
 
 
-    internal unsafe static IProgress<float> ReadProgressRef(ViewFrame* a)
+    internal unsafe static IProgress<float> ReadProgressRef(ViewFrame* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        return (IProgress<float>)gCHandle.Target;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        return (IProgress<float>)gcHandle.Target;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static ViewFrame* WriteProgressRef(ViewFrame* a, IProgress<float> t)
+    internal unsafe static ViewFrame* WriteProgressRef(ViewFrame* slot, IProgress<float> progress)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Target = t;
-        return a;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Target = progress;
+        return slot;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static void FreeProgressRef(ViewFrame* a)
+    internal unsafe static void FreeProgressRef(ViewFrame* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Free();
-        *(long*)a = 0L;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Free();
+        *(long*)slot = 0L;
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
 
 
-    internal unsafe static ViewFrame* AllocProgressRef(ViewFrame* a)
+    internal unsafe static ViewFrame* AllocProgressRef(ViewFrame* slot)
     {
-        IntPtr intPtr = (nint)GCHandle.Alloc(null);
-        *(long*)a = (long)intPtr.ToPointer();
-        return a;
+        IntPtr handle = (nint)GCHandle.Alloc(null);
+        *(long*)slot = (long)handle.ToPointer();
+        return slot;
     }
     [SecuritySafeCritical]
 
 
-    internal unsafe static Stream ReadStreamRef(KeyRecord* a)
+    internal unsafe static Stream ReadStreamRef(KeyRecord* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        return (Stream)gCHandle.Target;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        return (Stream)gcHandle.Target;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static KeyRecord* WriteStreamRef(KeyRecord* a, Stream t)
+    internal unsafe static KeyRecord* WriteStreamRef(KeyRecord* slot, Stream stream)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Target = t;
-        return a;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Target = stream;
+        return slot;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static void FreeStreamRef(KeyRecord* a)
+    internal unsafe static void FreeStreamRef(KeyRecord* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Free();
-        *(long*)a = 0L;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Free();
+        *(long*)slot = 0L;
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
 
 
-    internal unsafe static KeyRecord* AllocStreamRef(KeyRecord* a)
+    internal unsafe static KeyRecord* AllocStreamRef(KeyRecord* slot)
     {
-        IntPtr intPtr = (nint)GCHandle.Alloc(null);
-        *(long*)a = (long)intPtr.ToPointer();
-        return a;
+        IntPtr handle = (nint)GCHandle.Alloc(null);
+        *(long*)slot = (long)handle.ToPointer();
+        return slot;
     }
-    internal unsafe static CPdfDocument* ReadDocumentPointer(PdfDocumentHandle* a)
+    internal unsafe static CPdfDocument* ReadDocumentPointer(PdfDocumentHandle* slot)
     {
-        return *(CPdfDocument**)a;
+        return *(CPdfDocument**)slot;
     }
-    internal unsafe static CPdfDocument* ReadDocumentPointerAlt(PdfDocumentHandle* a)
+    internal unsafe static CPdfDocument* ReadDocumentPointerAlt(PdfDocumentHandle* slot)
     {
-        return *(CPdfDocument**)a;
+        return *(CPdfDocument**)slot;
     }
-    internal unsafe static PdfDocumentHandle* ClearDocumentPointer(PdfDocumentHandle* a)
+    internal unsafe static PdfDocumentHandle* ClearDocumentPointer(PdfDocumentHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static CPdfDictionary* ReadDictionaryPointer(DictionaryHandle* a)
+    internal unsafe static CPdfDictionary* ReadDictionaryPointer(DictionaryHandle* slot)
     {
-        return *(CPdfDictionary**)a;
+        return *(CPdfDictionary**)slot;
     }
-    internal unsafe static CPdfDictionary* ReadDictionaryPointerAlt(DictionaryHandle* a)
+    internal unsafe static CPdfDictionary* ReadDictionaryPointerAlt(DictionaryHandle* slot)
     {
-        return *(CPdfDictionary**)a;
+        return *(CPdfDictionary**)slot;
     }
-    internal unsafe static DictionaryHandle* ClearDictionaryPointer(DictionaryHandle* a)
+    internal unsafe static DictionaryHandle* ClearDictionaryPointer(DictionaryHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static CPdfOptionalContentConfiguration* ReadOptionalContentConfiguration(OptionalContentConfigurationHandle* a)
+    internal unsafe static CPdfOptionalContentConfiguration* ReadOptionalContentConfiguration(OptionalContentConfigurationHandle* slot)
     {
-        return *(CPdfOptionalContentConfiguration**)a;
+        return *(CPdfOptionalContentConfiguration**)slot;
     }
-    internal unsafe static CPdfFile* ReadFilePointer(FileHandle* a)
+    internal unsafe static CPdfFile* ReadFilePointer(FileHandle* slot)
     {
-        return *(CPdfFile**)a;
+        return *(CPdfFile**)slot;
     }
-    internal unsafe static CPdfFile* ReadFilePointerAlt(FileHandle* a)
+    internal unsafe static CPdfFile* ReadFilePointerAlt(FileHandle* slot)
     {
-        return *(CPdfFile**)a;
+        return *(CPdfFile**)slot;
     }
-    internal unsafe static FileHandle* ClearFilePointer(FileHandle* a)
+    internal unsafe static FileHandle* ClearFilePointer(FileHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEvent(ConsoleExecEventHandle* a)
+    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEvent(ConsoleExecEventHandle* slot)
     {
-        return *(CPdfConsoleExecEvent**)a;
+        return *(CPdfConsoleExecEvent**)slot;
     }
-    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEventAlt(ConsoleExecEventHandle* a)
+    internal unsafe static CPdfConsoleExecEvent* ReadConsoleExecEventAlt(ConsoleExecEventHandle* slot)
     {
-        return *(CPdfConsoleExecEvent**)a;
+        return *(CPdfConsoleExecEvent**)slot;
     }
-    internal unsafe static ConsoleExecEventHandle* WriteConsoleExecEvent(ConsoleExecEventHandle* a, CPdfConsoleExecEvent* obj)
+    internal unsafe static ConsoleExecEventHandle* WriteConsoleExecEvent(ConsoleExecEventHandle* slot, CPdfConsoleExecEvent* obj)
     {
-        *(long*)a = (long)obj;
-        return a;
+        *(long*)slot = (long)obj;
+        return slot;
     }
     /// <summary>
     /// Element address is base plus position times 8. For example, position 0 is the base itself.
     /// </summary>
-    internal unsafe static CPdfObjectIdentifier* OffsetObjectIdentifierSlot(ObjectIdentifierArray* a, ulong position)
+    internal unsafe static CPdfObjectIdentifier* OffsetObjectIdentifierSlot(ObjectIdentifierArray* array, ulong position)
     {
-        return (CPdfObjectIdentifier*)((long)(position * 8) + *(long*)a);
+        return (CPdfObjectIdentifier*)((long)(position * 8) + *(long*)array);
     }
-    internal unsafe static SignatureHandle* OffsetFunctionSlot(SignatureArray* a, ulong position)
+    internal unsafe static SignatureHandle* OffsetFunctionSlot(SignatureArray* array, ulong position)
     {
-        return (SignatureHandle*)((long)(position * 8) + *(long*)a);
+        return (SignatureHandle*)((long)(position * 8) + *(long*)array);
     }
     /// <summary>
     /// Tears down the 8-byte slot, then frees it only when bit 0 of the flag is set.
     /// </summary>
-    internal unsafe static void* ReleaseFunction(SignatureHandle* a, uint A_0)
+    internal unsafe static void* ReleaseFunction(SignatureHandle* slot, uint flags)
     {
-        SignatureHandle_Release(a);
-        if ((A_0 & 1u) != 0)
+        SignatureHandle_Release(slot);
+        if ((flags & 1u) != 0)
         {
-            delete(a, 8uL);
+            delete(slot, 8uL);
         }
-        return (void*)a;
+        return (void*)slot;
     }
     /// <summary>
     /// Handles compare equal when their stored 8-byte values match. A zeroed handle equals only
     /// another zeroed handle.
     /// </summary>
-    internal unsafe static bool TreeHandlesEqual(HandleWrapper.ObjectIdentifierIterator* a, HandleWrapper.ObjectIdentifierIterator* it)
+    internal unsafe static bool TreeHandlesEqual(HandleWrapper.ObjectIdentifierIterator* iterator, HandleWrapper.ObjectIdentifierIterator* it)
     {
-        return *(long*)a == *(long*)it;
+        return *(long*)iterator == *(long*)it;
     }
-    internal unsafe static CPdfObjectIdentifier* OffsetObjectIdentifierSlotAlt(ObjectIdentifierArray* a, ulong position)
+    internal unsafe static CPdfObjectIdentifier* OffsetObjectIdentifierSlotAlt(ObjectIdentifierArray* array, ulong position)
     {
-        return (CPdfObjectIdentifier*)((long)(position * 8) + *(long*)a);
+        return (CPdfObjectIdentifier*)((long)(position * 8) + *(long*)array);
     }
-    internal unsafe static SignatureHandle* OffsetFunctionSlotAlt(SignatureArray* a, ulong position)
+    internal unsafe static SignatureHandle* OffsetFunctionSlotAlt(SignatureArray* array, ulong position)
     {
-        return (SignatureHandle*)((long)(position * 8) + *(long*)a);
+        return (SignatureHandle*)((long)(position * 8) + *(long*)array);
     }
     /// <summary>
     /// Same flag rule: teardown always runs, and the 8-byte block is freed only when bit 0 is set.
     /// </summary>
-    internal unsafe static void* ReleaseFilterHandle(FilterHandle* a, uint A_0)
+    internal unsafe static void* ReleaseFilterHandle(FilterHandle* slot, uint flags)
     {
-        FilterHandle_Release(a);
-        if ((A_0 & 1u) != 0)
+        FilterHandle_Release(slot);
+        if ((flags & 1u) != 0)
         {
-            delete(a, 8uL);
+            delete(slot, 8uL);
         }
-        return (void*)a;
+        return (void*)slot;
     }
-    internal unsafe static CPdfFilter* ReadFilterPointer(FilterHandle* a)
+    internal unsafe static CPdfFilter* ReadFilterPointer(FilterHandle* slot)
     {
-        return *(CPdfFilter**)a;
+        return *(CPdfFilter**)slot;
     }
-    internal static unsafe void delete(void* A_0, void* A_1, aa.__clr_placement_new_t A_2)
+    internal static unsafe void delete(void* pointer, void* where, aa.__clr_placement_new_t tag)
     {
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, aa.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, aa.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, ay.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNew(ulong size, void* where, ay.__clr_placement_new_t tag)
     {
-        return _Where;
+        return where;
     }
     /// <summary>
     /// The same matrix is passed as both operands of the native check.
     /// </summary>
-    internal unsafe static bool IsMatrixValid(CPdfMatrix* a)
+    internal unsafe static bool IsMatrixValid(CPdfMatrix* matrix)
     {
-        return CPdfMatrix_IsEqual(a, a);
+        return CPdfMatrix_IsEqual(matrix, matrix);
     }
     internal static uint PackBigEndianUInt32Alt8(byte b0, byte b1, byte b2, byte b3)
     {
@@ -938,211 +938,211 @@ internal partial class Module1
     /// Always passes false as the first native flag. Only the graphics target, incremental handle
     /// and color vary per call.
     /// </summary>
-    internal unsafe static int RenderInkAnnotation(CPdfInkAnnotation* a, CPdfGraphics* graphics, msdraw.IncrementalIterationHandle* pIncrementalHandle, uint* pColor)
+    internal unsafe static int RenderInkAnnotation(CPdfInkAnnotation* annotation, CPdfGraphics* graphics, msdraw.IncrementalIterationHandle* pIncrementalHandle, uint* pColor)
     {
-        return CPdfInkAnnotation_Render(a, false, graphics, pIncrementalHandle, pColor);
+        return CPdfInkAnnotation_Render(annotation, false, graphics, pIncrementalHandle, pColor);
     }
-    internal unsafe static CPdfPageRichText* ReadPageRichText(PageRichTextHandle* a)
+    internal unsafe static CPdfPageRichText* ReadPageRichText(PageRichTextHandle* slot)
     {
-        return *(CPdfPageRichText**)a;
+        return *(CPdfPageRichText**)slot;
     }
-    internal unsafe static CPdfPageRichText* ReadPageRichTextAlt(PageRichTextHandle* a)
+    internal unsafe static CPdfPageRichText* ReadPageRichTextAlt(PageRichTextHandle* slot)
     {
-        return *(CPdfPageRichText**)a;
+        return *(CPdfPageRichText**)slot;
     }
-    internal unsafe static PageRichTextHandle* ClearPageRichText(PageRichTextHandle* a)
+    internal unsafe static PageRichTextHandle* ClearPageRichText(PageRichTextHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
     [SecuritySafeCritical]
 
 
-    internal unsafe static WeakReference<PDF.Page> ReadPageWeakRef(VolumeKey* a)
+    internal unsafe static WeakReference<PDF.Page> ReadPageWeakRef(VolumeKey* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        return (WeakReference<PDF.Page>)gCHandle.Target;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        return (WeakReference<PDF.Page>)gcHandle.Target;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static VolumeKey* WritePageWeakRef(VolumeKey* a, WeakReference<PDF.Page> t)
+    internal unsafe static VolumeKey* WritePageWeakRef(VolumeKey* slot, WeakReference<PDF.Page> reference)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Target = t;
-        return a;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Target = reference;
+        return slot;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static void FreePageRef(VolumeKey* a)
+    internal unsafe static void FreePageRef(VolumeKey* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Free();
-        *(long*)a = 0L;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Free();
+        *(long*)slot = 0L;
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
 
 
-    internal unsafe static VolumeKey* AllocPageRef(VolumeKey* a)
+    internal unsafe static VolumeKey* AllocPageRef(VolumeKey* slot)
     {
-        IntPtr intPtr = (nint)GCHandle.Alloc(null);
-        *(long*)a = (long)intPtr.ToPointer();
-        return a;
+        IntPtr handle = (nint)GCHandle.Alloc(null);
+        *(long*)slot = (long)handle.ToPointer();
+        return slot;
     }
-    internal unsafe static CPdfBitmapImpl* ReadBitmapImpl(BitmapImplHandle* a)
+    internal unsafe static CPdfBitmapImpl* ReadBitmapImpl(BitmapImplHandle* slot)
     {
-        return *(CPdfBitmapImpl**)a;
+        return *(CPdfBitmapImpl**)slot;
     }
-    internal unsafe static CPdfBitmapImpl* ReadBitmapImplAlt(BitmapImplHandle* a)
+    internal unsafe static CPdfBitmapImpl* ReadBitmapImplAlt(BitmapImplHandle* slot)
     {
-        return *(CPdfBitmapImpl**)a;
+        return *(CPdfBitmapImpl**)slot;
     }
-    internal unsafe static BitmapImplHandle* SetBitmapImpl(BitmapImplHandle* a, CPdfBitmapImpl* obj)
+    internal unsafe static BitmapImplHandle* SetBitmapImpl(BitmapImplHandle* slot, CPdfBitmapImpl* obj)
     {
-        *(long*)a = (long)obj;
-        return a;
+        *(long*)slot = (long)obj;
+        return slot;
     }
-    internal unsafe static BitmapImplHandle* ClearBitmapImpl(BitmapImplHandle* a)
+    internal unsafe static BitmapImplHandle* ClearBitmapImpl(BitmapImplHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
     [SecuritySafeCritical]
 
 
-    internal unsafe static PDF.Bitmap ReadBitmapRef(StreamRecord* a)
+    internal unsafe static PDF.Bitmap ReadBitmapRef(StreamRecord* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        return (PDF.Bitmap)gCHandle.Target;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        return (PDF.Bitmap)gcHandle.Target;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static StreamRecord* WriteBitmapRef(StreamRecord* a, PDF.Bitmap t)
+    internal unsafe static StreamRecord* WriteBitmapRef(StreamRecord* slot, PDF.Bitmap bitmap)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Target = t;
-        return a;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Target = bitmap;
+        return slot;
     }
     [SecurityCritical]
     [DebuggerStepThrough]
 
 
-    internal unsafe static void FreeBitmapRef(StreamRecord* a)
+    internal unsafe static void FreeBitmapRef(StreamRecord* slot)
     {
-        IntPtr intPtr;
-        *(IntPtr*)(&intPtr) = *(IntPtr*)a;
-        GCHandle gCHandle = (GCHandle)intPtr;
-        gCHandle.Free();
-        *(long*)a = 0L;
+        IntPtr handle;
+        *(IntPtr*)(&handle) = *(IntPtr*)slot;
+        GCHandle gcHandle = (GCHandle)handle;
+        gcHandle.Free();
+        *(long*)slot = 0L;
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
 
 
-    internal unsafe static StreamRecord* AllocBitmapRef(StreamRecord* a)
+    internal unsafe static StreamRecord* AllocBitmapRef(StreamRecord* slot)
     {
-        IntPtr intPtr = (nint)GCHandle.Alloc(null);
-        *(long*)a = (long)intPtr.ToPointer();
-        return a;
+        IntPtr handle = (nint)GCHandle.Alloc(null);
+        *(long*)slot = (long)handle.ToPointer();
+        return slot;
     }
     /// <summary>
     /// Element address is base plus position times 8, with no bounds check.
     /// </summary>
-    internal unsafe static AnnotationHandle* OffsetPageSlot(AnnotationArray* a, ulong position)
+    internal unsafe static AnnotationHandle* OffsetPageSlot(AnnotationArray* array, ulong position)
     {
-        return (AnnotationHandle*)((long)(position * 8) + *(long*)a);
+        return (AnnotationHandle*)((long)(position * 8) + *(long*)array);
     }
-    internal unsafe static CPdfPage* ReadPagePointer(PageHandle* a)
+    internal unsafe static CPdfPage* ReadPagePointer(PageHandle* slot)
     {
-        return *(CPdfPage**)a;
+        return *(CPdfPage**)slot;
     }
-    internal unsafe static CPdfPage* ReadPagePointerAlt(PageHandle* a)
+    internal unsafe static CPdfPage* ReadPagePointerAlt(PageHandle* slot)
     {
-        return *(CPdfPage**)a;
+        return *(CPdfPage**)slot;
     }
-    internal unsafe static PageHandle* ClearPagePointer(PageHandle* a)
+    internal unsafe static PageHandle* ClearPagePointer(PageHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
-    internal unsafe static CPdfPageLayout* ReadPageLayout(PageLayoutHandle* a)
+    internal unsafe static CPdfPageLayout* ReadPageLayout(PageLayoutHandle* slot)
     {
-        return *(CPdfPageLayout**)a;
+        return *(CPdfPageLayout**)slot;
     }
-    internal unsafe static PageLayoutHandle* ClearPageLayout(PageLayoutHandle* a)
+    internal unsafe static PageLayoutHandle* ClearPageLayout(PageLayoutHandle* slot)
     {
-        *(long*)a = 0L;
-        return a;
+        *(long*)slot = 0L;
+        return slot;
     }
     /// <summary>
     /// Unlike the slot helpers, this advances by whole bytes with no scaling. Position 3 is exactly
     /// 3 bytes past the stored base.
     /// </summary>
-    internal unsafe static sbyte* OffsetByteCursor(NativeStringHandle* a, ulong position)
+    internal unsafe static sbyte* OffsetByteCursor(NativeStringHandle* slot, ulong position)
     {
-        return (sbyte*)(*(long*)a + (long)position);
+        return (sbyte*)(*(long*)slot + (long)position);
     }
     /// <summary>
     /// Same flag rule with an 8-byte block: teardown always runs, and freeing depends on bit 0.
     /// </summary>
-    internal unsafe static void* DisposeAnnotationHandle(AnnotationHandle* a, uint A_0)
+    internal unsafe static void* DisposeAnnotationHandle(AnnotationHandle* slot, uint flags)
     {
-        AnnotationHandle_Release(a);
-        if ((A_0 & 1u) != 0)
+        AnnotationHandle_Release(slot);
+        if ((flags & 1u) != 0)
         {
-            delete(a, 8uL);
+            delete(slot, 8uL);
         }
-        return (void*)a;
+        return (void*)slot;
     }
-    internal unsafe static AnnotationHandle* OffsetPageSlotAlt(AnnotationArray* a, ulong position)
+    internal unsafe static AnnotationHandle* OffsetPageSlotAlt(AnnotationArray* array, ulong position)
     {
-        return (AnnotationHandle*)((long)(position * 8) + *(long*)a);
+        return (AnnotationHandle*)((long)(position * 8) + *(long*)array);
     }
-    internal unsafe static sbyte* OffsetByteCursorAlt(NativeStringHandle* a, ulong position)
+    internal unsafe static sbyte* OffsetByteCursorAlt(NativeStringHandle* slot, ulong position)
     {
-        return (sbyte*)(*(long*)a + (long)position);
+        return (sbyte*)(*(long*)slot + (long)position);
     }
-    internal static unsafe void delete(void* A_0, void* A_1, bp.__clr_placement_new_t A_2)
-    {
-    }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, bp.__clr_placement_new_t __unnamed002)
-    {
-        return _Where;
-    }
-    internal static unsafe void* PlacementNew(ulong __unnamed000, void* _Where, ao.__clr_placement_new_t __unnamed002)
-    {
-        return _Where;
-    }
-    internal unsafe static void AttachParser(CPdfPSInterpreter* a, CPdfParser* parser)
+    internal static unsafe void delete(void* pointer, void* where, bp.__clr_placement_new_t tag)
     {
     }
-    internal unsafe static void ReleaseDkObject(dk* a)
+    internal static unsafe void* PlacementNew(ulong size, void* where, bp.__clr_placement_new_t tag)
     {
-        fi_Release((fi*)a);
+        return where;
     }
-    internal unsafe static void ReleaseDlObject(dl* a)
+    internal static unsafe void* PlacementNew(ulong size, void* where, ao.__clr_placement_new_t tag)
     {
-        fi_Release((fi*)a);
+        return where;
     }
-    internal unsafe static void ReleaseFontFace(CPdfFTFace* a)
+    internal unsafe static void AttachParser(CPdfPSInterpreter* interpreter, CPdfParser* parser)
     {
-        CPdfRefObjectBase_Destruct((CPdfRefObjectBase*)a);
+    }
+    internal unsafe static void ReleaseDkObject(dk* instance)
+    {
+        fi_Release((fi*)instance);
+    }
+    internal unsafe static void ReleaseDlObject(dl* instance)
+    {
+        fi_Release((fi*)instance);
+    }
+    internal unsafe static void ReleaseFontFace(CPdfFTFace* face)
+    {
+        CPdfRefObjectBase_Destruct((CPdfRefObjectBase*)face);
     }
     internal static uint PackBigEndianUInt32Alt9(byte b0, byte b1, byte b2, byte b3)
     {
@@ -1151,14 +1151,14 @@ internal partial class Module1
     /// <summary>
     /// Always returns -997. Neither password argument is read.
     /// </summary>
-    internal unsafe static int UnsupportedEnvironmentError(IPdfEnvironment* a, sbyte* password, sbyte* prepPassword)
+    internal unsafe static int UnsupportedEnvironmentError(IPdfEnvironment* environment, sbyte* password, sbyte* prepPassword)
     {
         return -997;
     }
     /// <summary>
     /// Always reports false for every environment.
     /// </summary>
-    internal unsafe static bool IsEnvironmentSupported(CPdfDocumentEnvironment* a)
+    internal unsafe static bool IsEnvironmentSupported(CPdfDocumentEnvironment* environment)
     {
         return false;
     }

@@ -58,7 +58,7 @@ internal partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern void* EncodePointer(void* ptr);
+	public unsafe static extern void* EncodePointer(void* pointer);
 
 	[DllImport("msvcrt.dll", EntryPoint = "_cexit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
@@ -72,9 +72,9 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeGcHandle(AdapterHandle* handle)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)handle);
-		GCHandle gchandle = (GCHandle)intPtr;
-		gchandle.Free();
+		IntPtr handleValue = new IntPtr(*(long*)handle);
+		GCHandle gcHandle = (GCHandle)handleValue;
+		gcHandle.Free();
 		*(long*)handle = 0L;
 	}
 
@@ -153,7 +153,7 @@ internal partial class Module1
 		}
 		else
 		{
-			result = ((byte)(~(long)((long)GetAnnotationFlags(annotation) >> 5) & 1L) != 0);
+			result = ((byte)(~((long)GetAnnotationFlags(annotation) >> 5) & 1L) != 0);
 		}
 		return result;
 	}
@@ -219,26 +219,26 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static StringBuilder GetStringBuilder(AdapterHandle* handle)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)handle);
-		GCHandle gchandle = (GCHandle)intPtr;
-		return (StringBuilder)gchandle.Target;
+		IntPtr handleValue = new IntPtr(*(long*)handle);
+		GCHandle gcHandle = (GCHandle)handleValue;
+		return (StringBuilder)gcHandle.Target;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static StringBuilder GetStringBuilderAlt(AdapterHandle* handle)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)handle);
-		GCHandle gchandle = (GCHandle)intPtr;
-		return (StringBuilder)gchandle.Target;
+		IntPtr handleValue = new IntPtr(*(long*)handle);
+		GCHandle gcHandle = (GCHandle)handleValue;
+		return (StringBuilder)gcHandle.Target;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static AdapterHandle* SetStringBuilder(AdapterHandle* handle, StringBuilder t)
+	internal unsafe static AdapterHandle* SetStringBuilder(AdapterHandle* handle, StringBuilder builder)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)handle);
-		GCHandle gchandle = (GCHandle)intPtr;
-		gchandle.Target = t;
+		IntPtr handleValue = new IntPtr(*(long*)handle);
+		GCHandle gcHandle = (GCHandle)handleValue;
+		gcHandle.Target = builder;
 		return handle;
 	}
 
@@ -246,8 +246,8 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static AdapterHandle* AllocStringBuilderHandle(AdapterHandle* handle)
 	{
-		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)handle = (long)value.ToPointer();
+		IntPtr handleValue = (IntPtr)GCHandle.Alloc(null);
+		*(long*)handle = (long)handleValue.ToPointer();
 		return handle;
 	}
 
@@ -311,9 +311,9 @@ internal partial class Module1
 	/// </summary>
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
-	internal unsafe static void __ehvec_dtor(void* ptr, ulong size, int count, delegate*<void*, void> destructor)
+	internal unsafe static void __ehvec_dtor(void* array, ulong size, int count, delegate*<void*, void> destructor)
 	{
-		__ehvec_dtor(ptr, size, (ulong)count, destructor);
+		__ehvec_dtor(array, size, (ulong)count, destructor);
 	}
 
 	internal static void ThrowNestedLoadException(Exception innerException, Exception nestedException)
@@ -343,9 +343,9 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool __scrt_is_safe_for_managed_code()
 	{
-		uint value_ = __scrt_native_dllmain_reason;
+		uint reason = __scrt_native_dllmain_reason;
 		bool result;
-		switch (value_)
+		switch (reason)
 		{
 		case 0U:
 		case 1U:
@@ -516,16 +516,16 @@ internal partial class Module1
 	}
 
 	[SecurityCritical]
-	internal unsafe static LanguageSupport* InitializeLanguageSupport(LanguageSupport* t)
+	internal unsafe static LanguageSupport* InitializeLanguageSupport(LanguageSupport* support)
 	{
-		AllocErrorHandle((AudioDescriptor*)t);
-		return t;
+		AllocErrorHandle((AudioDescriptor*)support);
+		return support;
 	}
 
 	[SecurityCritical]
-	internal unsafe static void DisposeLanguageSupport(LanguageSupport* value)
+	internal unsafe static void DisposeLanguageSupport(LanguageSupport* support)
 	{
-		FreeErrorHandle((AudioDescriptor*)value);
+		FreeErrorHandle((AudioDescriptor*)support);
 	}
 
 	/// <summary>
@@ -555,15 +555,15 @@ internal partial class Module1
 			}
 			LanguageSupport_InitializeModule(support);
 		}
-		catch (Exception ex)
+		catch (Exception exception)
 		{
 			if (initialized)
 			{
-				HandleLoadFailure(support, ex);
+				HandleLoadFailure(support, exception);
 			}
 			// Rethrows using whatever message was last stored, which later steps may have made
 			// more specific.
-			ThrowLoadExceptionWithInner(GetErrorMessage((AudioDescriptor*)support), ex);
+			ThrowLoadExceptionWithInner(GetErrorMessage((AudioDescriptor*)support), exception);
 		}
 		catch
 		{
@@ -578,18 +578,18 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static string GetErrorMessage(AudioDescriptor* handle)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)handle);
-		GCHandle gchandle = (GCHandle)intPtr;
-		return (string)gchandle.Target;
+		IntPtr handleValue = new IntPtr(*(long*)handle);
+		GCHandle gcHandle = (GCHandle)handleValue;
+		return (string)gcHandle.Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static AudioDescriptor* SetErrorMessage(AudioDescriptor* handle, string value)
+	internal unsafe static AudioDescriptor* SetErrorMessage(AudioDescriptor* handle, string message)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)handle);
-		GCHandle gchandle = (GCHandle)intPtr;
-		gchandle.Target = value;
+		IntPtr handleValue = new IntPtr(*(long*)handle);
+		GCHandle gcHandle = (GCHandle)handleValue;
+		gcHandle.Target = message;
 		return handle;
 	}
 
@@ -597,9 +597,9 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeErrorHandle(AudioDescriptor* handle)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)handle);
-		GCHandle gchandle = (GCHandle)intPtr;
-		gchandle.Free();
+		IntPtr handleValue = new IntPtr(*(long*)handle);
+		GCHandle gcHandle = (GCHandle)handleValue;
+		gcHandle.Free();
 		*(long*)handle = 0L;
 	}
 
@@ -607,8 +607,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static AudioDescriptor* AllocErrorHandle(AudioDescriptor* handle)
 	{
-		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)handle = (long)value.ToPointer();
+		IntPtr handleValue = (IntPtr)GCHandle.Alloc(null);
+		*(long*)handle = (long)handleValue.ToPointer();
 		return handle;
 	}
 
@@ -621,8 +621,8 @@ internal partial class Module1
 	{
 		if (ManagedHandleValue != null)
 		{
-			IntPtr pvoid = new IntPtr(ManagedHandleValue);
-			return GCHandle.FromIntPtr(pvoid);
+			IntPtr handle = new IntPtr(ManagedHandleValue);
+			return GCHandle.FromIntPtr(handle);
 		}
 		return null;
 	}
@@ -741,12 +741,12 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_m()
 	{
-		bool flag = true;
+		bool success = true;
 		int result = 0;
-		if (EnsureManagedHandle() == flag)
+		if (EnsureManagedHandle() == success)
 		{
-			IntPtr intPtr = Marshal.AllocHGlobal(256);
-			__onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			IntPtr exitList = Marshal.AllocHGlobal(256);
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(exitList.ToPointer());
 			__onexitend_m = __onexitbegin_m;
 			__exit_list_size = 32UL;
 			result = 1;
@@ -762,11 +762,11 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static int _initatexit_app_domain()
 	{
-		bool flag = true;
-		if (EnsureManagedHandle() == flag)
+		bool success = true;
+		if (EnsureManagedHandle() == success)
 		{
-			IntPtr intPtr = Marshal.AllocHGlobal(256);
-			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			IntPtr exitList = Marshal.AllocHGlobal(256);
+			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(exitList.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32UL;
 		}
@@ -787,8 +787,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
 	{
-		RuntimeMethodHandle runtimeMethodHandle = GetThisModuleHandle().ResolveMethodHandle((int)(long)methodToken);
-		IntPtr functionPointer = runtimeMethodHandle.GetFunctionPointer();
+		RuntimeMethodHandle methodHandle = GetThisModuleHandle().ResolveMethodHandle((int)(long)methodToken);
+		IntPtr functionPointer = methodHandle.GetFunctionPointer();
 		return (delegate*<void*>)functionPointer.ToPointer();
 	}
 }

@@ -149,18 +149,18 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FreeNativeBlock(NativeBufferHandle* handle)
     {
-        ulong num = (ulong )(*(long*) handle);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) handle);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
-    internal static unsafe int CompareCaseSensitiveText(TextHandle* first, TextHandle* text)
+    internal static unsafe int CompareCaseSensitiveText(TextHandle* first, TextHandle* second)
     {
-        return CompareCaseSensitive(first, text);
+        return CompareCaseSensitive(first, second);
     }
 
     internal static unsafe sbyte* GetNativeCharPointer(NativeStringHandle* handle)
@@ -174,17 +174,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe double* MinDoublePointer(double* first, double* second)
     {
-        double* numPtr;
+        double* smaller;
         if (*first < *second)
         {
-            numPtr = first;
+            smaller = first;
         }
         else
         {
-            numPtr = second;
+            smaller = second;
         }
 
-        return numPtr;
+        return smaller;
     }
 
     /// <summary>
@@ -192,17 +192,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe double* MaxDoublePointer(double* first, double* second)
     {
-        double* numPtr;
+        double* larger;
         if (*first > *second)
         {
-            numPtr = first;
+            larger = first;
         }
         else
         {
-            numPtr = second;
+            larger = second;
         }
 
-        return numPtr;
+        return larger;
     }
 
     /// <summary>
@@ -210,17 +210,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ulong* MinUInt64Pointer(ulong* first, ulong* second)
     {
-        ulong* numPtr;
+        ulong* smaller;
         if ((ulong )(*(long*) first) < (ulong )(*(long*) second))
         {
-            numPtr = first;
+            smaller = first;
         }
         else
         {
-            numPtr = second;
+            smaller = second;
         }
 
-        return numPtr;
+        return smaller;
     }
 
     internal static uint ComposeFourCC2(byte b0, byte b1, byte b2, byte b3)
@@ -235,7 +235,7 @@ internal partial class Module1
     internal static unsafe void* ReleaseActionSequence(CPdfActionSequence* sequence, uint flags)
     {
         CPdfActionSequence_Destruct(sequence);
-        if (((uint )flags & 1U) != 0U)
+        if ((flags & 1U) != 0U)
         {
             delete((void* )sequence, (ulong )24L);
         }
@@ -257,13 +257,13 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FreeActionSlotArray(ActionSlotArray* array)
     {
-        ulong num = (ulong )(*(long*) array);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) array);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe CPdfAction** GetActionSlotAt(ActionSlotArray* array, ulong position)
@@ -291,17 +291,17 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsObjectIdentifierSet(CPdfObjectIdentifier* identifier)
     {
-        int num;
+        int isSet;
         if (*(int*) identifier == 0)
         {
-            num = 0;
+            isSet = 0;
         }
         else
         {
-            num = 1;
+            isSet = 1;
         }
 
-        return num != 0;
+        return isSet != 0;
     }
 
     /// <summary>
@@ -401,13 +401,13 @@ internal partial class Module1
 
     internal static unsafe void FreeQuadrilateralArray(QuadrilateralArray* array)
     {
-        ulong num = (ulong )(*(long*) array);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) array);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe PendingNodeHandle* GetPendingNodePointer(ObjectHandle* handle)
@@ -437,13 +437,13 @@ internal partial class Module1
 
     internal static unsafe void FreeDoubleArray(DoubleArray* array)
     {
-        ulong num = (ulong )(*(long*) array);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) array);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe CPdfObject* GetObjectPointer(ObjectHandle2* handle)
@@ -464,13 +464,13 @@ internal partial class Module1
 
     internal static unsafe void FreeFwArray(FwArray* array)
     {
-        ulong num = (ulong )(*(long*) array);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) array);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe FileSpecHandle* ClearFileSpecPointer(FileSpecHandle* handle)
@@ -486,13 +486,13 @@ internal partial class Module1
 
     internal static unsafe void FreeObjectIdentifierArray(ObjectIdentifierArray* array)
     {
-        ulong num = (ulong )(*(long*) array);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) array);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe sbyte* GetNativeStringPointer(NativeStringHandle* handle)
@@ -502,13 +502,13 @@ internal partial class Module1
 
     internal static unsafe void FreeNativeString(NativeStringHandle* handle)
     {
-        ulong num = (ulong )(*(long*) handle);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) handle);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe CPdfQuadrilateral* GetQuadrilateralEntry(QuadrilateralArray* array, ulong position)
@@ -570,8 +570,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe PathSpec* SetCertificateStore(PathSpec* handle, PDF.CertificateStore store)
     {
-        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
-        gCHandle.Target = store;
+        GCHandle gcHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gcHandle.Target = store;
         return handle;
     }
 
@@ -595,8 +595,8 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe PathSpec* AllocCertificateStoreHandle(PathSpec* handle)
     {
-        nint num = (nint )GCHandle.Alloc(null);
-        *(long*) handle = (long )num;
+        nint handleValue = (nint )GCHandle.Alloc(null);
+        *(long*) handle = (long )handleValue;
         return handle;
     }
 
@@ -618,13 +618,13 @@ internal partial class Module1
 
     internal static unsafe void FreeFuArray(FuArray* array)
     {
-        ulong num = (ulong )(*(long*) array);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) array);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe CPdfDocumentInfo* GetDocumentInfoPointer(DocumentInfoHandle* handle)
@@ -692,8 +692,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe QueueJob* SetEventTarget(QueueJob* handle, PDF.Event target)
     {
-        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
-        gCHandle.Target = target;
+        GCHandle gcHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gcHandle.Target = target;
         return handle;
     }
 
@@ -715,8 +715,8 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe QueueJob* AllocEventTargetHandle(QueueJob* handle)
     {
-        nint num = (nint )GCHandle.Alloc(null);
-        *(long*) handle = (long )num;
+        nint handleValue = (nint )GCHandle.Alloc(null);
+        *(long*) handle = (long )handleValue;
         return handle;
     }
 
@@ -784,9 +784,9 @@ internal partial class Module1
     /// Stores the raw pointer and takes no reference and no copy; the previous value is overwritten
     /// without being released.
     /// </summary>
-    internal static unsafe PrivateKeyHandle* SetPrivateKeyPointer(PrivateKeyHandle* handle, CPdfPrivateKeyImpl* obj)
+    internal static unsafe PrivateKeyHandle* SetPrivateKeyPointer(PrivateKeyHandle* handle, CPdfPrivateKeyImpl* privateKey)
     {
-        *(long*) handle = (long )obj;
+        *(long*) handle = (long )privateKey;
         return handle;
     }
 
@@ -798,13 +798,13 @@ internal partial class Module1
 
     internal static unsafe void FreeSignatureBuffer(SignatureBufferHandle* handle)
     {
-        ulong num = (ulong )(*(long*) handle);
-        if (num == 0UL)
+        ulong block = (ulong )(*(long*) handle);
+        if (block == 0UL)
         {
             return;
         }
 
-        free(num);
+        free(block);
     }
 
     internal static unsafe CPdfCertificateImpl* GetCertificateHandle(CertificateHandle* handle)
@@ -825,8 +825,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe QuerySlot* SetSignerTarget(QuerySlot* handle, PDF.ISigner signer)
     {
-        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
-        gCHandle.Target = signer;
+        GCHandle gcHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gcHandle.Target = signer;
         return handle;
     }
 
@@ -848,8 +848,8 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe QuerySlot* AllocSignerHandle(QuerySlot* handle)
     {
-        nint num = (nint )GCHandle.Alloc(null);
-        *(long*) handle = (long )num;
+        nint handleValue = (nint )GCHandle.Alloc(null);
+        *(long*) handle = (long )handleValue;
         return handle;
     }
 
@@ -874,9 +874,9 @@ internal partial class Module1
         return (CPdfSigningInfo* )(*(long*) handle);
     }
 
-    internal static unsafe SigningInfoHandle* SetSigningInfoPointer(SigningInfoHandle* handle, CPdfSigningInfo* obj)
+    internal static unsafe SigningInfoHandle* SetSigningInfoPointer(SigningInfoHandle* handle, CPdfSigningInfo* signingInfo)
     {
-        *(long*) handle = (long )obj;
+        *(long*) handle = (long )signingInfo;
         return handle;
     }
 
@@ -932,7 +932,7 @@ internal partial class Module1
     internal static unsafe void* DisposeFormFieldHandle(FormFieldHandle* handle, uint flags)
     {
         FormFieldHandle_Release(handle);
-        if (((uint )flags & 1U) != 0U)
+        if ((flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
         }
@@ -1014,9 +1014,9 @@ internal partial class Module1
         return (CJSEventHandler* )(*(long*) handle);
     }
 
-    internal static unsafe JsEventHandlerHandle* SetJsEventHandlerPointer(JsEventHandlerHandle* handle, CJSEventHandler* obj)
+    internal static unsafe JsEventHandlerHandle* SetJsEventHandlerPointer(JsEventHandlerHandle* handle, CJSEventHandler* eventHandler)
     {
-        *(long*) handle = (long )obj;
+        *(long*) handle = (long )eventHandler;
         return handle;
     }
 
@@ -1030,8 +1030,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe QueryToken* SetEnvironmentTarget(QueryToken* handle, PDF.Environment environment)
     {
-        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
-        gCHandle.Target = environment;
+        GCHandle gcHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gcHandle.Target = environment;
         return handle;
     }
 
@@ -1049,8 +1049,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe QueryToken* AllocEnvironmentHandle(QueryToken* handle, PDF.Environment environment)
     {
-        nint num = (nint )GCHandle.Alloc(environment);
-        *(long*) handle = (long )num;
+        nint handleValue = (nint )GCHandle.Alloc(environment);
+        *(long*) handle = (long )handleValue;
         return handle;
     }
 
@@ -1092,7 +1092,7 @@ internal partial class Module1
     internal static unsafe void* DisposeEventHandle(EventHandle* handle, uint flags)
     {
         EventHandle_Release(handle);
-        if (((uint )flags & 1U) != 0U)
+        if ((flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
         }
@@ -1112,23 +1112,23 @@ internal partial class Module1
     {
     }
 
-    internal static string GetJsErrorMessage(_JsErrorCode err)
+    internal static string GetJsErrorMessage(_JsErrorCode errorCode)
     {
-        return string.Format("JavaScript (JS) error code {0}", (int )err);
+        return string.Format("JavaScript (JS) error code {0}", (int )errorCode);
     }
 
     /// <summary>
     /// -980 gets a fixed text. Every other code is formatted, so -5 becomes "JavaScript (PDF) error
     /// code -5".
     /// </summary>
-    internal static string GetPdfJsErrorMessage(int err)
+    internal static string GetPdfJsErrorMessage(int errorCode)
     {
-        if (err == -980)
+        if (errorCode == -980)
         {
             return "Security Restriction";
         }
 
-        return string.Format("JavaScript (PDF) error code {0}", err);
+        return string.Format("JavaScript (PDF) error code {0}", errorCode);
     }
 
     internal static unsafe void ReleaseArgumentList(xfa.fc.ArgumentList* list)
@@ -1163,7 +1163,7 @@ internal partial class Module1
     internal static unsafe void* DisposeJsValueHandle(JsValueHandle* handle, uint flags)
     {
         JsValueHandle_Release(handle);
-        if (((uint )flags & 1U) != 0U)
+        if ((flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
         }
@@ -1177,7 +1177,7 @@ internal partial class Module1
     internal static unsafe void* DisposeSxHandle(SxHandle* handle, uint flags)
     {
         SxHandle_Release(handle);
-        if (((uint )flags & 1U) != 0U)
+        if ((flags & 1U) != 0U)
         {
             delete((void* )handle, (ulong )8L);
         }
@@ -1210,9 +1210,9 @@ internal partial class Module1
         return (CPdfSimpleObject* )(*(long*) handle);
     }
 
-    internal static unsafe SimpleObjectHandle* SetSimpleObjectPointer(SimpleObjectHandle* handle, CPdfSimpleObject* obj)
+    internal static unsafe SimpleObjectHandle* SetSimpleObjectPointer(SimpleObjectHandle* handle, CPdfSimpleObject* simpleObject)
     {
-        *(long*) handle = (long )obj;
+        *(long*) handle = (long )simpleObject;
         return handle;
     }
 
@@ -1242,17 +1242,17 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool AreTreeIteratorsEqual(TreeHandle.TreeCursorHandle* cursor, TreeHandle.TreeCursorHandle* other)
     {
-        int num;
+        int differ;
         if (*(long*) cursor == *(long*) other)
         {
-            num = 0;
+            differ = 0;
         }
         else
         {
-            num = 1;
+            differ = 1;
         }
 
-        return num != 0;
+        return differ != 0;
     }
 
     /// <summary>
@@ -1294,8 +1294,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe TupleUnit* SetNameDictionaryWeakRef(TupleUnit* handle, WeakReference<PDF.NameDictionary> reference)
     {
-        GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
-        gCHandle.Target = reference;
+        GCHandle gcHandle = GCHandle.FromIntPtr(new IntPtr(*(long*) handle));
+        gcHandle.Target = reference;
         return handle;
     }
 
@@ -1317,8 +1317,8 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe TupleUnit* AllocNameDictionaryHandle(TupleUnit* handle)
     {
-        nint num = (nint )GCHandle.Alloc(null);
-        *(long*) handle = (long )num;
+        nint handleValue = (nint )GCHandle.Alloc(null);
+        *(long*) handle = (long )handleValue;
         return handle;
     }
 

@@ -386,13 +386,13 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int CPdfTextFormField_GetMaxLenght(CPdfTextFormField* field)
+    internal static unsafe int CPdfTextFormField_GetMaxLength(CPdfTextFormField* field)
     {
         PdfDictionary state = StateOf<PdfDictionary>(field);
         return state == null ? -999 : Holder(state, "/MaxLen")?.Elements.GetInteger("/MaxLen") ?? 0;
     }
 
-    internal static unsafe void CPdfTextFormField_SetMaxLenght(CPdfTextFormField* field, int length)
+    internal static unsafe void CPdfTextFormField_SetMaxLength(CPdfTextFormField* field, int length)
     {
         PdfDictionary state = StateOf<PdfDictionary>(field);
         if (state == null || AnnotationSupport.Reported(state, NativeDocument.Of(state.Owner).Change()) != 0)

@@ -364,7 +364,7 @@ internal partial class Module1
 
     internal static unsafe int CPdfWidgetAnnotation_SetMaxLength(CPdfWidgetAnnotation* widget, int maxLength) => EditField(widget, f =>
     {
-        CPdfTextFormField_SetMaxLenght((CPdfTextFormField*)f, maxLength);
+        CPdfTextFormField_SetMaxLength((CPdfTextFormField*)f, maxLength);
         return 0;
     });
 

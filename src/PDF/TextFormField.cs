@@ -119,14 +119,14 @@ namespace PDF
         {
             get
             {
-                int result = CPdfTextFormField_GetMaxLenght((CPdfTextFormField*)PdfFormField());
+                int result = CPdfTextFormField_GetMaxLength((CPdfTextFormField*)PdfFormField());
                 GC.KeepAlive(this);
                 return result;
             }
             set
             {
                 // The native result of setting the maximum length is not checked.
-                CPdfTextFormField_SetMaxLenght((CPdfTextFormField*)PdfFormField(), value);
+                CPdfTextFormField_SetMaxLength((CPdfTextFormField*)PdfFormField(), value);
                 GC.KeepAlive(this);
             }
         }
