@@ -515,7 +515,3 @@ namespace msdraw
 {
     public struct IncrementalIterationHandle { }
 }
-namespace i
-{
-    public struct e { }
-}
